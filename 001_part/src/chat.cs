@@ -1,0 +1,487 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+[System.Serializable]
+public class ChatEntry {
+	public string text;
+	public int mine;
+	public string colour;
+
+	public ChatEntry() {
+		text = "";
+		mine = 1;
+		colour = "";
+	}
+}
+
+[System.Serializable]
+public class Chat : MonoBehaviour {
+
+	public GUISkin customSkin;
+	private float widthScale = Screen.width / 480f;
+	private float heightScale = Screen.height / 320f;
+
+	//chats
+	private bool buttonWaited = true;
+	private bool waited = true;
+	public bool showChat = false;
+	public GameObject menuSlide;
+	public MapController mapController;
+	public OptionsNetwork optionsNetwork;
+	public GameObject fps;
+	public string inputField = "->";
+	private string inputFieldTemp = "";
+	private ArrayList entries = new ArrayList();	
+	private Vector2 scrollPosition = new Vector2();
+	private string previousInput = "";
+	private int charLimit = 99;
+
+	private string tempColour = "";
+
+	//replacement bad words
+	private string checkWith = "*-*";
+	private string replaceWith = " rawr ";
+
+	//commands
+	private string deviceModel = "";
+	private string tempChat = "";
+	private string[] tempArray;
+	private Vector3 eventPos;
+	
+    public void Start() {
+        //chat size
+        customSkin.customStyles[47].fontSize = (int)(13 * heightScale);
+        customSkin.customStyles[48].fontSize = (int)(13 * heightScale);
+        customSkin.customStyles[49].fontSize = (int)(13 * heightScale);
+
+        customSkin.customStyles[50].fontSize = (int)(13 * heightScale);
+        customSkin.customStyles[51].fontSize = (int)(13 * heightScale);
+        customSkin.customStyles[52].fontSize = (int)(13 * heightScale);
+
+        customSkin.customStyles[53].fontSize = (int)(13 * heightScale);
+        customSkin.customStyles[54].fontSize = (int)(13 * heightScale);
+        customSkin.customStyles[55].fontSize = (int)(13 * heightScale);
+        customSkin.textField.fontSize = (int)(15 * heightScale);
+
+		if(staticV.colour == "" || staticV.colour == null)
+			staticV.colour = "red";
+		if(staticV.isDev == true)
+			staticV.colour = "orange";
+		deviceModel = SystemInfo.deviceModel;
+	}
+
+	public IEnumerator ButtonWait() {
+		buttonWaited = false;
+		yield return new WaitForSeconds (0.1f);
+		buttonWaited = true;
+	}
+
+	// pleaseWait deals with spam entering.
+	public IEnumerator pleaseWait() {
+		waited = false;
+		if(staticV.isDev == true)
+			waited = true;
+		else {
+			yield return new WaitForSeconds(1);
+			waited = true;
+		}
+	}
+
+	public void changeColour() {
+		// black
+		if(staticV.colour == "white")
+			staticV.colour = "black";
+		
+		// blue
+		else if(staticV.colour == "black")
+			staticV.colour = "blue";
+
+		// yellow
+		else if(staticV.colour == "blue")
+			staticV.colour = "yellow";
+		
+		// green
+		else if(staticV.colour == "yellow")
+			staticV.colour = "green";
+		
+		// purple
+		else if(staticV.colour == "green")
+			staticV.colour = "purple";
+
+		// pink
+		else if(staticV.colour == "purple")
+			staticV.colour = "pink";
+
+		// red
+		else if(staticV.colour == "pink")
+			staticV.colour = "red";
+
+		// white
+		else if(staticV.colour == "red")
+			staticV.colour = "white";
+		
+		PlayerPrefs.SetString ("COLOUR", staticV.colour);
+		
+		mapController.PSN.colourSetup(staticV.colour);
+		
+		optionsNetwork.adventureTextColour = "chatM" + staticV.colour;
+		
+		PlayerPrefs.Save ();
+	}
+
+	//chat
+	[RPC]
+	public void ApplyGlobalChatText(string str, int mine, string colour) {
+		bool isTrue = true;
+		ChatEntry thisText = new ChatEntry();
+		thisText.text = str;
+		tempChat = thisText.text;
+
+		if(mine == 0) {
+			thisText.mine = 0;
+			thisText.colour = colour;
+
+			entries.Add(thisText);
+
+			if(tempChat.Length > 25)
+			{
+				tempChat = (tempChat).Substring (0, 25);
+				mapController.networkAT("Chat: " + tempChat + "...");
+			}
+			else
+				mapController.networkAT("Chat: " + tempChat);
+		}
+		else if(mine == 2) {
+			thisText.mine = 2;
+
+			if(thisText.text.Contains("/")) {
+				if (thisText.text.Contains("/allclear")) {
+					entries.Clear();
+					ApplyGlobalChatText(" - Chats cleared - ", 2, staticV.colour);
+				}
+
+				else if (thisText.text.Contains("/device")) {
+		      		networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + (deviceModel) + " - " + staticV.name + " - "  + mapController.PSN.textNumber.text, 3, "");
+				}
+
+				else if (thisText.text.Contains("/ip")) {
+		      		networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + (Network.player.externalIP) + " - " + staticV.name + " - "  + mapController.PSN.textNumber.text, 3, "");
+				}
+
+				else if (thisText.text.Contains("/dna")) {
+		      		networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + (staticV.dna) + " - " + staticV.name + " - "  + mapController.PSN.textNumber.text, 3, "");
+				}
+
+				else if (thisText.text.Contains("/graphics")) {
+		      		networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + (staticV.graphicsStatus) + " - " + staticV.name + " - "  + mapController.PSN.textNumber.text, 3, "");
+				}
+
+				else if (thisText.text.Contains("/pack")) {
+		      		networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + (staticV.pack) + " - " + staticV.name + " - "  + mapController.PSN.textNumber.text, 3, "");
+				}
+
+				else if (thisText.text.Contains("/allpack")) {
+					networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + staticV.name + " is a member of the " + staticV.pack + " pack - ", 2, "");
+				}
+
+				else if (thisText.text.Contains("/meteor")) {
+					if(optionsNetwork.canEvent == isTrue) {
+						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Meteor strike! Take cover! - ", 2, "");
+					}
+				}
+
+				else if (thisText.text.Contains("/lightning")) {
+					if(optionsNetwork.canEvent == isTrue) {
+						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Lightning strike! Run! - ", 2, "");
+					}
+				}
+
+				else if (thisText.text.Contains("/fog")) {
+					if(optionsNetwork.canEvent == isTrue) {
+						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Thick fog, brace yourselves! - ", 2, "");
+					}
+				}
+
+				else if (thisText.text.Contains("/advert")) {
+					optionsNetwork.loadAd();
+				}
+
+				else if (thisText.text.Contains("/health")) {
+		      		networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + (staticV.healthAmount) + " - " + staticV.name + " - "  + mapController.PSN.textNumber.text, 3, "");
+				}
+				else if (thisText.text.Contains("/hunger")) {
+		      		networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + (staticV.hungerAmount) + " - " + staticV.name + " - "  + mapController.PSN.textNumber.text, 3, "");
+				}
+				else if (thisText.text.Contains("/pp")) {
+		      		networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + (staticV.pp) + " - " + staticV.name + " - "  + mapController.PSN.textNumber.text, 3, "");
+				}
+				else if (thisText.text.Contains("/allpp")) {
+					networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + staticV.name + " has contributed " + staticV.pp + " pack points - ", 2, "");
+				}
+				else if (thisText.text.Contains("/version")) {
+					networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + (staticV.thisVersion) + " - " + staticV.name + " - "  + mapController.PSN.textNumber.text, 3, "");
+				}
+				else if (thisText.text.Contains("/uid")) {
+					networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + (SystemInfo.deviceUniqueIdentifier) + " - " + staticV.name + " - "  + mapController.PSN.textNumber.text, 3, "");
+					Debug.Log (SystemInfo.deviceUniqueIdentifier);
+				}
+				else if (thisText.text.Contains("/progress")) {
+		      		networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + (staticV.gameProgress) + " - " + staticV.name + " - "  + mapController.PSN.textNumber.text, 3, "");
+				}
+				else if (thisText.text.Contains("/special")) {
+		      		networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + (staticV.special) + " - " + staticV.name + " - "  + mapController.PSN.textNumber.text, 3, "");
+				}
+				else if (thisText.text.Contains("/name")) {
+					thisText.text = thisText.text.Replace("/name ", "");
+					tempArray = thisText.text.Split("|"[0]);
+
+					if(tempArray != null && tempArray.Length > 1) {
+						tempArray[0] = tempArray[0].Replace("|", "");
+						tempArray[1] = tempArray[1].Replace("|", "");
+
+						if(tempArray[0] == staticV.name || tempArray[0] == mapController.PSN.textNumber.text) {
+							networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Changed " + staticV.name + "'s name to " + tempArray[1] + " - ", 2, "");
+							staticV.name = tempArray[1];
+							PlayerPrefs.SetString("RaptorsName", staticV.name);
+						}
+					}
+				}
+				else if (thisText.text.Contains("/mute")) {
+					thisText.text = thisText.text.Replace("/mute ", "");
+					// mute certain player
+					if(thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text) {
+						staticV.tempMute = 1;
+						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Temporary muted " + staticV.name + " - ", 2, "");
+					}
+				}
+				else if (thisText.text.Contains("/unmute")) {
+					thisText.text = thisText.text.Replace("/unmute ", "");
+					// unmute certain player
+					if(thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text) {
+						staticV.tempMute = 0;
+						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Un muted " + staticV.name + " - ", 2, "");
+					}
+				}
+				else if (thisText.text.Contains("/fullmute")) {
+					thisText.text = thisText.text.Replace("/fullmute ", "");
+					// mute certain player
+					if(thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text) {
+						staticV.fullMute = 1;
+						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Permanently muted " + staticV.name + " - ", 2, "");
+						PlayerPrefs.SetInt("FULLMUTE", staticV.fullMute);
+					}
+				}
+				else if (thisText.text.Contains("/unfullmute")) {
+					thisText.text = thisText.text.Replace("/unfullmute ", "");
+					// unmute certain player
+					if(thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text) {
+						staticV.fullMute = 0;
+						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Removed permanent mute on " + staticV.name + " - ", 2, "");
+						PlayerPrefs.SetInt("FULLMUTE", staticV.fullMute);
+					}
+				}
+
+				// BANS
+
+				else if (thisText.text.Contains("/ban")) {
+					thisText.text = thisText.text.Replace("/ban ", "");
+					if(thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text) {
+						staticV.tempBan = 1;
+						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Temporary banned " + staticV.name + " - ", 2, "");
+						PlayerPrefs.SetInt("TEMPBAN", staticV.tempBan);
+						StartCoroutine(optionsNetwork.quit());
+					}
+				}
+				else if (thisText.text.Contains("/fullban")) {
+					thisText.text = thisText.text.Replace("/fullban ", "");
+					if(thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text) {
+						staticV.fullBan = 1;
+						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Permanently banned " + staticV.name + " - ", 2, "");
+						StartCoroutine(optionsNetwork.quit());
+					}
+				}
+
+				else {
+					entries.Add (thisText);
+					if(tempChat.Length > 35)
+					{
+						tempChat = (tempChat).Substring (0, 35);
+						mapController.networkAT(tempChat + "...");
+					}
+					else
+						mapController.networkAT(tempChat);
+				}
+			}
+			else {
+				if(optionsNetwork.canEvent == isTrue) {
+					if(thisText.text == " - Meteor strike! Take cover! - ")
+						StartCoroutine(optionsNetwork.@event("meteor"));
+					else if(thisText.text == " - Lightning strike! Run! - ")
+						StartCoroutine(optionsNetwork.@event("lightning"));
+					else if(thisText.text == " - Thick fog, brace yourselves! - ")
+						StartCoroutine(optionsNetwork.@event("fog"));
+				}
+
+				if(staticV.isDev == isTrue && (thisText.text == " - Meteor strike! Take cover! - " || thisText.text == " - Lightning strike! Run! - " || thisText.text == " - Thick fog, brace yourselves! - ")) {
+				}
+				else
+					entries.Add (thisText);
+
+				if(tempChat.Length > 35)
+				{
+					tempChat = (tempChat).Substring (0, 35);
+					mapController.networkAT(tempChat + "...");
+				}
+				else
+					mapController.networkAT(tempChat);
+			}
+		}
+
+		if(staticV.isDev == true) {
+			if(entries.Count > 50)
+				entries.RemoveAt(0);
+
+	        if(mine == 3) {
+				thisText.mine = 3;
+				entries.Add (thisText);
+			}
+		}
+		else {
+			if(entries.Count > 25)
+				entries.RemoveAt(0);
+		}
+
+		scrollPosition.y = 100000;
+	}
+
+	public void checkWords() {
+		inputField = inputField.Replace("A", "a");
+		inputField = inputField.Replace("B", "b");
+		inputField = inputField.Replace("C", "c");
+		inputField = inputField.Replace("D", "d");
+		inputField = inputField.Replace("E", "e");
+		inputField = inputField.Replace("F", "f");
+		inputField = inputField.Replace("G", "g");
+		inputField = inputField.Replace("H", "h");
+		inputField = inputField.Replace("I", "i");
+		inputField = inputField.Replace("J", "j");
+		inputField = inputField.Replace("K", "k");
+		inputField = inputField.Replace("L", "l");
+		inputField = inputField.Replace("M", "m");
+		inputField = inputField.Replace("N", "n");
+		inputField = inputField.Replace("O", "o");
+		inputField = inputField.Replace("P", "p");
+		inputField = inputField.Replace("Q", "q");
+		inputField = inputField.Replace("R", "r");
+		inputField = inputField.Replace("S", "s");
+		inputField = inputField.Replace("T", "t");
+		inputField = inputField.Replace("U", "u");
+		inputField = inputField.Replace("V", "v");
+		inputField = inputField.Replace("W", "w");
+		inputField = inputField.Replace("X", "x");
+		inputField = inputField.Replace("Y", "y");
+		inputField = inputField.Replace("Z", "z");
+
+		//symbols
+		inputField = inputField.Replace("//", "*");
+		inputField = inputField.Replace("{", "*");
+		inputField = inputField.Replace("}", "*");
+		inputField = inputField.Replace("\\", "*");
+		inputField = inputField.Replace("\n", "");
+		inputField = inputField.Replace("@", "*");
+
+		inputField = inputField.Replace("****", "*");
+		inputField = inputField.Replace("$$$$", "*");
+		inputField = inputField.Replace("%%%%", "*");
+		inputField = inputField.Replace("wwww", "w");
+		inputField = inputField.Replace("mmmm", "m");
+		inputField = inputField.Replace("oooo", "o");
+		inputField = inputField.Replace("    ", " ");
+		inputField = inputField.Replace("....", ".");
+
+		inputFieldTemp = inputField;
+
+		inputFieldTemp = inputFieldTemp.Replace(".", "");
+		inputFieldTemp = inputFieldTemp.Replace("-", "");
+		inputFieldTemp = inputFieldTemp.Replace(",", "");
+		inputFieldTemp = inputFieldTemp.Replace("_", "");
+		inputFieldTemp = inputFieldTemp.Replace("*", "");
+		inputFieldTemp = inputFieldTemp.Replace(":", "");
+		inputFieldTemp = inputFieldTemp.Replace(";", "");
+		inputFieldTemp = inputFieldTemp.Replace("'", "");
+		inputFieldTemp = inputFieldTemp.Replace("`", "");
+		inputFieldTemp = inputFieldTemp.Replace("~", "");
+
+		inputFieldTemp = inputFieldTemp.Replace("$", "s");
+		inputFieldTemp = inputFieldTemp.Replace("5", "s");
+		inputFieldTemp = inputFieldTemp.Replace("3", "e");
+
+		inputFieldTemp = inputFieldTemp.Replace("gmail", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("hotmail", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("penis", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("vagina", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("asshole", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("fuck", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("bitch", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("shit", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("cock", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("twat", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("slut", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("dick", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("cunt", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("nigga", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("nigger", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("pussy", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("bastard", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("fag", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("gay", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("sex", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("fuk", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("fck", checkWith);
+
+		inputFieldTemp = inputFieldTemp.Replace("whore", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("negro", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("niga", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("sperm", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("slag", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("horny", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("porn", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("wanker", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("shag", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("hump", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("clit", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("fanny", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("pervert", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("pedophile", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("queer", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("anus", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("blowjob", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("handjob", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("gollywog", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("dildo", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("assraped", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("bumraped", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("incest", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("jailbait", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("jerk", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("jizz", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("knobhead", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("ladyboy", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("muff", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("tampon", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("paedo", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("racist", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("rimjob", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("testicle", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("tranny", checkWith);
+		inputFieldTemp = inputFieldTemp.Replace("virgin", checkWith);
+
+		// END INPUT REPLACEMENTS
+		if(inputFieldTemp.Contains(checkWith))
+			inputField = inputFieldTemp.Replace(checkWith, replaceWith);
+	}
+
+	public void Main () {
+	}
+}
