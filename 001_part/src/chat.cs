@@ -130,6 +130,71 @@ public class Chat : MonoBehaviour {
 		PlayerPrefs.Save ();
 	}
 
+	//chat window
+	public void GlobalChatWindow(int id) {
+		GUI.skin = customSkin;
+
+		scrollPosition = GUI.BeginScrollView(new Rect(5*widthScale, 5*heightScale, 470*widthScale, 190*heightScale), scrollPosition, new Rect(0, 0, 430*widthScale, entries.Count*30*heightScale));
+		for(int i = 0; i < entries.Count; i++) {
+			ChatEntry entry = (ChatEntry)entries[i];
+			// players' lines use their colour, commands and notices use white
+			if(entry.mine == 0 && entry.colour != "")
+				tempColour = entry.colour;
+			else
+				tempColour = "white";
+			GUI.Label(new Rect(5*widthScale, i*30*heightScale, 425*widthScale, 30*heightScale), entry.text, "chatM" + tempColour);
+		}
+		GUI.EndScrollView();
+
+		inputField = GUI.TextField(new Rect(5*widthScale, 200*heightScale, 380*widthScale, 35*heightScale), inputField, charLimit);
+
+		if(GUI.Button(new Rect(390*widthScale, 200*heightScale, 85*widthScale, 35*heightScale), "Send", "border") || Input.GetKeyDown(KeyCode.Return))if(buttonWaited && waited) {
+			StartCoroutine(ButtonWait());
+			StartCoroutine(pleaseWait());
+			menuSlide.audio.Play();
+
+			inputField = inputField.Replace("->", "");
+			if(staticV.isDev == false)
+				checkWords();
+
+			if(inputField == "") {
+			}
+			else if(inputField.StartsWith("/cam")) {
+				if(optionsNetwork.cameraStatus == 1)
+					optionsNetwork.switchCam(0);
+				else
+					optionsNetwork.switchCam(1);
+			}
+			else if(inputField.StartsWith("/clear")) {
+				entries.Clear();
+				ApplyGlobalChatText(" - Chats cleared - ", 2, staticV.colour);
+			}
+			else if(inputField.StartsWith("/time")) {
+				ApplyGlobalChatText(" - " + System.DateTime.Now.ToShortTimeString() + " - ", 2, staticV.colour);
+			}
+			else if(inputField.StartsWith("/fps")) {
+				fps.SetActive(!fps.activeSelf);
+			}
+			// muted players can not send anything
+			else if(staticV.tempMute == 1 || staticV.fullMute == 1) {
+				ApplyGlobalChatText(" - You are muted - ", 2, staticV.colour);
+			}
+			// same line twice in a row is not sent again
+			else if(inputField != previousInput) {
+				previousInput = inputField;
+
+				if(inputField.StartsWith("/say "))
+					networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + staticV.name + " " + inputField.Replace("/say ", "") + " - ", 2, "");
+				else if(inputField.StartsWith("/"))
+					networkView.RPC("ApplyGlobalChatText", RPCMode.All, inputField, 2, "");
+				else
+					networkView.RPC("ApplyGlobalChatText", RPCMode.All, staticV.name + ": " + inputField, 0, staticV.colour);
+			}
+
+			inputField = "";
+		}
+	}
+
 	//chat
 	[RPC]
 	public void ApplyGlobalChatText(string str, int mine, string colour) {

@@ -1,0 +1,50 @@
+// The Host's typed commands: click, type, key, hold, release, axis, mouse, wait, show, prefs, quit.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+public static class Commands
+{
+    /// <summary>Runs one command and the frames it takes; false when there is nothing to print.</summary>
+    public static bool Run(string line)
+    {
+        int space = line.IndexOf(' ');
+        string verb = space < 0 ? line : line.Substring(0, space), rest = space < 0 ? "" : line.Substring(space + 1).Trim();
+        if (rest.Length > 1 && rest.StartsWith("\"") && rest.EndsWith("\"")) rest = rest.Substring(1, rest.Length - 2);
+        switch (verb)
+        {
+            case "click":
+                var target = GUI.drawn.LastOrDefault(c => c.kind == "Button" && c.text == rest) ?? GUI.drawn.LastOrDefault(c => c.kind == "Button" && c.style == rest);
+                if (target == null) { Console.WriteLine("no button \"" + rest + "\" on the screen"); return false; }
+                GUI.ClickControl(target);
+                Input.mousePosition = new Vector3(target.rect.center.x, Screen.height - target.rect.center.y, 0);
+                Frames(1);
+                return true;
+            case "type": GUI.TypeText(rest); Frames(1); return true;
+            case "key": Input.PressKey(Key(rest)); Frames(1); return true;
+            case "hold": Input.HoldKey(Key(rest), true); Frames(1); return true;
+            case "release": Input.HoldKey(Key(rest), false); Frames(1); return true;
+            case "axis":
+                var parts = rest.Split(' ');
+                Input.SetAxis(parts[0], float.Parse(parts[1], CultureInfo.InvariantCulture));
+                Frames(1);
+                return true;
+            case "mouse": Input.Click(); Frames(1); return true;
+            case "wait": Frames((int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Engine.FrameTime)); return true;
+            case "show": return true;
+            case "prefs":
+                foreach (var kv in PlayerPrefs.All.OrderBy(k => k.Key, StringComparer.Ordinal)) Console.WriteLine("  " + kv.Key + " = " + Convert.ToString(kv.Value, CultureInfo.InvariantCulture));
+                return false;
+            default: Console.WriteLine("unknown command: " + verb); return false;
+        }
+    }
+
+    static KeyCode Key(string name)
+    {
+        if (name.Length == 1 && char.IsLetter(name[0])) name = name.ToUpperInvariant();
+        return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+    }
+
+    public static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Step(); }
+}
