@@ -3,19 +3,20 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static partial class Scenes
 {
-    static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>
-    {
-        { "Menu", Menu },
-    };
-
+    /// <summary>
+    /// Builds scene `name`: the method of that name, then every method named `name_Part` (parts of a
+    /// scene kept beside the jobs they serve). A scene with none is an empty scene of that name.
+    /// </summary>
     public static void Build(string name)
     {
-        Action build;
-        if (builders.TryGetValue(name, out build)) build();
+        var methods = typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+            .Where(m => m.GetParameters().Length == 0 && (m.Name == name || m.Name.StartsWith(name + "_"))).OrderBy(m => m.Name == name ? 0 : 1).ThenBy(m => m.Name, StringComparer.Ordinal);
+        foreach (var m in methods) m.Invoke(null, null);
         KeepFromTitle();
     }
 
