@@ -104,7 +104,7 @@ public class Scores : MonoBehaviour {
         WWW www = new WWW(PostUrl, form);
         yield return www;
 		
-		if(www.text=="done") {staticV.scoreSubmitted=staticV.dna; justSubmitted=true; StartCoroutine(GetScore());}
+		if(www.text=="done") {staticV.scoreSubmitted=staticV.dna; PlayerPrefs.SetInt("SCORESUBMITTED", staticV.scoreSubmitted); justSubmitted=true; StartCoroutine(GetScore());}
 		else Score="Error getting Packs, try again later.";
 		
     }
@@ -183,7 +183,6 @@ public class Scores : MonoBehaviour {
                     {
                         staticV.hasSubmitted = true;
                         PlayerPrefs.SetString("RaptorsName", staticV.name);
-                        PlayerPrefs.SetInt("SCORESUBMITTED", staticV.scoreSubmitted);
                         StartCoroutine(PostScore());
                         
                         if(staticV.gameProgress>=16 && staticV.eggProgress>0 && staticV.holdingEgg==1) {staticV.eggProgress+=5; if(staticV.eggProgress>staticV.eggProgressMax) staticV.eggProgress=staticV.eggProgressMax;}

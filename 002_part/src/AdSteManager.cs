@@ -138,12 +138,14 @@ public class AdSteManager : MonoBehaviour
         var rect6 = objects[3].guiTexture.pixelInset;
         rect6.x = x2;
         objects[3].guiTexture.pixelInset = rect6;
+        StartCoroutine_Auto(getAdAmount());
     }
 
     public virtual void OnLevelWasLoaded()
     {
         if (AdAmount > 0)
         {
+            StartCoroutine_Auto(getData());
         }
     }
 
@@ -348,6 +350,7 @@ public class AdSteManager : MonoBehaviour
                 {
                     showingAdSte = true;
                     showAd = true;
+                    StartCoroutine_Auto(postClicks());
                     // Slides up in steps of 0.04 every 0.04 s. Going from 0 to 0.35 takes about
                     // nine steps, roughly 0.36 s.
                     objects[3].SetActive(false);
@@ -419,6 +422,7 @@ public class AdSteManager : MonoBehaviour
                     else
                     {
                         Application.OpenURL(Url);
+                        StartCoroutine_Auto(postAfterClicks());
                     }
                 }
             }

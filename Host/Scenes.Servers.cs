@@ -1,0 +1,29 @@
+// The Host's scene parts for the jobs that talk to the servers: the score board (J12) and the
+// lobby's news image (J26).
+using UnityEngine;
+
+public static partial class Scenes
+{
+    /// <summary>
+    /// The score board in the Hub, which its "hub" button reloads: a Scores trigger at x = -12. A bare
+    /// "Player" stands in it when the level has no raptor, so the board can be tried on its own.
+    /// </summary>
+    static void Hub_ScoreBoard()
+    {
+        var board = Obj("ScoreBoard", null, new Vector3(-12, 1, 0));
+        var box = Add<BoxCollider>(board);
+        box.isTrigger = true;
+        box.size = new Vector3(4, 2, 4);
+        var scores = Add<Scores>(board);
+        scores.customSkin = Skin();
+        scores.portalSound = Sound("portalSound", board.transform);
+        if (!GameObject.Find("Player")) Add<CharacterController>(Obj("Player", null, board.transform.position));
+    }
+
+    /// <summary>
+    /// The news image beside the lobby (Hub, Hub2): NewsurlRender loads it into its GUITexture's
+    /// texture, which the lobby's "news" box shows; the GUITexture itself is not drawn.
+    /// </summary>
+    static void Hub_News() { Add<NewsurlRender>(Picture("News", null, false).gameObject); }
+    static void Hub2_News() { Hub_News(); }
+}
