@@ -12,6 +12,9 @@ public sealed class HostSession : IDisposable
 {
     public readonly string prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
     public string screen = "";
+    // The runtime runs a type initializer once only (invoking it again does nothing), so the
+    // initial values are kept before the first run.
+    static readonly Dictionary<System.Reflection.FieldInfo, object> initial = typeof(staticV).GetFields().Where(f => f.IsStatic).ToDictionary(f => f, f => f.GetValue(null));
 
     /// <summary>Starts the title scene with the given saved prefs (ints, floats or strings).</summary>
     public HostSession(Dictionary<string, object> prefs = null, bool kids = false)
@@ -19,7 +22,7 @@ public sealed class HostSession : IDisposable
         PlayerPrefs.path = prefsFile;
         Engine.Reset();
         // staticV holds the game's state in statics: a new run starts from their initial values.
-        typeof(staticV).TypeInitializer.Invoke(null, null);
+        foreach (var kv in initial) kv.Key.SetValue(null, kv.Value);
         foreach (var kv in prefs ?? new Dictionary<string, object>())
         {
             if (kv.Value is int i) PlayerPrefs.SetInt(kv.Key, i);

@@ -572,7 +572,7 @@ namespace UnityEngine
             objects.Clear(); coroutines.Clear(); invokes.Clear(); pendingStart.Clear(); started.Clear(); timers.Clear(); log.Clear();
             pendingLevel = null; frameCount = 0; fixedAccumulator = 0;
             Time.time = 0; Time.timeScale = 1; Time.realtimeSinceStartup = 0;
-            Input.Reset(); GUI.Reset(); Network.Reset(); PlayerPrefs.Reload();
+            Input.Reset(); GUI.Reset(); Network.Reset(); Physics.Reset(); PlayerPrefs.Reload();
             Application.loadedLevelName = ""; Application.loadedLevel = -1;
         }
     }
