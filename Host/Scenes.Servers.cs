@@ -13,7 +13,7 @@ public static partial class Scenes
         var board = Obj("ScoreBoard", null, new Vector3(-12, 1, 0));
         var box = Add<BoxCollider>(board);
         box.isTrigger = true;
-        box.size = new Vector3(4, 2, 4);
+        box.size = new Vector3(4, 4, 4);
         var scores = Add<Scores>(board);
         scores.customSkin = Skin();
         scores.portalSound = Sound("portalSound", board.transform);

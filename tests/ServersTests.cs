@@ -62,7 +62,8 @@ public class ServersTests
     static string EnterBoard(HostSession host)
     {
         if (Application.loadedLevelName != "Hub") host.Do("wait 6.5", "mouse", "wait 3");
-        GameObject.Find("Player").transform.position = new Vector3(-12, 0, 0);
+        var raptor = GameObject.Find("Player").transform;
+        raptor.position = new Vector3(-12, raptor.position.y, raptor.position.z);
         return host.Do("wait 0.5");
     }
 
