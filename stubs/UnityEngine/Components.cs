@@ -121,8 +121,19 @@ namespace UnityEngine
         public Material material { get { return sharedMaterials.Length > 0 ? sharedMaterials[0] : null; } set { if (sharedMaterials.Length == 0) sharedMaterials = new Material[1]; sharedMaterials[0] = value; } }
         public Material sharedMaterial { get { return material; } set { material = value; } }
         public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
-        /// <summary>The Host marks what a camera sees; scripts read it.</summary>
-        public bool isVisible = true;
+        /// <summary>Whether an enabled camera had it in view last frame; a change sends OnBecameVisible or OnBecameInvisible.</summary>
+        public bool isVisible;
+        internal static void See()
+        {
+            var cams = Engine.All.Where(g => g.activeInHierarchy).Select(g => g.camera).Where(c => c && c.enabled).ToList();
+            foreach (var r in Engine.All.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Renderer>()).ToList())
+            {
+                bool seen = r.enabled && cams.Any(c => { var v = c.WorldToViewportPoint(r.transform.position); return v.z >= c.nearClipPlane && v.z <= c.farClipPlane && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1; });
+                if (seen == r.isVisible) continue;
+                r.isVisible = seen;
+                Engine.Send(r.gameObject, seen ? "OnBecameVisible" : "OnBecameInvisible", null, false);
+            }
+        }
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
     }
     public class MeshRenderer : Renderer { }

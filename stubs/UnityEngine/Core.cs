@@ -527,6 +527,7 @@ namespace UnityEngine
             foreach (var tm in timers.Where(x => Time.time >= x.at).ToList()) { timers.Remove(tm); tm.act(); }
             Broadcast("LateUpdate");
             Animation.Tick();
+            Renderer.See();
             GUI.BeginFrame();
             Broadcast("OnGUI");
             GUI.EndFrame();

@@ -262,11 +262,18 @@ namespace UnityEngine
                 if (trigger) { Notify(a, b, "OnTrigger" + phase, b); Notify(b, a, "OnTrigger" + phase, a); }
                 else if (a.attachedRigidbody && !a.attachedRigidbody.isKinematic || b.attachedRigidbody && !b.attachedRigidbody.isKinematic)
                 {
-                    Notify(a, b, "OnCollision" + phase, new Collision { collider = b, relativeVelocity = Vel(a) - Vel(b) });
-                    Notify(b, a, "OnCollision" + phase, new Collision { collider = a, relativeVelocity = Vel(b) - Vel(a) });
+                    Notify(a, b, "OnCollision" + phase, new Collision { collider = b, relativeVelocity = Vel(a) - Vel(b), contacts = Contact(a, b) });
+                    Notify(b, a, "OnCollision" + phase, new Collision { collider = a, relativeVelocity = Vel(b) - Vel(a), contacts = Contact(b, a) });
                 }
             }
             touching = now;
+        }
+        /// <summary>One contact: the point of other's box nearest self's centre, the normal pointing back at self.</summary>
+        static ContactPoint[] Contact(Collider self, Collider other)
+        {
+            Bounds o = other.bounds; Vector3 c = self.bounds.center;
+            var p = new Vector3(Mathf.Clamp(c.x, o.min.x, o.max.x), Mathf.Clamp(c.y, o.min.y, o.max.y), Mathf.Clamp(c.z, o.min.z, o.max.z));
+            return new[] { new ContactPoint { point = p, normal = (c - p).sqrMagnitude > 0 ? (c - p).normalized : Vector3.up, thisCollider = self, otherCollider = other } };
         }
         static Vector3 Vel(Collider c) { var r = c.attachedRigidbody; return r ? r.velocity : Vector3.zero; }
         static void Notify(Collider self, Collider other, string message, object arg)

@@ -1,0 +1,155 @@
+// The effects and small behaviours (J24, J25, J26): each small component placed once where its code
+// implies it belongs. Single-player effects stay at z <= -30. Objects marked Shown print their
+// changing values on the screen.
+using System.Linq;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    /// <summary>An inactive holder: objects under it are templates that Instantiate copies active, as prefabs.</summary>
+    static Transform EffectPrefabs() { var g = Obj("EffectPrefabs"); g.SetActive(false); return g.transform; }
+    static GameObject Marked(string name, Transform parent, Vector3 position) { var g = Obj(name, parent, position); Add<Shown>(g); return g; }
+    static Material[] Mats(params string[] names) { return names.Select(n => new Material { name = n }).ToArray(); }
+
+    // ---- the Hub: timed removal, mesh crumple, camera screen, random material, GUI scaling, scattered parts, switching on ----
+    static void Hub_Effects()
+    {
+        var prefabs = EffectPrefabs();
+
+        // TimedObjectDestructor: the smoke goes after 3 s, its ember (detached first) stays.
+        var smoke = Marked("Smoke", null, new Vector3(-9, 1, -35));
+        var timed = Add<TimedObjectDestructor>(smoke);
+        timed.timeOut = 3;
+        timed.detachChildren = true;
+        Marked("Ember", smoke.transform, new Vector3(-9, 0.2f, -35));
+
+        // WaitDestroyLoadHideParent: the fuse removes its crate after the default 2 s.
+        var crate = Marked("Crate", null, new Vector3(-6, 0.5f, -35));
+        Add<WaitDestroyLoadHideParent>(Obj("Fuse", crate.transform, new Vector3(-6, 1.2f, -35))).destroyParent = true;
+
+        // CrumpleMesh: a cube's eight corners moved by noise.
+        var jelly = Marked("Jelly", null, new Vector3(-3, 1, -35));
+        Add<MeshFilter>(jelly).mesh.vertices = Enumerable.Range(0, 8).Select(i => new Vector3((i & 1) - 0.5f, ((i >> 1) & 1) - 0.5f, ((i >> 2) & 1) - 0.5f)).ToArray();
+        Add<MeshRenderer>(jelly);
+        Add<CrumpleMesh>(jelly);
+
+        // cctv: the monitor's second material is its screen.
+        var monitor = Marked("Monitor", null, new Vector3(3, 2, -35));
+        Add<MeshRenderer>(monitor).sharedMaterials = Mats("monitorFrame", "feed0");
+        Add<cctv>(monitor).materials = Mats("feed0", "feed1", "feed2", "feed3", "static0", "static1", "static2", "static3");
+
+        // randomMaterial
+        var boulder = Marked("Boulder", null, new Vector3(6, 1, -35));
+        Add<MeshRenderer>(boulder);
+        Add<randomMaterial>(boulder).materials = Mats("sandstone", "granite", "basalt");
+
+        // Other: the lamp is off until the switch's Start turns it on.
+        var lamp = Marked("Lamp", null, new Vector3(9, 3, -35));
+        lamp.SetActive(false);
+        Add<Other>(Obj("LampSwitch", null, new Vector3(9, 0, -35))).gameObjects = new[] { lamp };
+
+        // guiTextureFontFix: one element for each mode, laid out for 480x320; mode 2 is a GUIText.
+        for (int mode = 0; mode < 8; mode++)
+        {
+            GameObject gui;
+            if (mode == 2) { gui = Marked("GuiFix2", null, new Vector3(0.5f, 0.5f, 0)); var text = Add<GUIText>(gui); text.text = "Hub"; text.fontSize = 16; }
+            else { gui = Picture("GuiFix" + mode).gameObject; Add<Shown>(gui); gui.guiTexture.pixelInset = new Rect(8, 16, 32, 24); }
+            Add<guiTextureFontFix>(gui).justHeight = mode;
+        }
+
+        // SpawnMapParts: reeds scattered on the pond wherever a ray from above finds "Water".
+        var pond = Obj("Water", null, new Vector3(0, -0.4f, -60));
+        var surface = Add<BoxCollider>(pond);
+        surface.size = new Vector3(20, 1, 20);
+        surface.isTrigger = true;
+        var spawn = Add<SpawnMapParts>(Obj("PondPlants", null, new Vector3(0, 0, -60)));
+        spawn.partsToUse = new[] { Marked("Reed", prefabs, Vector3.zero), Marked("LilyPad", prefabs, Vector3.zero) };
+        spawn.numToSpawn = 4;
+        spawn.areaHeight = 0.5f;
+        spawn.spawnWater = true;
+    }
+
+    // ---- the Moon: the turret's bullet ----
+    static void Moon_Effects()
+    {
+        var bullet = Marked("bullet", EffectPrefabs(), Vector3.zero);
+        bullet.transform.localScale = Vector3.one * 0.2f;
+        Add<Rigidbody>(bullet).useGravity = false;
+        Add<BoxCollider>(bullet).isTrigger = true;
+        Add<BulletProjectile>(bullet);
+        // Fired once into a wall, as TurretEnemy fires it from its cannon.
+        Add<BoxCollider>(Obj("Wall", null, new Vector3(10, 1, -40))).size = new Vector3(1, 4, 4);
+        Object.Instantiate(bullet, new Vector3(-10, 1, -40), Quaternion.LookRotation(Vector3.right));
+    }
+
+    // ---- the multiplayer world: meteor, camera rig, liquid, FPS counter, facing, idle when seen, sound trigger ----
+    static void Multiplayer_Effects()
+    {
+        var prefabs = EffectPrefabs();
+
+        // Stand-in for the raptor NetworkSpawnPlayer spawns for this program, walking ahead.
+        var mine = Obj("Player(Clone)Mine", null, new Vector3(0, 1, -120));
+        mine.tag = "Player";
+        Add<BoxCollider>(mine);
+        var walk = Add<Rigidbody>(mine);
+        walk.useGravity = false;
+        walk.velocity = new Vector3(0, 0, 5);
+
+        // FollowTransformSte: the camera rig (OptionsNetwork.fts) with the far camera (MapController.cameraObj).
+        var rig = Marked("CameraRig", null, Vector3.zero);
+        Add<FollowTransformSte>(rig);
+        var cam = Obj("Main Camera", rig.transform, new Vector3(0, 4.3f, -9.2f));
+        cam.tag = "MainCamera";
+        Add<Camera>(cam).farClipPlane = 80;
+
+        // FacePlayersCamera
+        var sign = Marked("Signpost", null, new Vector3(-3, 2, -60));
+        Add<FacePlayersCamera>(sign);
+
+        // RendererVisable: the model idles once the camera comes within sight of it.
+        var model = Marked("RaptorStatue", null, new Vector3(3, 0, -40));
+        Add<MeshRenderer>(model);
+        Add<Animation>(model);
+        Add<RendererVisable>(model).animationObj = model;
+
+        // Triggers: a roar when the raptor walks in.
+        var zone = Obj("RoarZone", null, new Vector3(0, 1, -105));
+        var area = Add<BoxCollider>(zone);
+        area.size = new Vector3(6, 4, 2);
+        area.isTrigger = true;
+        Add<Triggers>(zone).obj = Sound("roar", zone.transform);
+
+        // animateMyLiquid (MapController.aml)
+        var lake = Marked("Lake", null, new Vector3(-20, 0, -80));
+        var water = Mats("waterTop", "waterDeep", "waterfallA", "waterfallB");
+        Add<MeshRenderer>(lake).sharedMaterials = water;
+        var liquid = Add<animateMyLiquid>(lake);
+        liquid.mat = water[0]; liquid.mat2 = water[1]; liquid.mat3 = water[2]; liquid.mat4 = water[3];
+
+        // FPS: the counter that chat's /fps switches.
+        var counter = Obj("FPS", null, new Vector3(0.05f, 0.95f, 0));
+        Add<GUIText>(counter);
+        Add<FPS>(counter);
+
+        // Collisions: the meteor (OptionsNetwork.gameObjects[0]) and the flip-book explosion it leaves.
+        var explosion = Marked("Explosion", prefabs, Vector3.zero);
+        var sheet = Mats("explosionSheet")[0];
+        Add<MeshRenderer>(explosion).sharedMaterials = new[] { sheet };
+        var flip = Add<Collisions>(explosion);
+        flip.@event = 2;
+        flip.mat = sheet;
+        var meteor = Marked("Meteor", prefabs, Vector3.zero);
+        var body = Add<Rigidbody>(meteor);
+        body.useGravity = false;
+        body.mass = 20;
+        var rock = Add<SphereCollider>(meteor);
+        rock.enabled = false;
+        var hit = Add<Collisions>(meteor);
+        hit.collider1 = rock;
+        hit.explosionPrefab = explosion.transform;
+        // Thrown once at a rock from above, as the meteor event's launcher throws it.
+        Add<BoxCollider>(Obj("Rock", null, new Vector3(10, 0, -60))).size = new Vector3(6, 1, 6);
+        Vector3 from = new Vector3(30, 15.5f, -40);
+        Object.Instantiate(meteor, from, Quaternion.LookRotation(new Vector3(10, 0.5f, -60) - from));
+    }
+}
