@@ -8,8 +8,8 @@ public static partial class Scenes
 {
     /// <summary>An inactive holder: objects under it are templates that Instantiate copies active, as prefabs.</summary>
     static Transform EffectPrefabs() { var g = Obj("EffectPrefabs"); g.SetActive(false); return g.transform; }
-    static GameObject Marked(string name, Transform parent, Vector3 position) { var g = Obj(name, parent, position); Add<Shown>(g); return g; }
-    static Material[] Mats(params string[] names) { return names.Select(n => new Material { name = n }).ToArray(); }
+    static GameObject MarkedObj(string name, Transform parent, Vector3 position) { var g = Obj(name, parent, position); Add<Shown>(g); return g; }
+    static Material[] EffectMats(params string[] names) { return names.Select(n => new Material { name = n }).ToArray(); }
 
     // ---- the Hub: timed removal, mesh crumple, camera screen, random material, GUI scaling, scattered parts, switching on ----
     static void Hub_Effects()
@@ -17,34 +17,34 @@ public static partial class Scenes
         var prefabs = EffectPrefabs();
 
         // TimedObjectDestructor: the smoke goes after 3 s, its ember (detached first) stays.
-        var smoke = Marked("Smoke", null, new Vector3(-9, 1, -35));
+        var smoke = MarkedObj("Smoke", null, new Vector3(-9, 1, -35));
         var timed = Add<TimedObjectDestructor>(smoke);
         timed.timeOut = 3;
         timed.detachChildren = true;
-        Marked("Ember", smoke.transform, new Vector3(-9, 0.2f, -35));
+        MarkedObj("Ember", smoke.transform, new Vector3(-9, 0.2f, -35));
 
         // WaitDestroyLoadHideParent: the fuse removes its crate after the default 2 s.
-        var crate = Marked("Crate", null, new Vector3(-6, 0.5f, -35));
+        var crate = MarkedObj("Crate", null, new Vector3(-6, 0.5f, -35));
         Add<WaitDestroyLoadHideParent>(Obj("Fuse", crate.transform, new Vector3(-6, 1.2f, -35))).destroyParent = true;
 
         // CrumpleMesh: a cube's eight corners moved by noise.
-        var jelly = Marked("Jelly", null, new Vector3(-3, 1, -35));
+        var jelly = MarkedObj("Jelly", null, new Vector3(-3, 1, -35));
         Add<MeshFilter>(jelly).mesh.vertices = Enumerable.Range(0, 8).Select(i => new Vector3((i & 1) - 0.5f, ((i >> 1) & 1) - 0.5f, ((i >> 2) & 1) - 0.5f)).ToArray();
         Add<MeshRenderer>(jelly);
         Add<CrumpleMesh>(jelly);
 
         // cctv: the monitor's second material is its screen.
-        var monitor = Marked("Monitor", null, new Vector3(3, 2, -35));
-        Add<MeshRenderer>(monitor).sharedMaterials = Mats("monitorFrame", "feed0");
-        Add<cctv>(monitor).materials = Mats("feed0", "feed1", "feed2", "feed3", "static0", "static1", "static2", "static3");
+        var monitor = MarkedObj("Monitor", null, new Vector3(3, 2, -35));
+        Add<MeshRenderer>(monitor).sharedMaterials = EffectMats("monitorFrame", "blank");
+        Add<cctv>(monitor).materials = EffectMats("feed0", "feed1", "feed2", "feed3", "static0", "static1", "static2", "static3");
 
         // randomMaterial
-        var boulder = Marked("Boulder", null, new Vector3(6, 1, -35));
+        var boulder = MarkedObj("Boulder", null, new Vector3(6, 1, -35));
         Add<MeshRenderer>(boulder);
-        Add<randomMaterial>(boulder).materials = Mats("sandstone", "granite", "basalt");
+        Add<randomMaterial>(boulder).materials = EffectMats("sandstone", "granite", "basalt");
 
         // Other: the lamp is off until the switch's Start turns it on.
-        var lamp = Marked("Lamp", null, new Vector3(9, 3, -35));
+        var lamp = MarkedObj("Lamp", null, new Vector3(9, 3, -35));
         lamp.SetActive(false);
         Add<Other>(Obj("LampSwitch", null, new Vector3(9, 0, -35))).gameObjects = new[] { lamp };
 
@@ -52,7 +52,7 @@ public static partial class Scenes
         for (int mode = 0; mode < 8; mode++)
         {
             GameObject gui;
-            if (mode == 2) { gui = Marked("GuiFix2", null, new Vector3(0.5f, 0.5f, 0)); var text = Add<GUIText>(gui); text.text = "Hub"; text.fontSize = 16; }
+            if (mode == 2) { gui = MarkedObj("GuiFix2", null, new Vector3(0.5f, 0.5f, 0)); var text = Add<GUIText>(gui); text.text = "Hub"; text.fontSize = 16; }
             else { gui = Picture("GuiFix" + mode).gameObject; Add<Shown>(gui); gui.guiTexture.pixelInset = new Rect(8, 16, 32, 24); }
             Add<guiTextureFontFix>(gui).justHeight = mode;
         }
@@ -63,7 +63,7 @@ public static partial class Scenes
         surface.size = new Vector3(20, 1, 20);
         surface.isTrigger = true;
         var spawn = Add<SpawnMapParts>(Obj("PondPlants", null, new Vector3(0, 0, -60)));
-        spawn.partsToUse = new[] { Marked("Reed", prefabs, Vector3.zero), Marked("LilyPad", prefabs, Vector3.zero) };
+        spawn.partsToUse = new[] { MarkedObj("Reed", prefabs, Vector3.zero), MarkedObj("LilyPad", prefabs, Vector3.zero) };
         spawn.numToSpawn = 4;
         spawn.areaHeight = 0.5f;
         spawn.spawnWater = true;
@@ -72,7 +72,7 @@ public static partial class Scenes
     // ---- the Moon: the turret's bullet ----
     static void Moon_Effects()
     {
-        var bullet = Marked("bullet", EffectPrefabs(), Vector3.zero);
+        var bullet = MarkedObj("bullet", EffectPrefabs(), Vector3.zero);
         bullet.transform.localScale = Vector3.one * 0.2f;
         Add<Rigidbody>(bullet).useGravity = false;
         Add<BoxCollider>(bullet).isTrigger = true;
@@ -96,18 +96,18 @@ public static partial class Scenes
         walk.velocity = new Vector3(0, 0, 5);
 
         // FollowTransformSte: the camera rig (OptionsNetwork.fts) with the far camera (MapController.cameraObj).
-        var rig = Marked("CameraRig", null, Vector3.zero);
+        var rig = MarkedObj("CameraRig", null, Vector3.zero);
         Add<FollowTransformSte>(rig);
         var cam = Obj("Main Camera", rig.transform, new Vector3(0, 4.3f, -9.2f));
         cam.tag = "MainCamera";
         Add<Camera>(cam).farClipPlane = 80;
 
         // FacePlayersCamera
-        var sign = Marked("Signpost", null, new Vector3(-3, 2, -60));
+        var sign = MarkedObj("Signpost", null, new Vector3(-3, 2, -60));
         Add<FacePlayersCamera>(sign);
 
         // RendererVisable: the model idles once the camera comes within sight of it.
-        var model = Marked("RaptorStatue", null, new Vector3(3, 0, -40));
+        var model = MarkedObj("RaptorStatue", null, new Vector3(3, 0, -40));
         Add<MeshRenderer>(model);
         Add<Animation>(model);
         Add<RendererVisable>(model).animationObj = model;
@@ -120,8 +120,8 @@ public static partial class Scenes
         Add<Triggers>(zone).obj = Sound("roar", zone.transform);
 
         // animateMyLiquid (MapController.aml)
-        var lake = Marked("Lake", null, new Vector3(-20, 0, -80));
-        var water = Mats("waterTop", "waterDeep", "waterfallA", "waterfallB");
+        var lake = MarkedObj("Lake", null, new Vector3(-20, 0, -80));
+        var water = EffectMats("waterTop", "waterDeep", "waterfallA", "waterfallB");
         Add<MeshRenderer>(lake).sharedMaterials = water;
         var liquid = Add<animateMyLiquid>(lake);
         liquid.mat = water[0]; liquid.mat2 = water[1]; liquid.mat3 = water[2]; liquid.mat4 = water[3];
@@ -132,13 +132,13 @@ public static partial class Scenes
         Add<FPS>(counter);
 
         // Collisions: the meteor (OptionsNetwork.gameObjects[0]) and the flip-book explosion it leaves.
-        var explosion = Marked("Explosion", prefabs, Vector3.zero);
-        var sheet = Mats("explosionSheet")[0];
+        var explosion = MarkedObj("Explosion", prefabs, Vector3.zero);
+        var sheet = EffectMats("explosionSheet")[0];
         Add<MeshRenderer>(explosion).sharedMaterials = new[] { sheet };
         var flip = Add<Collisions>(explosion);
         flip.@event = 2;
         flip.mat = sheet;
-        var meteor = Marked("Meteor", prefabs, Vector3.zero);
+        var meteor = MarkedObj("Meteor", prefabs, Vector3.zero);
         var body = Add<Rigidbody>(meteor);
         body.useGravity = false;
         body.mass = 20;

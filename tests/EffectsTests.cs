@@ -50,7 +50,7 @@ public class EffectsTests
         using (var host = new HostSession())
         {
             string first = Open(host, "Hub");
-            Assert.Contains("Monitor at (3.0, 2.0, -35.0) materials monitorFrame feed0", first);
+            Assert.Contains("Monitor at (3.0, 2.0, -35.0) materials monitorFrame blank", first);
             string jelly = Line(host.Do("wait 0.5"), "Object Jelly");
             Assert.NotEqual(jelly, Line(host.Do("wait 0.5"), "Object Jelly"));
             Assert.Matches("Boulder .* materials (sandstone|granite|basalt)\\r?\\n", host.screen);
