@@ -92,4 +92,28 @@ public class EffectsTests
             Assert.Contains("Signpost at (-3.0, 2.0, -60.0) facing (0.1, 0.1, -1.0)", screen);
         }
     }
+
+    [Fact]
+    public void SoundTriggerRestsThirtySeconds_MeteorOnTheRaptorVanishesAfterOnePass()
+    {
+        using (var host = new HostSession())
+        {
+            Open(host, "Multiplayer");
+            Assert.Contains("Sound: roar", host.Do("wait 3.2"));
+            var mine = GameObject.Find("Player(Clone)Mine");
+            mine.transform.position = new Vector3(0, 1, -110);
+            Assert.DoesNotContain("Sound: roar", host.Do("wait 2"));
+            host.Do("wait 27.5");
+            mine.transform.position = new Vector3(0, 1, -110);
+            Assert.Contains("Sound: roar", host.Do("wait 2"));
+
+            mine.rigidbody.velocity = Vector3.zero;
+            var meteor = Engine.All.First(g => g.name == "Meteor");
+            Object.Instantiate(meteor, mine.transform.position + Vector3.up * 20, Quaternion.LookRotation(Vector3.down));
+            var run = new StringBuilder();
+            for (int i = 0; i < 200; i++) run.Append(host.Do("wait 0.02"));
+            Assert.Matches("Meteor\\(Clone\\) at .* scale \\(-0.6, -0.6, -0.6\\)", run.ToString());
+            Assert.DoesNotMatch("scale \\((0.8|0.6|0.4)", run.ToString());
+        }
+    }
 }
