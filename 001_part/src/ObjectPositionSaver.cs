@@ -264,7 +264,8 @@ public class ObjectPositionSaver : MonoBehaviour
             }
             // Runs after the save above, so the fallen position is already stored in staticV and
             // PlayerPrefs before the reset. The reset spot is saved at the next check, because
-            // tempPosition is set to it below.
+            // tempPosition keeps the spot the item fell to.
+            tempPosition = transform.position;
             if (!(transform.position.y >= -20))
             {
                 // Written as !(y >= -20) rather than y < -20, so a NaN height also counts as
@@ -272,9 +273,6 @@ public class ObjectPositionSaver : MonoBehaviour
                 transform.position = origionalTransform;
                 setRotationY(origionalRotation);
             }
-            // Stores the reset spot when a reset happened, so the next check sees it as a move and
-            // saves it.
-            tempPosition = transform.position;
         }
     }
     
