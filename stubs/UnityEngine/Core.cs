@@ -555,7 +555,7 @@ namespace UnityEngine
         /// <summary>Ends the current scene (keeping DontDestroyOnLoad objects) and has the Host build the next.</summary>
         public static void LoadScene(string level)
         {
-            foreach (var g in objects.ToList()) if (!g.kept && g.transform.parent == null) Destroy(g);
+            foreach (var g in objects.ToList()) if (!g.destroyed && !g.kept && g.transform.parent == null) Destroy(g);
             timers.Clear();
             Application.loadedLevelName = level;
             Application.loadedLevel++;
