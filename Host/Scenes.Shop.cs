@@ -69,7 +69,7 @@ public static partial class Scenes
         var furniture = GameObject.Find("Furniture").transform.Cast<Transform>().Select(t => t.gameObject);
         Add<DNAShopManager>(Obj("DNAShopManager")).itemObjects = new GameObject[] { null }.Concat(furniture).ToArray();
         var player = GameObject.Find("Player");
-        if (player) Dress(player);   // the Hub's raptor comes with the levels (issue 4)
+        if (player && player.GetComponent(typeof(OnScreenNotify))) Dress(player);
     }
 
     /// <summary>
