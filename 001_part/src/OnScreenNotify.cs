@@ -41,7 +41,7 @@ public class OnScreenNotify : global::UnityEngine.MonoBehaviour
     /// every frame.
     /// </summary>
     private int randNo;
-    private global::AdvertManager advertManager;
+    public global::AdvertManager advertManager;
     public bool cancelEmpty;
     public bool showHelp;
     /// <summary>
@@ -78,6 +78,7 @@ public class OnScreenNotify : global::UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
+        this.parentalLockSte = (global::ParentalLockSte)global::UnityEngine.Object.FindObjectOfType(typeof(global::ParentalLockSte));
         ((global::UnityEngine.GUIStyle)this.customSkin.customStyles[0]).fontSize = (int)(15 * this.heightScale);
         ((global::UnityEngine.GUIStyle)this.customSkin.customStyles[20]).fontSize = (int)(18 * this.heightScale);
         ((global::UnityEngine.GUIStyle)this.customSkin.customStyles[21]).fontSize = (int)(30 * this.heightScale);

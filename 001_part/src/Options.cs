@@ -29,6 +29,7 @@ public class Options : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator Start()
 	{
+		this.parentalLockSte = (ParentalLockSte)UnityEngine.Object.FindObjectOfType(typeof(ParentalLockSte));
 		// Font size follows screen height: 22 at 320 pixels high, 44 at 640.
 		this.customSkin.customStyles[14].fontSize = (int)(22f * this.heightScale);
 		// Priority 1 means the overlay is closed. OnGUI draws only while priority is 2 or less,

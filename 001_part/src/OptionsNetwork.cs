@@ -62,6 +62,8 @@ public class OptionsNetwork : MonoBehaviour {
 
 	public virtual void Start(){
 
+		parentalLockSte = (ParentalLockSte)FindObjectOfType(typeof(ParentalLockSte));
+
 		// Skin styles are addressed by index, so reordering styles in the GUISkin asset changes
 		// which text these sizes apply to. Sizes scale with height: 22 at 320 px becomes 44 at 640
 		// px.

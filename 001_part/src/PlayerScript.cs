@@ -954,7 +954,7 @@ public class PlayerScript : MonoBehaviour
 			// This keeps blending the rotation during the get-up sequence in enableRagdoll.
 			if (rotating)
 			{
-				base.transform.rotation = Quaternion.Lerp(base.transform.rotation, Quaternion.Euler(0, base.transform.position.y, 0f), Time.deltaTime * 15f);
+				base.transform.rotation = Quaternion.Lerp(base.transform.rotation, Quaternion.Euler(0f, base.transform.eulerAngles.y, 0f), Time.deltaTime * 15f);
 			}
 			// Gamepad look is scaled per second, 40 degrees vertically and 105 horizontally at
 			// full deflection, applied to the camera pivot.

@@ -94,6 +94,7 @@ public class Startup : MonoBehaviour {
         staticV.holdingEgg = PlayerPrefs.GetInt("HOLDINGEGG");
         staticV.eggProgress = PlayerPrefs.GetInt("EGGPROGRESS");
         staticV.feathers = PlayerPrefs.GetInt("FEATHERS");
+        staticV.ragdoll = PlayerPrefs.GetInt("RAGDOLL");
         staticV.fullMute = PlayerPrefs.GetInt("FULLMUTE");
         staticV.fullBan = PlayerPrefs.GetInt("FULLBAN");
         staticV.item1A = PlayerPrefs.GetInt("1A");

@@ -85,7 +85,7 @@ public class AdSteManager : MonoBehaviour
     public Texture2D[] ArrayT2D;
 
     /// <summary>
-    /// Only used when non-null. If it stays unassigned, kids builds open the URL directly.
+    /// Only used when non-null. Found at Start: ParentalLockSte is kept across scenes.
     /// </summary>
     private ParentalLockSte parentalLockSte;
     public AdSteManager()
@@ -108,6 +108,7 @@ public class AdSteManager : MonoBehaviour
     {
         // Kept across scenes so the fetched ad caches survive level loads.
         UnityEngine.Object.DontDestroyOnLoad(gameObject);
+        parentalLockSte = (ParentalLockSte)UnityEngine.Object.FindObjectOfType(typeof(ParentalLockSte));
         customSkin.label.fontSize = (int)(21f * heightScale);
         customSkin.button.fontSize = (int)(25f * heightScale);
         customSkin.box.fontSize = (int)(13f * heightScale);
