@@ -120,8 +120,8 @@ public static partial class Scenes
         Add<AudioListener>(cam);
 
         var hud = Obj("HUD");
-        raptor.guiTextures = new[] { "HudBack", "Hunger1", "Hunger2", "Hunger3", "ActionButton", "AttackButton", "HealthBar", "HealthBack" }
-            .Select(n => Picture(n, hud.transform)).ToArray();
+        raptor.guiTextures = new[] { null, "Hunger1", "Hunger2", "Hunger3", "ActionButton", "AttackButton", "HealthBar", "HealthBack" }
+            .Select(n => n == null ? null : Picture(n, hud.transform)).ToArray();
         Joystick Pad(string n) { return Add<Joystick>(Obj(n, hud.transform)); }
         raptor.moveJoystick = Pad("MoveJoystick");
         raptor.cameraJoystick = Pad("CameraJoystick");
