@@ -172,16 +172,9 @@ public static partial class Scenes
 
         notify.customSkin = Skin();
         notify.advertManager = Add<AdvertManager>(Obj("AdvertManager"));
-        var mesh = Obj("RaptorMesh", t);
-        Add<SkinnedMeshRenderer>(mesh);
-        notify.raptorMesh = mesh;
-        var feathers = Obj("Feathers", mesh.transform);
+        Dress(player);
+        var feathers = Obj("Feathers", notify.raptorMesh.transform);
         feathers.tag = "Feathers";
-        // Items 1 to 9 of each kind (0 is none), switched on by the values the DNA shop saves.
-        GameObject Item(string n, Transform parent) { var g = Obj(n, parent); g.SetActive(false); return g; }
-        notify.heads = Enumerable.Range(0, 10).Select(i => i == 0 ? null : Item("Hat" + i, t)).ToArray();
-        notify.skins = Enumerable.Range(0, 10).Select(i => i == 0 ? null : new Material { name = "Skin" + i }).ToArray();
-        notify.pets = Enumerable.Range(0, 10).Select(i => i == 0 ? null : Item("Pet" + i, null)).ToArray();
         return player;
     }
 }

@@ -5,8 +5,7 @@ using UnityEngine;
 public static partial class Scenes
 {
     /// <summary>
-    /// The score board in the Hub, which its "hub" button reloads: a Scores trigger at x = -12. A bare
-    /// "Player" stands in it when the level has no raptor, so the board can be tried on its own.
+    /// The score board in the Hub, which its "hub" button reloads: a Scores trigger at x = -12.
     /// </summary>
     static void Hub_ScoreBoard()
     {
@@ -17,7 +16,6 @@ public static partial class Scenes
         var scores = Add<Scores>(board);
         scores.customSkin = Skin();
         scores.portalSound = Sound("portalSound", board.transform);
-        if (!GameObject.Find("Player")) Add<CharacterController>(Obj("Player", null, board.transform.position));
     }
 
     /// <summary>

@@ -63,13 +63,11 @@ public static partial class Scenes
         }
     }
 
-    /// <summary>DNAShopManager with the furniture (slot 0 is none), and the raptor's hats, skins and pets.</summary>
+    /// <summary>DNAShopManager with the furniture (slot 0 is none).</summary>
     static void Hub_Shop()
     {
         var furniture = GameObject.Find("Furniture").transform.Cast<Transform>().Select(t => t.gameObject);
         Add<DNAShopManager>(Obj("DNAShopManager")).itemObjects = new GameObject[] { null }.Concat(furniture).ToArray();
-        var player = GameObject.Find("Player");
-        if (player && player.GetComponent(typeof(OnScreenNotify))) Dress(player);
     }
 
     /// <summary>

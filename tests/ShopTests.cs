@@ -21,24 +21,12 @@ public class ShopTests
         for (int i = 0; i < times; i++) host.Do("click " + button, "wait 0.12");
     }
 
-    /// <summary>Until the Hub's floor and raptor (issue 4) are merged, bare ones stand in, dressed as Hub_Shop dresses it.</summary>
-    static void HubStandIns()
-    {
-        Assert.Equal("Hub", Application.loadedLevelName);
-        if (!GameObject.Find("Floor")) Scenes.Add<BoxCollider>(Scenes.Obj("Floor", null, new Vector3(0, -5, 0))).size = new Vector3(100, 10, 100);
-        if (GameObject.Find("Player")) return;
-        var raptor = Scenes.Obj("Player");
-        Scenes.Add<OnScreenNotify>(raptor).customSkin = Scenes.Skin();
-        Scenes.Dress(raptor);
-    }
-
     static void Near(Vector3 expected, Vector3 actual) { Assert.True((expected - actual).magnitude < 0.05f, expected + " vs " + actual); }
 
     static void EnterHubFromTitle(HostSession host)
     {
         host.Do("wait 6.5", "mouse");
         while (Application.loadedLevelName != "Hub") Commands.Frames(1);
-        HubStandIns();
         host.Do("wait 0.1");
     }
 
@@ -62,7 +50,6 @@ public class ShopTests
             Assert.Equal(0, staticV.head);
             Click(host, "empty");
             host.Do("click hub");
-            HubStandIns();
             host.Do("wait 1");
             Assert.Equal(new[] { 105, 1, 1 }, new[] { "SCOREDNA", "10", "HEAD" }.Select(k => PlayerPrefs.GetInt(k)));
             Assert.Equal(3f, PlayerPrefs.GetFloat("GAMEPROGRESS"));
@@ -146,7 +133,6 @@ public class ShopTests
             Click(host, "empty");
             Assert.Equal(new[] { 0f, 0f }, new[] { staticV.chairOBJPX, staticV.chairOBJPZ });
             host.Do("click hub");
-            HubStandIns();
             host.Do("wait 0.5");
             Assert.Equal(2f, staticV.gameProgress);
             Assert.Equal(new[] { 0, 0, 50 }, new[] { "1A", "2A", "SCOREDNA" }.Select(k => PlayerPrefs.GetInt(k)));
