@@ -514,6 +514,7 @@ public class OptionsNetwork : MonoBehaviour {
 
 		staticV.priority = 1;
 
+		networkSpawnPlayer.respawnPlayer();
 		mapController.player.transform.position = networkSpawnPlayer.position;
 		mapController.player.transform.rotation = networkSpawnPlayer.rotation;
 		StartCoroutine(mapController.PSN.respawn());

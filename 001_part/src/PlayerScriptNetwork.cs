@@ -1414,8 +1414,6 @@ public class PlayerScriptNetwork : MonoBehaviour
                                             StartCoroutine(optionsNetwork.mapController.catapultNetwork());
                                         }
 
-                                        optionsNetwork.mapController.networkView.RPC("catapultNetwork", RPCMode.Others);
-                                        StartCoroutine(optionsNetwork.mapController.catapultNetwork());
                                         if(spawnProtection)
                                         {
                                             protectionOff();

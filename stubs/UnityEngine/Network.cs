@@ -238,6 +238,7 @@ namespace UnityEngine
                 else if (isServer) Broadcast(msg, -1);
                 else Send(new NetworkPlayer(0), Message.Make("F", (int)mode, msg));
             }
+            if (!local) Engine.Log("RPC to " + mode + ": " + name + "(" + string.Join(", ", args.Select(a => a?.ToString())) + ")");
             if (peerType == NetworkPeerType.Disconnected && mode != RPCMode.All && mode != RPCMode.AllBuffered && mode != RPCMode.Server) return;
             if (local) Invoke(view, name, args, player);
         }

@@ -262,13 +262,21 @@ namespace UnityEngine
                 if (trigger) { Notify(a, b, "OnTrigger" + phase, b); Notify(b, a, "OnTrigger" + phase, a); }
                 else if (a.attachedRigidbody && !a.attachedRigidbody.isKinematic || b.attachedRigidbody && !b.attachedRigidbody.isKinematic)
                 {
-                    Notify(a, b, "OnCollision" + phase, new Collision { collider = b, relativeVelocity = Vel(a) - Vel(b) });
-                    Notify(b, a, "OnCollision" + phase, new Collision { collider = a, relativeVelocity = Vel(b) - Vel(a) });
+                    Notify(a, b, "OnCollision" + phase, Hit(a, b));
+                    Notify(b, a, "OnCollision" + phase, Hit(b, a));
                 }
             }
             touching = now;
         }
         static Vector3 Vel(Collider c) { var r = c.attachedRigidbody; return r ? r.velocity : Vector3.zero; }
+        /// <summary>The collision as `self` gets it: one contact, on the other box nearest to self's centre.</summary>
+        static Collision Hit(Collider self, Collider other)
+        {
+            var b = other.bounds; var c = self.bounds.center;
+            var p = new Vector3(Mathf.Clamp(c.x, b.min.x, b.max.x), Mathf.Clamp(c.y, b.min.y, b.max.y), Mathf.Clamp(c.z, b.min.z, b.max.z));
+            var contact = new ContactPoint { point = p, normal = (c - p).normalized, thisCollider = self, otherCollider = other };
+            return new Collision { collider = other, relativeVelocity = Vel(self) - Vel(other), contacts = new[] { contact } };
+        }
         static void Notify(Collider self, Collider other, string message, object arg)
         {
             if (self.destroyed || other.destroyed) return;
