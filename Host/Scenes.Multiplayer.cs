@@ -2,7 +2,7 @@
 // the world "Multiplayer". Layout round the spawn points near the origin: a north wall (z = 34)
 // with the nest in its middle, the coconut tree in its east corner and the food in its west
 // corner; south of each corner, an NPC (nutritionist east, catapult keeper west) and, in the west,
-// the catapult; water then lava to the east, the Allosaurus to the west, open land south.
+// the catapult; water then lava to the east, the Allosaurus to the west (x = -60), open land south.
 using System.Linq;
 using UnityEngine;
 
@@ -168,7 +168,7 @@ public static partial class Scenes
             Add<TextMesh>(label).text = n;
             return label;
         }).ToArray();
-        map.enemiesArray = new[] { Allosaurus(map, holder, new Vector3(-50, 0, 0)) };
+        map.enemiesArray = new[] { Allosaurus(map, holder, new Vector3(-60, 0, 0)) };
         map.enemiesArrayHB = map.enemiesArray.Select(a => a.transform.Find("HealthBarHolder").gameObject).ToArray();
     }
 
@@ -294,6 +294,7 @@ public static partial class Scenes
         ai.character = cc;
         ai.mapController = map;
         ai.healthAmount = 40;
+        ai.huntRange = 30;
         var model = Obj("AllosaurusModel", a.transform, at);
         Add<Animation>(model);
         Add<SkinnedMeshRenderer>(model);
