@@ -12,14 +12,16 @@ public sealed class HostSession : IDisposable
 {
     public readonly string prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
     public string screen = "";
+    static readonly Dictionary<System.Reflection.FieldInfo, object> initial = typeof(staticV).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public).ToDictionary(f => f, f => f.GetValue(null));
 
     /// <summary>Starts the title scene with the given saved prefs (ints, floats or strings).</summary>
     public HostSession(Dictionary<string, object> prefs = null, bool kids = false)
     {
         PlayerPrefs.path = prefsFile;
         Engine.Reset();
-        // staticV holds the game's state in statics: a new run starts from their initial values.
-        typeof(staticV).TypeInitializer.Invoke(null, null);
+        // staticV holds the game's state in statics: a new run starts from their initial values (fields
+        // without an initialiser too, which the type initialiser would leave as they were).
+        foreach (var kv in initial) kv.Key.SetValue(null, kv.Value);
         foreach (var kv in prefs ?? new Dictionary<string, object>())
         {
             if (kv.Value is int i) PlayerPrefs.SetInt(kv.Key, i);
