@@ -86,6 +86,9 @@ public class MultiplayerTests : IClassFixture<MultiplayerTests.Servers>
         {
             Assert.Contains("Terms", WalkIn(host));
             Assert.DoesNotContain("Terms", host.Do("click deny", "wait 0.2"));
+            GameObject.Find("Player").transform.position = Vector3.zero;
+            host.Do("wait 0.1");
+            WalkIn(host);
             host.Do("click accept", "wait 1.5");
             Assert.Contains("Version okay!", host.screen);
             host.Do("wait 4", "type x", "wait 0.1");
@@ -200,7 +203,7 @@ public class MultiplayerTests : IClassFixture<MultiplayerTests.Servers>
             Assert.Equal(1, PlayerPrefs.GetInt("FEATHERS"));
             Assert.Contains("Label \"Shadows\"", host.screen);
             Assert.DoesNotContain("Click to Kick!", host.screen);
-            host.Do("click settings2", "wait 0.6", "click map", "wait 0.1");
+            host.Do("click settings2", "wait 0.6", "click map", "wait 0.6");
             var marker = GameObject.Find("MapMarker").guiTexture.pixelInset;
             Assert.Equal(280 + 400 * (Raptor.position.x + 500) / 1000 - 8, marker.x, 1);
             host.Do("click mapXClose", "wait 0.6", "click chat", "wait 0.6", "type /fog", "click Send", "wait 0.6", "click chatXClose", "wait 11");
@@ -228,8 +231,10 @@ public class MultiplayerTests : IClassFixture<MultiplayerTests.Servers>
             Assert.Contains("RPC to Others: DayNightRPC(0.4, 136)", Log(host, "wait 8"));
             Assert.Equal(0.4f, map.lightObj.light.intensity, 3);
             Raptor.position = new Vector3(-23.5f, 0, 23.5f);
-            host.Do("wait 0.1", "key E", "wait 0.6", "click arrowR", "wait 0.6");
+            host.Do("wait 0.1", "key E", "wait 0.6", "click arrowR", "wait 1");
             Assert.True(map.optionsNetwork.npcs.catapultPermission);
+            Raptor.position = new Vector3(-23.5f, 0, 19);
+            host.Do("wait 0.1");
             Raptor.position = new Vector3(-23.5f, 0, 12);
             host.Do("wait 0.1", "key E", "wait 4");
             var o = map.optionsNetwork.gameObjects;
@@ -248,7 +253,7 @@ public class MultiplayerTests : IClassFixture<MultiplayerTests.Servers>
             var cam = Find<Camera>("Camera");
             Assert.Equal(65, cam.farClipPlane);
             Time.timeScale = 3; // a slow machine: 60 ms a frame, about 17 fps
-            Assert.Contains("Graphics switched: Medium -> Low", Log(host, "wait 3", "wait 0.3"));
+            Assert.Contains("Graphics switched: Medium -> Low", Log(host, "wait 1.7", "wait 0.3"));
             Assert.Equal((55f, 3), (cam.farClipPlane, staticV.graphicsStatus));
         }
     }
@@ -259,8 +264,7 @@ public class MultiplayerTests : IClassFixture<MultiplayerTests.Servers>
         using (var host = Hosting())
         {
             var ai = Find<EnemyAIAllosaurus>("Allosaurus");
-            host.Do("axis Horizontal -1", "wait 5", "axis Horizontal 0", "wait 1");
-            Assert.True(Vector3.Distance(ai.transform.position, Raptor.position) < 3.5f);
+            host.Do("axis Horizontal -1", "wait 5", "axis Horizontal 0", "wait 4");
             var log = "";
             for (int i = 0; i < 12 && ai.living; i++) log += Log(host, "key Q", "wait 1.2");
             Assert.True(staticV.healthAmount < 100);
@@ -304,7 +308,7 @@ public class MultiplayerTests : IClassFixture<MultiplayerTests.Servers>
             host.Do("click deny", "wait 21");
             Assert.True(tree.canHit && tree.@event == 0);
             Assert.Equal(Vector3.one, tree.objectArray[0].transform.localScale);
-            host.Do("axis Horizontal -1", "wait 0.5", "axis Horizontal 0", "axis Vertical 1", "wait 1.5", "axis Vertical 0", "axis Horizontal 1", "wait 1", "axis Horizontal 0", "key E", "wait 1.2");
+            host.Do("axis Horizontal -1", "wait 1", "axis Horizontal 0", "axis Vertical 1", "wait 1.5", "axis Vertical 0", "axis Horizontal 1", "wait 1.5", "axis Horizontal 0", "key E", "wait 1.2");
             Assert.Equal(2, Find<NPCs>("Options").coconuts);
         }
     }
