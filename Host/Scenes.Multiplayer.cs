@@ -161,8 +161,8 @@ public static partial class Scenes
         var npcNames = new[] { "nutritionist", "catapult", "packkeeper", "tanksewer", "legend", "engineer", "rewards", "news", "songwriter", "bloodcollector", "racer" };
         map.namesArrayNPC = npcNames.Select((n, i) =>
         {
-            var at = i == 0 ? new Vector3(23.5f, 1, 25) : i == 1 ? new Vector3(-23.5f, 1, 25) : new Vector3(40 + 12 * i, 1, -80);
-            var npc = Trigger("NPC " + n, Obj("NPC_" + n, null, at).transform, at, new Vector3(7, 2, 7));
+            var at = i == 0 ? new Vector3(23.5f, 1, 23) : i == 1 ? new Vector3(-23.5f, 1, 23) : new Vector3(40 + 12 * i, 1, -80);
+            var npc = Trigger("NPC " + n, Obj("NPC_" + n, null, at).transform, at, new Vector3(7, 2, 6));
             Add<AudioSource>(npc).clip = new AudioClip { name = "npc " + n };
             var label = Obj("NPCName", npc.transform, at + Vector3.up * 3);
             Add<TextMesh>(label).text = n;
