@@ -87,21 +87,6 @@ public static partial class Scenes
     {
         var prefabs = EffectPrefabs();
 
-        // Stand-in for the raptor NetworkSpawnPlayer spawns for this program, walking ahead.
-        var mine = Obj("Player(Clone)Mine", null, new Vector3(0, 1, -120));
-        mine.tag = "Player";
-        Add<BoxCollider>(mine);
-        var walk = Add<Rigidbody>(mine);
-        walk.useGravity = false;
-        walk.velocity = new Vector3(0, 0, 5);
-
-        // FollowTransformSte: the camera rig (OptionsNetwork.fts) with the far camera (MapController.cameraObj).
-        var rig = MarkedObj("CameraRig", null, Vector3.zero);
-        Add<FollowTransformSte>(rig);
-        var cam = Obj("Main Camera", rig.transform, new Vector3(0, 4.3f, -9.2f));
-        cam.tag = "MainCamera";
-        Add<Camera>(cam).farClipPlane = 80;
-
         // FacePlayersCamera
         var sign = MarkedObj("Signpost", null, new Vector3(-3, 2, -60));
         Add<FacePlayersCamera>(sign);
@@ -119,37 +104,5 @@ public static partial class Scenes
         area.isTrigger = true;
         Add<Triggers>(zone).obj = Sound("roar", zone.transform);
 
-        // animateMyLiquid (MapController.aml)
-        var lake = MarkedObj("Lake", null, new Vector3(-20, 0, -80));
-        var water = EffectMats("waterTop", "waterDeep", "waterfallA", "waterfallB");
-        Add<MeshRenderer>(lake).sharedMaterials = water;
-        var liquid = Add<animateMyLiquid>(lake);
-        liquid.mat = water[0]; liquid.mat2 = water[1]; liquid.mat3 = water[2]; liquid.mat4 = water[3];
-
-        // FPS: the counter that chat's /fps switches.
-        var counter = Obj("FPS", null, new Vector3(0.05f, 0.95f, 0));
-        Add<GUIText>(counter);
-        Add<FPS>(counter);
-
-        // Collisions: the meteor (OptionsNetwork.gameObjects[0]) and the flip-book explosion it leaves.
-        var explosion = MarkedObj("Explosion", prefabs, Vector3.zero);
-        var sheet = EffectMats("explosionSheet")[0];
-        Add<MeshRenderer>(explosion).sharedMaterials = new[] { sheet };
-        var flip = Add<Collisions>(explosion);
-        flip.@event = 2;
-        flip.mat = sheet;
-        var meteor = MarkedObj("Meteor", prefabs, Vector3.zero);
-        var body = Add<Rigidbody>(meteor);
-        body.useGravity = false;
-        body.mass = 20;
-        var rock = Add<SphereCollider>(meteor);
-        rock.enabled = false;
-        var hit = Add<Collisions>(meteor);
-        hit.collider1 = rock;
-        hit.explosionPrefab = explosion.transform;
-        // Thrown once at a rock from above, as the meteor event's launcher throws it.
-        Add<BoxCollider>(Obj("Rock", null, new Vector3(10, 0, -60))).size = new Vector3(6, 1, 6);
-        Vector3 from = new Vector3(30, 15.5f, -40);
-        Object.Instantiate(meteor, from, Quaternion.LookRotation(new Vector3(10, 0.5f, -60) - from));
     }
 }
