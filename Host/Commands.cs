@@ -15,7 +15,13 @@ public static class Commands
         switch (verb)
         {
             case "click":
-                var target = GUI.drawn.LastOrDefault(c => c.kind == "Button" && c.text == rest) ?? GUI.drawn.LastOrDefault(c => c.kind == "Button" && c.style == rest);
+                // `click NAME N` picks the Nth of several such buttons in drawing order; else the last, drawn on top.
+                int nth = 0, cut = rest.LastIndexOf(' ');
+                if (cut > 0 && int.TryParse(rest.Substring(cut + 1), out nth) && !GUI.drawn.Any(c => c.kind == "Button" && (c.text == rest || c.style == rest))) rest = rest.Substring(0, cut).Trim('"');
+                else nth = 0;
+                var byText = GUI.drawn.Where(c => c.kind == "Button" && c.text == rest).ToList();
+                var matches = byText.Count > 0 ? byText : GUI.drawn.Where(c => c.kind == "Button" && c.style == rest).ToList();
+                var target = nth > 0 ? matches.ElementAtOrDefault(nth - 1) : matches.LastOrDefault();
                 if (target == null) { Console.WriteLine("no button \"" + rest + "\" on the screen"); return false; }
                 GUI.ClickControl(target);
                 Input.mousePosition = new Vector3(target.rect.center.x, Screen.height - target.rect.center.y, 0);
