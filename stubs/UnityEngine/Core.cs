@@ -447,6 +447,7 @@ namespace UnityEngine
             var views = copy.GetComponentsInChildren(typeof(NetworkView));
             for (int i = 0; i < views.Length; i++) ((NetworkView)views[i]).id = ids != null && i < ids.Length ? ids[i] : default;
             if (ids != null) for (int i = 0; i < views.Length && i < ids.Length; i++) Network.Assign((NetworkView)views[i], ids[i]);
+            else foreach (NetworkView v in views) { var _ = v.viewID; }
             foreach (var g in map.Values.OfType<GameObject>()) if (g.activeInHierarchy && !building) foreach (var c in g.components.ToList()) Wake(c);
             return original is Component oc ? (Object)map[oc] : copy;
         }
@@ -562,6 +563,7 @@ namespace UnityEngine
             Log("Level loaded: " + level);
             BeginScene();
             sceneBuilder?.Invoke(level);
+            Network.SceneLoaded();
             EndScene();
             SendToAll("OnLevelWasLoaded", Application.loadedLevel);
         }

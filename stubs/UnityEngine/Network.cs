@@ -100,7 +100,7 @@ namespace UnityEngine
     {
         /// <summary>The address every address the code names stands for (a setting; this machine by default).</summary>
         public static string address = Environment.GetEnvironmentVariable("GAME_HOST") ?? "127.0.0.1";
-        public static INetworkTransport transport;
+        public static INetworkTransport transport = new TcpTransport();
         public static NetworkPeerType peerType = NetworkPeerType.Disconnected;
         public static NetworkPlayer player;
         public static int sendRate = 15, maxConnections, listenPort;
@@ -131,15 +131,17 @@ namespace UnityEngine
         internal static void Forget(NetworkView v) { if (v.id.id != 0 && views.TryGetValue(v.id.id, out var k) && k == v) views.Remove(v.id.id); }
         internal static void Reset()
         {
-            transport?.Stop(); transport = null; peerType = NetworkPeerType.Disconnected; player = new NetworkPlayer(0);
+            transport?.Stop(); peerType = NetworkPeerType.Disconnected; player = new NetworkPlayer(0);
             peers.Clear(); views.Clear(); buffered.Clear(); nextSceneID = 1; nextAllocated = 0; isMessageQueueRunning = true;
             MasterServer.Reset();
         }
-        /// <summary>Scene views get their ids in the order the scene makes them, the same at every peer.</summary>
+        /// <summary>Scene views get their ids in the order the scene makes them, the same at every peer; views kept from the last scene keep theirs.</summary>
         public static void SceneLoaded()
         {
-            nextSceneID = 1;
-            foreach (var v in Engine.All.SelectMany(g => g.components.OfType<NetworkView>()).Where(v => v.id.id == 0 || v.id.id < 100000).ToList()) { v.id = default; var _ = v.viewID; }
+            var all = Engine.All.SelectMany(g => g.components.OfType<NetworkView>()).Where(v => v.id.id < 100000).ToList();
+            bool Kept(NetworkView v) { return v.id.id != 0 && v.transform.root.gameObject.kept; }
+            nextSceneID = 1 + all.Where(Kept).Select(v => v.id.id).DefaultIfEmpty(0).Max();
+            foreach (var v in all.Where(v => !Kept(v))) { Forget(v); v.id = default; var _ = v.viewID; }
         }
 
         public static NetworkConnectionError InitializeServer(int connections, int port, bool useNat)
@@ -272,9 +274,9 @@ namespace UnityEngine
         internal static void Poll()
         {
             if (transport == null) return;
-            if (isMessageQueueRunning) foreach (var (from, msg) in transport.Receive().ToList()) Receive(from, msg);
+            if (isMessageQueueRunning) foreach (var (from, msg) in transport.Receive()) { Receive(from, msg); if (!isMessageQueueRunning) break; }
             if (peerType != NetworkPeerType.Disconnected && Engine.frameCount % Math.Max(1, 50 / Math.Max(1, sendRate)) == 0)
-                foreach (var v in views.Values.Where(v => v && v.isMine && v.observed is Transform && v.id.id >= 100000).ToList())
+                foreach (var v in views.Values.Where(v => v && v.isMine && v.observed is Transform).ToList())
                 {
                     var t = v.transform;
                     var msg = Message.Make("S", v.id.id, t.position, t.rotation);
@@ -299,7 +301,7 @@ namespace UnityEngine
                     Engine.SendToAll("OnPlayerConnected", from);
                     break;
                 case "F": // a client's RPC for others: run here if the mode says so and relay
-                    var inner = (string)f[2];
+                    var inner = msg.Split('\u001f', 3)[2].Substring(1); // the inner message whole
                     var mode = (RPCMode)(int)f[1];
                     if (mode == RPCMode.AllBuffered || mode == RPCMode.OthersBuffered) buffered.Add((0, from.index, inner));
                     Broadcast(inner, from.index);
