@@ -82,10 +82,28 @@ public static partial class Scenes
         Object.Instantiate(bullet, new Vector3(-10, 1, -40), Quaternion.LookRotation(Vector3.right));
     }
 
-    // ---- the multiplayer world: meteor, camera rig, liquid, FPS counter, facing, idle when seen, sound trigger ----
+    // ---- the multiplayer world: its meteor and explosion, camera pivot and water shown; facing, idle when seen, sound trigger ----
     static void Multiplayer_Effects()
     {
-        var prefabs = EffectPrefabs();
+        var opt = (OptionsNetwork)GameObject.Find("Options").GetComponent(typeof(OptionsNetwork));
+
+        // Collisions: the meteor (OptionsNetwork.gameObjects[0]) leaves its explosion, a flip-book.
+        var meteor = opt.gameObjects[0];
+        Add<Shown>(meteor);
+        var explosion = ((Collisions)meteor.GetComponent(typeof(Collisions))).explosionPrefab.gameObject;
+        Add<Shown>(explosion);
+        var sheet = EffectMats("explosionSheet")[0];
+        Add<MeshRenderer>(explosion).sharedMaterials = new[] { sheet };
+        var flip = Add<Collisions>(explosion);
+        flip.@event = 2;
+        flip.mat = sheet;
+
+        // FollowTransformSte: the camera pivot (OptionsNetwork.fts); animateMyLiquid: the water (MapController.aml).
+        Add<Shown>(opt.fts.gameObject);
+        var water = opt.mapController.aml;
+        water.mat.name = "water";
+        Add<MeshRenderer>(water.gameObject).sharedMaterials = new[] { water.mat };
+        Add<Shown>(water.gameObject);
 
         // FacePlayersCamera
         var sign = MarkedObj("Signpost", null, new Vector3(-3, 2, -60));
@@ -103,6 +121,5 @@ public static partial class Scenes
         area.size = new Vector3(6, 4, 2);
         area.isTrigger = true;
         Add<Triggers>(zone).obj = Sound("roar", zone.transform);
-
     }
 }

@@ -42,7 +42,7 @@ public static partial class Scenes
         // the camera follows the raptor; its pivot turns with the right stick
         var pivot = Obj("CameraHolder");
         var fts = Add<FollowTransformSte>(pivot);
-        var cam = Obj("Camera", pivot.transform, new Vector3(0, 4.3f, -9.2f));
+        var cam = Obj("Main Camera", pivot.transform, new Vector3(0, 4.3f, -9.2f));
         cam.tag = "MainCamera";
         Add<Camera>(cam);
         var sun = Obj("Sun");

@@ -4,8 +4,11 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-public class EffectsTests
+/// <summary>The effects (J24-J26): in the Hub and the Moon, and on the multiplayer world's own objects in a hosted game.</summary>
+public class EffectsTests : IClassFixture<MultiplayerTests.Servers>
 {
+    public EffectsTests(MultiplayerTests.Servers servers) { }
+
     /// <summary>Loads a scene as a portal or the lobby would; returns its first screen.</summary>
     static string Open(HostSession host, string scene)
     {
@@ -14,22 +17,14 @@ public class EffectsTests
     }
 
     static string Line(string screen, string start) { return screen.Split('\n').FirstOrDefault(l => l.TrimStart().StartsWith(start)) ?? ""; }
+    static Transform Raptor { get { return GameObject.Find("Player(Clone)Mine").transform; } }
+    static string Chat(HostSession host, string line) { return host.Do("click chat", "wait 0.6", "type " + line, "click Send", "wait 0.6", "click chatXClose", "wait 0.6"); }
 
     [Fact]
     public void J24_MeteorExplodesAndShrinks_BulletGoesAtItsTrigger_TimersRemoveTheirObjects()
     {
         using (var host = new HostSession())
         {
-            Assert.Contains("Meteor(Clone) at (30.0, 15.5, -40.0) facing (-0.6, -0.5, -0.6) collider off", Open(host, "Multiplayer"));
-            var run = new StringBuilder();
-            for (int i = 0; i < 350; i++) run.Append(host.Do("wait 0.02"));
-            string all = run.ToString();
-            Assert.Contains("collider on", all);
-            Assert.Matches("Meteor\\(Clone\\) at .* scale \\(0.8, 0.8, 0.8\\)", all);
-            foreach (var frame in new[] { "0.500", "0.750", "0.250" }) Assert.Contains("explosionSheet offset 0.000," + frame, all);
-            Assert.DoesNotContain("Meteor(Clone)", host.screen);
-            Assert.DoesNotContain("Explosion(Clone)", host.screen);
-
             Open(host, "Moon");
             Assert.Contains("bullet(Clone) at (-2.", host.Do("wait 0.4"));
             Assert.DoesNotContain("bullet(Clone)", host.Do("wait 0.6"));
@@ -41,6 +36,21 @@ public class EffectsTests
             screen = host.Do("wait 1");
             Assert.DoesNotContain("Smoke", screen);
             Assert.Contains("Object Ember at (-9.0, 0.2, -35.0)", screen);
+        }
+        using (var host = MultiplayerTests.Hosting())
+        {
+            Chat(host, "/meteor");
+            for (int i = 0; i < 800 && !GameObject.Find("Meteor(Clone)"); i++) host.Do("wait 0.02");
+            Assert.Contains("Sound: EventLauncher", host.screen);
+            var meteor = GameObject.Find("Meteor(Clone)");
+            Raptor.position += new Vector3(20, 0, 0); // out of its way: it hits the ground
+            GameObject blast = null;
+            var run = new StringBuilder();
+            for (int i = 0; i < 400 && (meteor || blast); i++) { run.Append(host.Do("wait 0.02")); blast = blast ?? GameObject.Find("Explosion(Clone)"); }
+            string all = run.ToString();
+            Assert.Matches("Meteor\\(Clone\\) at .* scale \\(0.8, 0.8, 0.8\\)", all);
+            foreach (var frame in new[] { "0.500", "0.750", "0.250" }) Assert.Contains("explosionSheet offset 0.000," + frame, all);
+            Assert.False(meteor || blast);
         }
     }
 
@@ -57,12 +67,16 @@ public class EffectsTests
             string feed = Regex.Match(host.Do("wait 0.1"), "monitorFrame (\\w+)").Groups[1].Value;
             Assert.Matches("^(feed|static)[0-3]$", feed);
             Assert.Contains("monitorFrame " + feed + "\n", host.Do("wait 4.8").Replace("\r", ""));
-
-            Open(host, "Multiplayer");
-            string screen = host.Do("wait 1");
-            Assert.Contains("Lake at (-20.0, 0.0, -80.0) materials waterTop offset -0.010,0.010 waterDeep offset 0.010,-0.010 waterfallA offset 0.000,-0.080 waterfallB offset 0.000,-0.080", screen);
-            Assert.Contains("RaptorStatue at (3.0, 0.0, -40.0) materials material animation none", screen);
-            Assert.Contains("RaptorStatue at (3.0, 0.0, -40.0) materials material animation Idle", host.Do("wait 1.5"));
+        }
+        using (var host = MultiplayerTests.Hosting())
+        {
+            Assert.Contains("RaptorStatue at (3.0, 0.0, -40.0) materials material animation none", host.screen);
+            Raptor.position = new Vector3(0, 0, -45);
+            Assert.Contains("RaptorStatue at (3.0, 0.0, -40.0) materials material animation Idle", host.Do("wait 0.1"));
+            Raptor.position = new Vector3(0, 0, -350);
+            string water = Line(host.Do("wait 4.1"), "Object Water0");
+            Assert.Matches("materials water offset -(0\\.\\d{3}),\\1$", water);
+            Assert.NotEqual(water, Line(host.Do("wait 0.5"), "Object Water0"));
         }
     }
 
@@ -79,39 +93,44 @@ public class EffectsTests
             var parts = Regex.Matches(hub, "(Reed|LilyPad)\\(Clone\\) at \\((-?[\\d.]+), 0.6, (-?[\\d.]+)\\)");
             Assert.Equal(4, parts.Count);
             Assert.All(parts, m => Assert.InRange(float.Parse(m.Groups[3].Value, System.Globalization.CultureInfo.InvariantCulture), -70f, -50f));
-
-            Open(host, "Multiplayer");
-            string screen = host.Do("wait 1");
-            Assert.Contains("GUIText FPS \"FPS: 50\"", screen);
-            Assert.Contains("CameraRig at (0.0, 1.0, -115.0)", screen);
-            Assert.Contains("Raptor \"enter name\" at (0.0, 1.0, -115.0)", screen);
-            Assert.Contains("Signpost at (-3.0, 2.0, -60.0) facing (0.0, 0.1, -1.0)", screen);
-            Assert.DoesNotContain("Sound: roar", screen);
-            screen = host.Do("wait 2.2");
-            Assert.Contains("Sound: roar", screen);
-            Assert.Contains("Signpost at (-3.0, 2.0, -60.0) facing (0.1, 0.1, -1.0)", screen);
+        }
+        using (var host = MultiplayerTests.Hosting())
+        {
+            Assert.DoesNotContain("GUIText FPS", host.screen);
+            Assert.Contains("GUIText FPS \"FPS: 50\"", Chat(host, "/fps"));
+            var sign = new Vector3(-3, 2, -60);
+            var cam = GameObject.Find("Main Camera").transform;
+            Assert.Contains("CameraHolder at " + Raptor.position, host.screen);
+            Assert.Contains("Signpost at " + sign + " facing " + (cam.position - sign).normalized, host.screen);
+            Raptor.position = new Vector3(0, 0, -100);
+            Assert.DoesNotContain("Sound: roar", host.Do("wait 0.1", "axis Vertical -1"));
+            Assert.Contains("Sound: roar", host.Do("wait 0.6"));
+            host.Do("axis Vertical 0", "wait 0.1");
+            Assert.Contains("CameraHolder at " + Raptor.position, host.screen);
+            Assert.Contains("Signpost at " + sign + " facing " + (cam.position - sign).normalized, host.screen);
         }
     }
 
     [Fact]
     public void SoundTriggerRestsThirtySeconds_MeteorOnTheRaptorVanishesAfterOnePass()
     {
-        using (var host = new HostSession())
+        using (var host = MultiplayerTests.Hosting())
         {
-            Open(host, "Multiplayer");
-            Assert.Contains("Sound: roar", host.Do("wait 3.2"));
-            var mine = GameObject.Find("Player(Clone)Mine");
-            mine.transform.position = new Vector3(0, 1, -110);
-            Assert.DoesNotContain("Sound: roar", host.Do("wait 2"));
-            host.Do("wait 27.5");
-            mine.transform.position = new Vector3(0, 1, -110);
-            Assert.Contains("Sound: roar", host.Do("wait 2"));
+            var zone = new Vector3(0, 0, -105);
+            Raptor.position = zone;
+            Assert.Contains("Sound: roar", host.Do("wait 0.1"));
+            Raptor.position = zone + Vector3.back * 5;
+            host.Do("wait 0.1");
+            Raptor.position = zone;
+            Assert.DoesNotContain("Sound: roar", host.Do("wait 29"));
+            Raptor.position = zone + Vector3.back * 5;
+            host.Do("wait 1.5");
+            Raptor.position = zone;
+            Assert.Contains("Sound: roar", host.Do("wait 0.1"));
 
-            mine.rigidbody.velocity = Vector3.zero;
-            var meteor = Engine.All.First(g => g.name == "Meteor");
-            Object.Instantiate(meteor, mine.transform.position + Vector3.up * 20, Quaternion.LookRotation(Vector3.down));
+            var meteor = Object.Instantiate(GameObject.Find("Options").GetComponent<OptionsNetwork>().gameObjects[0], zone + Vector3.up * 20, Quaternion.LookRotation(Vector3.down));
             var run = new StringBuilder();
-            for (int i = 0; i < 200; i++) run.Append(host.Do("wait 0.02"));
+            for (int i = 0; i < 200 && meteor; i++) run.Append(host.Do("wait 0.02"));
             Assert.Matches("Meteor\\(Clone\\) at .* scale \\(-0.6, -0.6, -0.6\\)", run.ToString());
             Assert.DoesNotMatch("scale \\((0.8|0.6|0.4)", run.ToString());
         }
