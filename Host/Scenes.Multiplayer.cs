@@ -42,7 +42,7 @@ public static partial class Scenes
         // the camera follows the raptor; its pivot turns with the right stick
         var pivot = Obj("CameraHolder");
         var fts = Add<FollowTransformSte>(pivot);
-        var cam = Obj("Camera", pivot.transform, new Vector3(0, 4.3f, -9.2f));
+        var cam = Obj("Main Camera", pivot.transform, new Vector3(0, 4.3f, -9.2f));
         cam.tag = "MainCamera";
         Add<Camera>(cam);
         var sun = Obj("Sun");
@@ -168,6 +168,11 @@ public static partial class Scenes
             Add<TextMesh>(label).text = n;
             return label;
         }).ToArray();
+        // what the songwriter's and the racer's quests count: crystals to headbutt south of the
+        // songwriter, a lap's four markers starting next to the racer
+        Trigger("iceCrystals", Obj("IceCave").transform, new Vector3(136, 1, -92), new Vector3(4, 2, 4));
+        var track = Obj("RaceTrack").transform;
+        new[] { new Vector3(160, 1, -92), new Vector3(180, 1, -92), new Vector3(180, 1, -112), new Vector3(160, 1, -112) }.Select((p, i) => Trigger("RacerTrigger" + (i + 1), track, p, new Vector3(4, 2, 4))).ToArray();
         map.enemiesArray = new[] { Allosaurus(map, holder, new Vector3(-60, 0, 0)) };
         map.enemiesArrayHB = map.enemiesArray.Select(a => a.transform.Find("HealthBarHolder").gameObject).ToArray();
     }

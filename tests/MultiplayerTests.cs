@@ -250,7 +250,7 @@ public class MultiplayerTests : IClassFixture<MultiplayerTests.Servers>
             staticV.graphicsStatus = 2;
             WalkIn(host);
             host.Do("click accept", "wait 6", "click arrowR", "wait 1", "click host", "wait 0.2", "click arrowR", "wait 0.1");
-            var cam = Find<Camera>("Camera");
+            var cam = Find<Camera>("Main Camera");
             Assert.Equal(65, cam.farClipPlane);
             Time.timeScale = 3; // a slow machine: 60 ms a frame, about 17 fps
             Assert.Contains("Graphics switched: Medium -> Low", Log(host, "wait 1.7", "wait 0.3"));

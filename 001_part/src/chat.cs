@@ -363,6 +363,7 @@ public class Chat : MonoBehaviour {
 					if(thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text) {
 						staticV.fullBan = 1;
 						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Permanently banned " + staticV.name + " - ", 2, "");
+						PlayerPrefs.SetInt("FULLBAN", staticV.fullBan);
 						StartCoroutine(optionsNetwork.quit());
 					}
 				}

@@ -153,6 +153,7 @@ namespace UnityEngine
         public static Vector2 BeginScrollView(Rect r, Vector2 scroll, Rect view, bool alwaysH, bool alwaysV)
         {
             Record("ScrollView", r, "", null);
+            scroll = new Vector2(Mathf.Clamp(scroll.x, 0, Mathf.Max(0, view.width - r.width)), Mathf.Clamp(scroll.y, 0, Mathf.Max(0, view.height - r.height)));
             offsets.Push(offsets.Peek() + new Vector2(r.x - scroll.x, r.y - scroll.y));
             return scroll;
         }
