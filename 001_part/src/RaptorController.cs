@@ -218,7 +218,7 @@ public class RaptorController : MonoBehaviour
 							}
 							else
 							{
-								animationMesh.animation.CrossFade("attack1");
+								animationMesh.animation.CrossFade("attack2");
 							}
 						}
 						else
