@@ -41,7 +41,8 @@ namespace UnityEngine
         public bool enabled;
     }
 
-    /// <summary>Play and CrossFade set the clip; it plays for its length at its speed, looping clips on.</summary>
+    /// <summary>Play and CrossFade set the clip; it plays for its length at its speed, looping clips on. The clip a
+    /// CrossFade leaves keeps playing while it fades out (Unity's default 0.3 s), as IsPlaying reports.</summary>
     public class Animation : Behaviour, IEnumerable
     {
         public const float DefaultLength = 1f;
@@ -52,6 +53,7 @@ namespace UnityEngine
         public AnimationClip clip;
         public string current;
         float endsAt;
+        Dictionary<string, float> fading = new Dictionary<string, float>();
 
         public AnimationState this[string name]
         {
@@ -65,9 +67,14 @@ namespace UnityEngine
         }
         public IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
         public bool Play() { return Play(current ?? "idle"); }
-        public bool Play(string name) { Set(name); return true; }
+        public bool Play(string name) { fading.Clear(); Set(name); return true; }
         public bool Play(string name, PlayMode mode) { return Play(name); }
-        public void CrossFade(string name) { if (current != name || !IsPlaying(name)) Set(name); }
+        public void CrossFade(string name)
+        {
+            if (current == name && IsPlaying(name)) return;
+            if (current != null && IsPlaying(current)) fading[current] = Loops(this[current]) ? Time.time + 0.3f : Mathf.Min(Time.time + 0.3f, endsAt);
+            Set(name);
+        }
         public void CrossFade(string name, float fade) { CrossFade(name); }
         public void CrossFade(string name, float fade, PlayMode mode) { CrossFade(name); }
         public AnimationState CrossFadeQueued(string name) { Set(name); return this[name]; }
@@ -76,18 +83,20 @@ namespace UnityEngine
         public void Blend(string name) { }
         public void Blend(string name, float weight) { }
         public void Blend(string name, float weight, float fade) { }
-        public void Stop() { current = null; }
-        public void Stop(string name) { if (current == name) current = null; }
+        public void Stop() { current = null; fading.Clear(); }
+        public void Stop(string name) { if (current == name) current = null; fading.Remove(name); }
         public void Sample() { }
         public bool isPlaying { get { return current != null && IsPlaying(current); } }
         public bool IsPlaying(string name)
         {
-            if (current != name) return false;
-            var s = this[name];
-            return s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.ClampForever || wrapMode == WrapMode.Loop || Time.time < endsAt;
+            float until;
+            if (current != name) return fading.TryGetValue(name, out until) && Time.time < until;
+            return Loops(this[name]) || Time.time < endsAt;
         }
+        bool Loops(AnimationState s) { return s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.ClampForever || wrapMode == WrapMode.Loop; }
         void Set(string name)
         {
+            fading.Remove(name);
             current = name;
             var s = this[name];
             endsAt = Time.time + s.length / Mathf.Max(Mathf.Abs(s.speed), 0.01f);

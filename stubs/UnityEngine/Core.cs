@@ -403,6 +403,8 @@ namespace UnityEngine
             if (routine == null) { co.done = true; return co; }
             co.stack.Push(routine);
             Advance(co);
+            // A routine whose first step switched off or destroyed its own object stops there, as the object's routines do.
+            if (owner.destroyed || !owner.gameObject.activeInHierarchy) co.done = true;
             if (!co.done) coroutines.Add(co);
             return co;
         }
