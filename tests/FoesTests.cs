@@ -201,6 +201,27 @@ public class FoesTests
         }
     }
 
+    /// <summary>On reaching a waypoint a foe picks the nearest other one, so it moves on and does not circle the one it reached.</summary>
+    [Theory]
+    [InlineData("Storm", 9f, "Spinosaurus")]
+    [InlineData("Trex", 14f, "EnemyRaptor")]
+    [InlineData("GrassyPlains", 6f, "Raptor")]
+    [InlineData("Moon", 11f, "MechaTRex")]
+    public void FoesPatrolOnFromWaypointToWaypoint(string level, float progress, string foe)
+    {
+        using (var host = Play(level, progress))
+        {
+            var t = GameObject.Find(foe).transform;
+            var reached = new HashSet<GameObject>();
+            for (int i = 0; i < 60; i++)
+            {
+                host.Do("wait 0.5");
+                reached.UnionWith(GameObject.FindGameObjectsWithTag("WayPoint").Where(w => Vector3.Distance(t.position, w.transform.position) <= 3));
+            }
+            Assert.True(reached.Count >= 2, foe + " reached " + reached.Count);
+        }
+    }
+
     [Fact]
     public void RaptorThatFightsBackSwingsBothAttacks()
     {

@@ -172,11 +172,12 @@ public class Dinosaur : MonoBehaviour
 
 	public void findClosestWaypoint () {
 		float closest = Mathf.Infinity;
+		int current = closestWaypoint;
 		for (int i = 0; i < waypointArray.Length; i++) {
 			RaycastHit hit ;
 			// Only waypoints with a clear line from the dinosaur count; if none do,
 			// closestWaypoint is left unchanged.
-			if(i != closestWaypoint && !Physics.Linecast(transform.position, waypointArray[i].transform.position, out hit )) {
+			if(i != current && !Physics.Linecast(transform.position, waypointArray[i].transform.position, out hit )) {
 				float distance = Vector3.Distance(waypointArray[i].transform.position, transform.position);
 				if (distance < closest) {
 					closestWaypoint = i;

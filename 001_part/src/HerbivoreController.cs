@@ -141,10 +141,11 @@ public class HerbivoreController : MonoBehaviour
 	public virtual void findClosestWaypoint()
 	{
 		float closestDistance = float.PositiveInfinity;
+		int current = closestWaypoint;
 		for (int x = 0; x < waypointArray.Length; x++)
 		{
 			RaycastHit @checked = new RaycastHit();
-			if (x != closestWaypoint && !Physics.Linecast(transform.position, waypointArray[x].transform.position, out @checked))
+			if (x != current && !Physics.Linecast(transform.position, waypointArray[x].transform.position, out @checked))
 			{
 				float distance = Vector3.Distance(waypointArray[x].transform.position, transform.position);
 				if (!(distance >= closestDistance))

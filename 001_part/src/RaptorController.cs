@@ -249,10 +249,11 @@ public class RaptorController : MonoBehaviour
 	{
 		var num = float.PositiveInfinity;
 		var num2 = 0;
+		var current = closestWaypoint;
 		while (num2 < Extensions.get_length(waypointArray))
 		{
 			var hitInfo = default(RaycastHit);
-			if (num2 != closestWaypoint && !Physics.Linecast(transform.position, waypointArray[num2].transform.position, out hitInfo))
+			if (num2 != current && !Physics.Linecast(transform.position, waypointArray[num2].transform.position, out hitInfo))
 			{
 				var num3 = Vector3.Distance(waypointArray[num2].transform.position, transform.position);
 				if (!(num3 >= num))
