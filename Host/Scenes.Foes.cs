@@ -242,61 +242,28 @@ public static partial class Scenes
     /// <summary>Floor, settings, the portal back to Hub2 and "Player" as a T-Rex or Spinosaurus (PlayerScriptInfusion) with its HUD.</summary>
     static void Infusion(bool spino)
     {
-        var floor = Obj("Floor", null, new Vector3(0, -0.5f, 0));
-        Add<BoxCollider>(floor).size = new Vector3(200, 1, 200);
-        var options = Add<Options>(Obj("Options"));
-        Add<AudioSource>(options.gameObject).clip = new AudioClip { name = "optionClick" };
-        options.customSkin = Skin();
-        options.lightObj = Obj("Directional Light");
-        Add<Light>(options.lightObj);
-        options.menuSlide = Sound("menuSlide", options.transform);
-        options.featherArray = new GameObject[0];
-        options.featherMaterial = new Material { name = "featherMaterial" };
+        Ground();
         var portal = Add<PortalTrigger>(Trigger("Portal Hub2", new Vector3(0, 1, 24), new Vector3(2, 2, 1)));
         portal.LevelToLoad = "Hub2";
         portal.core = true;
         portal.portalSound = Sound("PortalSound");
         portal.portalSound.transform.position = new Vector3(0, -50, 0);
 
-        var player = Obj("Player");
-        player.tag = "Player";
-        Add<CharacterController>(player).center = new Vector3(0, 1, 0);
-        Add<Rigidbody>(player).isKinematic = true;
-        Add<Animation>(player);
+        var b = RaptorBody(new Vector3(0, 4, -10));
+        GameObject player = b.player, pivot = b.pivot, cam = b.cam, splash = b.splash, blood = b.blood, carried = b.carried;
+        var t = b.t;
         var infusion = Add<PlayerScriptInfusion>(player);
         infusion.spino = spino;
         var notify = infusion.onScreenNotify = Add<OnScreenNotify>(player);
         notify.customSkin = Skin();
         notify.advertManager = Add<AdvertManager>(Obj("AdvertManager"));
-        var t = player.transform;
-
-        var pivot = Obj("CameraPivot");
-        Add<FollowTransformSte>(pivot).targetTransform = t;
-        var cam = Obj("Main Camera", pivot.transform, new Vector3(0, 4, -10));
-        cam.tag = "MainCamera";
-        Add<Camera>(cam);
-        Add<AudioListener>(cam);
-
-        var hud = Obj("HUD");
-        infusion.guiTextures = new[] { null, "Hunger1", "Hunger2", "Hunger3", "ActionButton", "AttackButton", "HealthBar", "HealthBack" }
-            .Select(n => n == null ? null : Picture(n, hud.transform)).ToArray();
-        Joystick Pad(string n) { return Add<Joystick>(Obj(n, hud.transform)); }
-        infusion.moveJoystick = Pad("MoveJoystick");
-        infusion.cameraJoystick = Pad("CameraJoystick");
-        infusion.actionTouchPad = Pad("ActionTouchPad");
-        infusion.attackTouchPad = Pad("AttackTouchPad");
-
-        var bite = Add<BoxCollider>(Obj("TriggerRaptorBite", t, new Vector3(0, 1, 1.2f)));
-        bite.isTrigger = true;
-        bite.enabled = false;
-        infusion.colliders = new Collider[] { bite };
-        var splash = Obj("Splash", t);
-        Add<ParticleEmitter>(splash).emit = false;
-        var blood = Obj("Blood", null, new Vector3(0, -50, 0));
-        Add<ParticleEmitter>(blood);
-        var carried = Obj("EggCarried", t, new Vector3(0, 1.5f, 0.8f));
+        infusion.guiTextures = b.hud;
+        infusion.moveJoystick = b.move;
+        infusion.cameraJoystick = b.look;
+        infusion.actionTouchPad = b.action;
+        infusion.attackTouchPad = b.attack;
+        infusion.colliders = new[] { b.bite };
         Add<Shown>(carried);
-        carried.SetActive(false);
         var o = infusion.gameObjects = new GameObject[16];
         o[0] = Sound("Footsteps", t);
         o[1] = pivot;

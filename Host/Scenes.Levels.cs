@@ -43,17 +43,7 @@ public static partial class Scenes
     /// <summary>Floor, raptor, settings, the level's core portals and, in the adventure levels, food, DNA, water and hazards.</summary>
     static void Level(bool pickups, params (string level, Vector3 at)[] portals)
     {
-        var floor = Obj("Floor", null, new Vector3(0, -0.5f, 0));
-        Add<BoxCollider>(floor).size = new Vector3(200, 1, 200);
-        var options = Add<Options>(Obj("Options"));
-        Add<AudioSource>(options.gameObject).clip = new AudioClip { name = "optionClick" };
-        options.customSkin = Skin();
-        options.lightObj = Obj("Directional Light");
-        Add<Light>(options.lightObj);
-        options.menuSlide = Sound("menuSlide", options.transform);
-        options.featherArray = new GameObject[0];
-        options.featherMaterial = new Material { name = "featherMaterial" };
-        var player = Raptor(options);
+        var player = Raptor(Ground());
         string name = Application.loadedLevelName;
         // The second map part that OnScreenNotify switches on from a progress on.
         if (new[] { "Desert", "Forest", "Lava", "GrassyPlains" }.Contains(name))
@@ -90,6 +80,22 @@ public static partial class Scenes
         Trigger("DamageHeavy", new Vector3(-4, 1, 16), new Vector3(2, 2, 2));
     }
 
+    /// <summary>The floor and the settings overlay with its light, as every single-player level has them.</summary>
+    static Options Ground()
+    {
+        var floor = Obj("Floor", null, new Vector3(0, -0.5f, 0));
+        Add<BoxCollider>(floor).size = new Vector3(200, 1, 200);
+        var options = Add<Options>(Obj("Options"));
+        Add<AudioSource>(options.gameObject).clip = new AudioClip { name = "optionClick" };
+        options.customSkin = Skin();
+        options.lightObj = Obj("Directional Light");
+        Add<Light>(options.lightObj);
+        options.menuSlide = Sound("menuSlide", options.transform);
+        options.featherArray = new GameObject[0];
+        options.featherMaterial = new Material { name = "featherMaterial" };
+        return options;
+    }
+
     static GameObject Trigger(string name, Vector3 at, Vector3 size)
     {
         var g = Obj(name, null, at);
@@ -99,39 +105,70 @@ public static partial class Scenes
         return g;
     }
 
-    /// <summary>The raptor "Player" with everything PlayerScript and OnScreenNotify look up.</summary>
-    static GameObject Raptor(Options options)
+    /// <summary>What both raptors (PlayerScript, PlayerScriptInfusion) are wired with.</summary>
+    class RaptorParts
     {
-        var player = Obj("Player");
-        player.tag = "Player";
-        Add<CharacterController>(player).center = new Vector3(0, 1, 0);
-        Add<Rigidbody>(player).isKinematic = true;
-        Add<Animation>(player);
-        var raptor = Add<PlayerScript>(player);
-        var notify = Add<OnScreenNotify>(player);
-        var t = player.transform;
+        public GameObject player, pivot, cam, splash, blood, carried;
+        public Transform t;
+        public GUITexture[] hud;
+        public Joystick move, look, action, attack;
+        public Collider bite;
+    }
+
+    /// <summary>"Player" with its body, a camera pivot following it, the HUD, touch pads, bite box, splash, blood and carried egg.</summary>
+    static RaptorParts RaptorBody(Vector3 cameraAt)
+    {
+        var b = new RaptorParts { player = Obj("Player") };
+        b.player.tag = "Player";
+        Add<CharacterController>(b.player).center = new Vector3(0, 1, 0);
+        Add<Rigidbody>(b.player).isKinematic = true;
+        Add<Animation>(b.player);
+        var t = b.t = b.player.transform;
 
         // The camera pivot follows the raptor without turning with it; the camera looks along +z.
-        var pivot = Obj("CameraPivot");
-        Add<FollowTransformSte>(pivot).targetTransform = t;
-        var cam = Obj("Main Camera", pivot.transform, new Vector3(0, 3, -8));
-        cam.tag = "MainCamera";
-        Add<Camera>(cam);
-        Add<AudioListener>(cam);
+        b.pivot = Obj("CameraPivot");
+        Add<FollowTransformSte>(b.pivot).targetTransform = t;
+        b.cam = Obj("Main Camera", b.pivot.transform, cameraAt);
+        b.cam.tag = "MainCamera";
+        Add<Camera>(b.cam);
+        Add<AudioListener>(b.cam);
 
         var hud = Obj("HUD");
-        raptor.guiTextures = new[] { null, "Hunger1", "Hunger2", "Hunger3", "ActionButton", "AttackButton", "HealthBar", "HealthBack" }
+        b.hud = new[] { null, "Hunger1", "Hunger2", "Hunger3", "ActionButton", "AttackButton", "HealthBar", "HealthBack" }
             .Select(n => n == null ? null : Picture(n, hud.transform)).ToArray();
         Joystick Pad(string n) { return Add<Joystick>(Obj(n, hud.transform)); }
-        raptor.moveJoystick = Pad("MoveJoystick");
-        raptor.cameraJoystick = Pad("CameraJoystick");
-        raptor.actionTouchPad = Pad("ActionTouchPad");
-        raptor.attackTouchPad = Pad("AttackTouchPad");
+        b.move = Pad("MoveJoystick");
+        b.look = Pad("CameraJoystick");
+        b.action = Pad("ActionTouchPad");
+        b.attack = Pad("AttackTouchPad");
 
         var bite = Add<BoxCollider>(Obj("TriggerRaptorBite", t, new Vector3(0, 1, 1.2f)));
         bite.isTrigger = true;
         bite.enabled = false;
-        raptor.colliders = new Collider[] { bite };
+        b.bite = bite;
+        b.splash = Obj("Splash", t);
+        Add<ParticleEmitter>(b.splash).emit = false;
+        b.blood = Obj("Blood", null, new Vector3(0, -50, 0));
+        Add<ParticleEmitter>(b.blood);
+        b.carried = Obj("EggCarried", t, new Vector3(0, 1.5f, 0.8f));
+        b.carried.SetActive(false);
+        return b;
+    }
+
+    /// <summary>The raptor "Player" with everything PlayerScript and OnScreenNotify look up.</summary>
+    static GameObject Raptor(Options options)
+    {
+        var b = RaptorBody(new Vector3(0, 3, -8));
+        GameObject player = b.player, pivot = b.pivot, cam = b.cam, splash = b.splash, blood = b.blood, carried = b.carried;
+        var t = b.t;
+        var raptor = Add<PlayerScript>(player);
+        var notify = Add<OnScreenNotify>(player);
+        raptor.guiTextures = b.hud;
+        raptor.moveJoystick = b.move;
+        raptor.cameraJoystick = b.look;
+        raptor.actionTouchPad = b.action;
+        raptor.attackTouchPad = b.attack;
+        raptor.colliders = new[] { b.bite };
         raptor.boneRig = new[] { "Pelvis", "Chest", "Head", "Tail" }.Select(n =>
         {
             var bone = Obj(n, t, new Vector3(0, 1, 0));
@@ -141,15 +178,9 @@ public static partial class Scenes
             return body;
         }).ToArray();
 
-        var splash = Obj("Splash", t);
-        Add<ParticleEmitter>(splash).emit = false;
-        var blood = Obj("Blood", null, new Vector3(0, -50, 0));
-        Add<ParticleEmitter>(blood);
-        // The egg lying in the level (nest or incubator) and the one the raptor carries.
+        // The egg lying in the level (nest or incubator); the one the raptor carries is carried.
         var egg = Obj("Egg", null, new Vector3(-6, 0.5f, 24));
         egg.SetActive(false);
-        var carried = Obj("EggCarried", t, new Vector3(0, 1.5f, 0.8f));
-        carried.SetActive(false);
         var o = raptor.gameObjects = new GameObject[24];
         o[0] = Sound("Footsteps", t);
         o[1] = pivot;
