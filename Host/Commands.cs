@@ -25,7 +25,8 @@ public static class Commands
                 if (target == null) { Console.WriteLine("no button \"" + rest + "\" on the screen"); return false; }
                 GUI.ClickControl(target);
                 Input.mousePosition = new Vector3(target.rect.center.x, Screen.height - target.rect.center.y, 0);
-                Frames(1);
+                // A second frame draws what the click changed.
+                Frames(2);
                 return true;
             case "type": GUI.TypeText(rest); Frames(1); return true;
             case "key": Input.PressKey(Key(rest)); Frames(1); return true;

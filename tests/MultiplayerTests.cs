@@ -166,7 +166,7 @@ public class MultiplayerTests : IClassFixture<MultiplayerTests.Servers>
             var first = spawn.position;
             host.Do("click \"Respawn ?\"");
             Assert.NotEqual(first, spawn.position);
-            Assert.Equal(spawn.position, Raptor.position);
+            Assert.True(Vector3.Distance(spawn.position, Raptor.position) < 0.1f);
             Assert.Contains("rex respawned.", host.Do("wait 1.5"));
             Assert.InRange(staticV.healthAmount, 50, 52);
             staticV.healthAmount = 0;

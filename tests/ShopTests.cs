@@ -49,11 +49,10 @@ public class ShopTests
             Click(host, "empty");
             Assert.Equal(0, staticV.head);
             Click(host, "empty");
-            host.Do("click hub");
-            host.Do("wait 1");
+            string hub = host.Do("click hub") + host.Do("wait 1");
             Assert.Equal(new[] { 105, 1, 1 }, new[] { "SCOREDNA", "10", "HEAD" }.Select(k => PlayerPrefs.GetInt(k)));
             Assert.Equal(3f, PlayerPrefs.GetFloat("GAMEPROGRESS"));
-            Assert.Contains("Shows Fruit on Furniture at (-3.0, 0.5, -3.0)", host.screen);
+            Assert.Contains("Shows Fruit on Furniture at (-3.0, 0.5, -3.0)", hub);
             Assert.Equal("Player", GameObject.Find("Hat1").transform.parent.name);
             Near(GameObject.Find("Player").transform.position, GameObject.Find("Pet2").transform.position);
         }
