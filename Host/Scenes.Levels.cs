@@ -57,6 +57,7 @@ public static partial class Scenes
         foreach (var (level, at) in portals)
         {
             var core = Trigger("Portal " + level, at, new Vector3(2, 2, 1));
+            Add<Shown>(core);
             var portal = Add<PortalTrigger>(core);
             portal.LevelToLoad = level;
             portal.core = true;
