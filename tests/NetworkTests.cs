@@ -34,8 +34,9 @@ sealed class Wire : IDisposable
         BinaryPrimitives.WriteInt32LittleEndian(h, b.Length);
         s.Write(h); s.Write(b);
     }
-    /// <summary>The next message of one of these kinds (pings answered, others skipped); null once the peer closed.</summary>
-    public object[] Next(params string[] kinds)
+    public object[] Next(params string[] kinds) { return Next(f => true, kinds); }
+    /// <summary>The next message of one of these kinds that matches (pings answered, others skipped); null once the peer closed.</summary>
+    public object[] Next(Func<object[], bool> which, params string[] kinds)
     {
         var h = new byte[4];
         for (var until = DateTime.Now.AddSeconds(5); ; Assert.True(DateTime.Now < until, "no " + string.Join("/", kinds)))
@@ -46,7 +47,7 @@ sealed class Wire : IDisposable
             s.ReadExactly(b);
             var f = Message.Parse(Encoding.UTF8.GetString(b));
             if ((string)f[0] == "P") try { Send("Q", f[1]); } catch (IOException) { } // (the peer may have closed)
-            else if (kinds.Contains((string)f[0])) return f;
+            else if (kinds.Contains((string)f[0]) && which(f)) return f;
         }
     }
     public void Dispose() { tcp.Close(); }
@@ -57,7 +58,7 @@ public class NetworkTests
     static int FreePort() { var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); int p = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop(); return p; }
     /// <summary>Lets the reader threads queue what the raw peer sent, then runs frames.</summary>
     static void Settle(HostSession host) { Thread.Sleep(200); host.Do("wait 0.1"); }
-    static object[] State(Wire w, int view) { object[] s; while ((int)(s = w.Next("S"))[1] != view) { } return s; }
+    static object[] State(Wire w, int view) { return w.Next(s => (int)s[1] == view, "S"); }
     static int Id(NetworkView v) { return int.Parse(v.viewID.ToString().Split(' ')[1]); }
     static GameObject Raptor()
     {
@@ -174,15 +175,15 @@ public class NetworkTests
 
         var mine = (GameObject)Network.Instantiate(Network.prefabs["Raptor"], Vector3.zero, Quaternion.identity, 1);
         Assert.True(mine.networkView.isMine);
-        var made = h.Next("I");
+        var made = h.Next(f => (string)f[1] == "Raptor", "I"); // (after the spawned raptor's own messages)
         Assert.Equal(1, made[5]);
         mine.transform.position = new Vector3(4, 0, 4);
         h.Send("S", 100001, new Vector3(9, 0, 9), Quaternion.identity);
         loader.networkView.RPC("Said", RPCMode.All, "hi");
         Settle(host);
         Assert.Equal(new Vector3(9, 0, 9), other.transform.position);
-        Assert.Equal(new object[] { "F", (int)RPCMode.All, "sR", Id(loader.networkView), "Said", 1, "hi" }, h.Next("F"));
-        Assert.Equal(new object[] { "S", int.Parse((string)made[6]), new Vector3(4, 0, 4), Quaternion.identity }, h.Next("S"));
+        Assert.Equal(new object[] { "F", (int)RPCMode.All, "sR", Id(loader.networkView), "Said", 1, "hi" }, h.Next(f => f.Length > 4 && (f[4] as string) == "Said", "F"));
+        Assert.Equal(new object[] { "S", int.Parse((string)made[6]), new Vector3(4, 0, 4), Quaternion.identity }, State(h, int.Parse((string)made[6])));
         Assert.Contains("hi@1", Talk.heard);
 
         h.Dispose();
