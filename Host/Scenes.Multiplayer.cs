@@ -218,6 +218,7 @@ public static partial class Scenes
     {
         var r = Obj("Player", holder);
         r.tag = "Player";
+        Add<Shown>(r); // each raptor on the screen: the player's own and the copies of the others'
         var cc = Add<CharacterController>(r);
         cc.center = new Vector3(0, 1, 0);
         Add<Animation>(r);
