@@ -10,13 +10,7 @@ using System.Reflection;
 namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Method)] public class RPC : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
     public enum Space { World, Self }
 
     public class Object
@@ -36,7 +30,6 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Object other ? this == other : (o == null && !this); }
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
-        public int GetInstanceID() { return GetHashCode(); }
 
         public static void Destroy(Object o) { Destroy(o, 0); }
         public static void Destroy(Object o, float t)
@@ -44,9 +37,7 @@ namespace UnityEngine
             if (!o) return;
             if (t > 0) Engine.Later(t, () => Destroy(o, 0)); else Engine.Destroy(o);
         }
-        public static void DestroyImmediate(Object o) { Destroy(o); }
         public static void DestroyObject(Object o) { Destroy(o); }
-        public static void DestroyObject(Object o, float t) { Destroy(o, t); }
         public static void DontDestroyOnLoad(Object o)
         {
             GameObject go = o as GameObject ?? (o as Component)?.gameObject;
@@ -68,9 +59,7 @@ namespace UnityEngine
         bool selfActive = true;
         public string tag = "Untagged";
         public int layer;
-        public bool isStatic;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -83,7 +72,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return selfActive; } }
         public bool activeInHierarchy { get { return selfActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
         public void SetActive(bool value)
         {
             if (selfActive == value) return;
@@ -91,12 +79,6 @@ namespace UnityEngine
             selfActive = value;
             if (was != activeInHierarchy) Engine.ActiveChanged(this, !was);
         }
-        public void SetActiveRecursively(bool value)
-        {
-            SetActive(value);
-            foreach (Transform c in transform) c.gameObject.SetActiveRecursively(value);
-        }
-        public bool CompareTag(string t) { return tag == t; }
         internal void SetActiveQuiet(bool value) { selfActive = value; }
 
         public Component AddComponent(Type t)
@@ -111,37 +93,12 @@ namespace UnityEngine
 
         public Component GetComponent(Type t) { return components.FirstOrDefault(c => t.IsInstanceOfType(c)); }
         public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-        public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
         public Component[] GetComponents(Type t) { return components.Where(c => t.IsInstanceOfType(c)).ToArray(); }
-        public Component GetComponentInChildren(Type t)
-        {
-            if (!activeInHierarchy) return null;
-            var c = GetComponent(t);
-            if (c) return c;
-            foreach (Transform ch in transform) { c = ch.gameObject.GetComponentInChildren(t); if (c) return c; }
-            return null;
-        }
         public Component[] GetComponentsInChildren(Type t)
         {
             var list = new List<Component>(GetComponents(t));
             foreach (Transform ch in transform) list.AddRange(ch.gameObject.GetComponentsInChildren(t));
             return list.ToArray();
-        }
-
-        public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
-        public void SendMessage(string method, object value, SendMessageOptions options)
-        {
-            if (!Engine.Send(this, method, value, true) && options == SendMessageOptions.RequireReceiver)
-                Debug.Log("SendMessage " + method + " has no receiver on " + name);
-        }
-        public void BroadcastMessage(string method) { BroadcastMessage(method, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string method, object value) { BroadcastMessage(method, value, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string method, object value, SendMessageOptions options)
-        {
-            Engine.Send(this, method, value, true);
-            foreach (Transform ch in transform.Cast<Transform>().ToList()) ch.gameObject.BroadcastMessage(method, value, options);
         }
 
         public static GameObject Find(string name)
@@ -176,31 +133,15 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
-        public bool CompareTag(string t) { return go.tag == t; }
         public Component GetComponent(Type t) { return go.GetComponent(t); }
-        public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-        public Component GetComponent(string type) { return go.GetComponent(type); }
-        public Component[] GetComponents(Type t) { return go.GetComponents(t); }
-        public Component GetComponentInChildren(Type t) { return go.GetComponentInChildren(t); }
-        public Component[] GetComponentsInChildren(Type t) { return go.GetComponentsInChildren(t); }
-        public void SendMessage(string method) { go.SendMessage(method); }
-        public void SendMessage(string method, object value) { go.SendMessage(method, value); }
-        public void SendMessage(string method, object value, SendMessageOptions options) { go.SendMessage(method, value, options); }
-        public void BroadcastMessage(string method) { go.BroadcastMessage(method); }
-        public void BroadcastMessage(string method, object value) { go.BroadcastMessage(method, value); }
         public AudioSource audio { get { return go.audio; } }
         public Renderer renderer { get { return go.renderer; } }
         public Collider collider { get { return go.collider; } }
         public Rigidbody rigidbody { get { return go.rigidbody; } }
         public Animation animation { get { return go.animation; } }
-        public Camera camera { get { return go.camera; } }
-        public Light light { get { return go.light; } }
         public GUITexture guiTexture { get { return go.guiTexture; } }
         public GUIText guiText { get { return go.guiText; } }
         public NetworkView networkView { get { return go.networkView; } }
-        public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
-        public ParticleSystem particleSystem { get { return go.particleSystem; } }
     }
 
     public class Behaviour : Component
@@ -228,26 +169,14 @@ namespace UnityEngine
     }
     public class YieldInstruction { }
     public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public class WaitForFixedUpdate : YieldInstruction { }
-    public class WaitForEndOfFrame : YieldInstruction { }
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout = true;
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-        public Coroutine StartCoroutine(string method) { return StartCoroutine(method, null); }
-        public Coroutine StartCoroutine(string method, object value)
-        {
-            return Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, method, value, false), method);
-        }
         public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-        public void StopCoroutine(string method) { Engine.coroutines.Where(c => c.owner == this && c.method == method).ToList().ForEach(c => c.done = true); }
-        public void StopAllCoroutines() { Engine.coroutines.Where(c => c.owner == this).ToList().ForEach(c => c.done = true); }
         public void Invoke(string method, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = method, at = Time.time + time, repeat = -1 }); }
         public void InvokeRepeating(string method, float time, float repeatRate) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = method, at = Time.time + time, repeat = repeatRate }); }
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
         public void CancelInvoke(string method) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == method); }
-        public bool IsInvoking(string method) { return Engine.invokes.Any(i => i.owner == this && i.method == method); }
         public static void print(object message) { Debug.Log(message); }
     }
 

@@ -6,28 +6,15 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class RectOffset { public int left, right, top, bottom; }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public class GUIStyleState { public Color textColor = Color.black; public Texture2D background; }
+    public class RectOffset { public int left, right; }
 
     public class GUIStyle
     {
         public string name = "";
         public int fontSize;
-        public FontStyle fontStyle;
-        public TextAnchor alignment;
-        public bool wordWrap;
-        public float fixedWidth, fixedHeight;
-        public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState();
-        public RectOffset overflow = new RectOffset(), padding = new RectOffset(), margin = new RectOffset(), border = new RectOffset();
-        public GUIStyle() { }
+        public float fixedWidth;
+        public RectOffset overflow = new RectOffset();
         public GUIStyle(string name) { this.name = name; }
-        public GUIStyle(GUIStyle other)
-        {
-            name = other.name; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment; wordWrap = other.wordWrap;
-            normal = new GUIStyleState { textColor = other.normal.textColor, background = other.normal.background };
-        }
         public static GUIStyle none { get { return new GUIStyle("none"); } }
         public static implicit operator GUIStyle(string name) { return GUI.skin.GetStyle(name); }
     }
@@ -35,8 +22,7 @@ namespace UnityEngine
     public class GUISkin : Object
     {
         public GUIStyle label = new GUIStyle("label"), button = new GUIStyle("button"), box = new GUIStyle("box"), textField = new GUIStyle("textfield"),
-            window = new GUIStyle("window"), verticalScrollbar = new GUIStyle("verticalscrollbar"), verticalScrollbarThumb = new GUIStyle("verticalscrollbarthumb"),
-            horizontalScrollbar = new GUIStyle("horizontalscrollbar");
+            window = new GUIStyle("window"), verticalScrollbar = new GUIStyle("verticalscrollbar"), verticalScrollbarThumb = new GUIStyle("verticalscrollbarthumb");
         /// <summary>Blank custom styles, enough for the indices the scripts use; the Host names them.</summary>
         public GUIStyle[] customStyles = Enumerable.Range(0, 64).Select(i => new GUIStyle("custom" + i)).ToArray();
         public GUIStyle GetStyle(string name)
@@ -44,16 +30,6 @@ namespace UnityEngine
             var all = new[] { label, button, box, textField, window }.Concat(customStyles);
             return all.FirstOrDefault(s => string.Equals(s.name, name, StringComparison.OrdinalIgnoreCase)) ?? new GUIStyle(name);
         }
-        public GUIStyle FindStyle(string name) { return GetStyle(name); }
-    }
-
-    public class GUIContent
-    {
-        public string text = ""; public Texture image;
-        public GUIContent() { }
-        public GUIContent(string text) { this.text = text; }
-        public GUIContent(Texture image) { this.image = image; }
-        public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
     }
 
     /// <summary>One control drawn in a frame, as the Host prints it.</summary>
@@ -69,7 +45,6 @@ namespace UnityEngine
         static GUISkin current = defaultSkin;
         public static GUISkin skin { get { return current; } set { current = value ?? defaultSkin; } }
         public static int depth;
-        public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
         public static bool enabled = true;
 
         /// <summary>What was drawn in the last whole frame, in drawing order.</summary>
@@ -99,33 +74,15 @@ namespace UnityEngine
             return true;
         }
         static bool Same(Rect a, Rect b) { return Mathf.Abs(a.x - b.x) < 0.5f && Mathf.Abs(a.y - b.y) < 0.5f && Mathf.Abs(a.width - b.width) < 0.5f && Mathf.Abs(a.height - b.height) < 0.5f; }
-        static string TextOf(GUIContent c) { return c == null ? "" : c.text; }
 
         public static void Label(Rect r, string text) { Record("Label", r, text, skin.label); }
         public static void Label(Rect r, string text, GUIStyle style) { Record("Label", r, text, style); }
-        public static void Label(Rect r, Texture image) { Record("Label", r, "", skin.label); }
-        public static void Label(Rect r, Texture image, GUIStyle style) { Record("Label", r, "", style); }
-        public static void Label(Rect r, GUIContent content) { Record("Label", r, TextOf(content), skin.label); }
-        public static void Label(Rect r, GUIContent content, GUIStyle style) { Record("Label", r, TextOf(content), style); }
         public static void Box(Rect r, string text) { Record("Box", r, text, skin.box); }
         public static void Box(Rect r, string text, GUIStyle style) { Record("Box", r, text, style); }
-        public static void Box(Rect r, Texture image) { Record("Box", r, "", skin.box); }
-        public static void Box(Rect r, Texture image, GUIStyle style) { Record("Box", r, "", style); }
-        public static void Box(Rect r, GUIContent content) { Record("Box", r, TextOf(content), skin.box); }
-        public static void Box(Rect r, GUIContent content, GUIStyle style) { Record("Box", r, TextOf(content), style); }
         public static bool Button(Rect r, string text) { return Clicked(Record("Button", r, text, skin.button)); }
         public static bool Button(Rect r, string text, GUIStyle style) { return Clicked(Record("Button", r, text, style)); }
-        public static bool Button(Rect r, Texture image) { return Clicked(Record("Button", r, "", skin.button)); }
-        public static bool Button(Rect r, Texture image, GUIStyle style) { return Clicked(Record("Button", r, "", style)); }
-        public static bool Button(Rect r, GUIContent content) { return Clicked(Record("Button", r, TextOf(content), skin.button)); }
-        public static bool Button(Rect r, GUIContent content, GUIStyle style) { return Clicked(Record("Button", r, TextOf(content), style)); }
-        public static void DrawTexture(Rect r, Texture image) { Record("Texture", r, image == null ? "" : image.name, null); }
-        public static void DrawTexture(Rect r, Texture image, ScaleMode mode) { DrawTexture(r, image); }
-        public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend) { DrawTexture(r, image); }
 
-        public static string TextField(Rect r, string text) { return TextField(r, text, -1, skin.textField); }
         public static string TextField(Rect r, string text, int maxLength) { return TextField(r, text, maxLength, skin.textField); }
-        public static string TextField(Rect r, string text, GUIStyle style) { return TextField(r, text, -1, style); }
         public static string TextField(Rect r, string text, int maxLength, GUIStyle style)
         {
             if (pendingText != null && enabled) { text = pendingText; pendingText = null; }
@@ -143,10 +100,6 @@ namespace UnityEngine
             try { func(id); } finally { offsets.Pop(); }
             return r;
         }
-        public static void DragWindow() { }
-        public static void DragWindow(Rect r) { }
-        public static void BeginGroup(Rect r) { offsets.Push(offsets.Peek() + new Vector2(r.x, r.y)); }
-        public static void EndGroup() { offsets.Pop(); }
 
         public static Vector2 BeginScrollView(Rect r, Vector2 scroll, Rect view) { return BeginScrollView(r, scroll, view, false, false); }
         public static Vector2 BeginScrollView(Rect r, Vector2 scroll, Rect view, GUIStyle h, GUIStyle v) { return BeginScrollView(r, scroll, view, false, false); }
@@ -158,15 +111,9 @@ namespace UnityEngine
             return scroll;
         }
         public static void EndScrollView() { offsets.Pop(); }
-        public static void FocusControl(string name) { }
-        public static void SetNextControlName(string name) { }
     }
 
-    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-
-    public class Texture : Object { public int width = 4, height = 4; public FilterMode filterMode; public TextureWrapMode wrapMode; }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
+    public class Texture : Object { public int width = 4, height = 4; }
     public enum TextureFormat { Alpha8 = 1, ARGB4444, RGB24, RGBA32, ARGB32 }
     public class Texture2D : Texture
     {
@@ -184,7 +131,6 @@ namespace UnityEngine
             }
             return false;
         }
-        public void Apply() { }
     }
 
     public class GUIElement : Behaviour { }
@@ -194,7 +140,6 @@ namespace UnityEngine
         public Texture texture;
         public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
         public Rect pixelInset;
-        public RectOffset border = new RectOffset();
         public bool HitTest(Vector3 screenPosition)
         {
             var p = transform.position;
@@ -204,17 +149,9 @@ namespace UnityEngine
         public Rect GetScreenRect() { var p = transform.position; return new Rect(p.x * Screen.width + pixelInset.x, p.y * Screen.height + pixelInset.y, pixelInset.width, pixelInset.height); }
     }
 
-    public class Font : Object { }
     public class GUIText : GUIElement
     {
         public string text = "";
         public int fontSize;
-        public Font font;
-        public Material material = new Material();
-        public Color color = Color.white;
-        public Vector2 pixelOffset;
-        public TextAnchor anchor;
-        public TextAlignment alignment;
     }
-    public enum TextAlignment { Left, Center, Right }
 }

@@ -11,16 +11,14 @@ namespace UnityEngine
     public enum RPCMode { Server = 0, Others = 1, OthersBuffered = 5, All = 2, AllBuffered = 6 }
     public enum NetworkPeerType { Disconnected, Server, Client, Connecting }
     public enum NetworkDisconnection { LostConnection = 20, Disconnected = 19 }
-    public enum NetworkStateSynchronization { Off, ReliableDeltaCompressed, Unreliable }
     public enum NetworkConnectionError
     {
-        NoError = 0, RSAPublicKeyMismatch = 21, CreateSocketOrThreadFailure = -1, IncorrectParameters = -2, AlreadyConnectedToOtherServer = -4,
-        EmptyConnectTarget = -3, InternalDirectConnectFailed = -5, NATTargetNotConnected = 69, NATTargetConnectionLost = 71, NATPunchthroughFailed = 73,
-        AlreadyConnectedToServer = 16, TooManyConnectedPlayers = 18, ConnectionFailed = 15, InvalidPassword = 23, ConnectionBanned = 22
+        NoError = 0,
+        ConnectionFailed = 15
     }
     public enum ConnectionTesterStatus
     {
-        Error = -2, Undetermined = -1, PrivateIPNoNATPunchthrough = 0, PrivateIPHasNATPunchThrough = 1, PublicIPIsConnectable = 2, PublicIPPortBlocked = 3,
+        Error = -2, Undetermined = -1, PublicIPIsConnectable = 2, PublicIPPortBlocked = 3,
         PublicIPNoServerStarted = 4, LimitedNATPunchthroughPortRestricted = 5, LimitedNATPunchthroughSymmetric = 6, NATpunchthroughFullCone = 7,
         NATpunchthroughAddressRestrictedCone = 8
     }
@@ -32,11 +30,7 @@ namespace UnityEngine
         internal NetworkPlayer(int index) { this.index = index; }
         public string ipAddress { get { return Network.address; } }
         public string externalIP { get { return Network.address; } }
-        public int port { get { return Network.listenPort; } }
-        public string guid { get { return index.ToString(); } }
         public override string ToString() { return index.ToString(); }
-        public static bool operator ==(NetworkPlayer a, NetworkPlayer b) { return a.index == b.index; }
-        public static bool operator !=(NetworkPlayer a, NetworkPlayer b) { return a.index != b.index; }
         public override bool Equals(object o) { return o is NetworkPlayer p && p.index == index; }
         public override int GetHashCode() { return index; }
     }
@@ -45,12 +39,9 @@ namespace UnityEngine
     {
         internal int id;
         internal int ownerIndex;
-        public static NetworkViewID unassigned { get { return new NetworkViewID(); } }
         public NetworkPlayer owner { get { return new NetworkPlayer(ownerIndex); } }
         public bool isMine { get { return ownerIndex == Network.player.index; } }
         public override string ToString() { return "ViewID " + id + " (" + ownerIndex + ")"; }
-        public static bool operator ==(NetworkViewID a, NetworkViewID b) { return a.id == b.id; }
-        public static bool operator !=(NetworkViewID a, NetworkViewID b) { return a.id != b.id; }
         public override bool Equals(object o) { return o is NetworkViewID v && v.id == id; }
         public override int GetHashCode() { return id; }
     }
@@ -67,7 +58,7 @@ namespace UnityEngine
         public string gameType, gameName, comment = "", guid;
         public string[] ip = new string[0];
         public int port, connectedPlayers, playerLimit;
-        public bool passwordProtected, useNat;
+        public bool passwordProtected;
     }
 
     public class NetworkView : Behaviour
@@ -75,13 +66,10 @@ namespace UnityEngine
         internal NetworkViewID id;
         public int group;
         public Component observed;
-        public NetworkStateSynchronization stateSynchronization = NetworkStateSynchronization.ReliableDeltaCompressed;
         public NetworkViewID viewID { get { if (id.id == 0) id = Network.AllocateSceneID(this); return id; } set { id = value; } }
         public bool isMine { get { return viewID.isMine; } }
         public NetworkPlayer owner { get { return viewID.owner; } }
         public void RPC(string name, RPCMode mode, params object[] args) { Network.SendRPC(this, name, mode, args); }
-        public void RPC(string name, NetworkPlayer target, params object[] args) { Network.SendRPCTo(this, name, target, args); }
-        public void SetScope(NetworkPlayer player, bool relevancy) { }
     }
 
     /// <summary>The wire between peers: the local network keeps none; a transport sends to real peers.</summary>
@@ -104,8 +92,8 @@ namespace UnityEngine
         public static NetworkPeerType peerType = NetworkPeerType.Disconnected;
         public static NetworkPlayer player;
         public static int sendRate = 15, maxConnections, listenPort;
-        public static string natFacilitatorIP = "", connectionTesterIP = "";
-        public static int natFacilitatorPort, connectionTesterPort;
+        public static string natFacilitatorIP = "";
+        public static int natFacilitatorPort;
         public static bool isMessageQueueRunning = true, useNat;
         public static string incomingPassword = "";
         internal static List<NetworkPlayer> peers = new List<NetworkPlayer>();
@@ -155,7 +143,6 @@ namespace UnityEngine
             return NetworkConnectionError.NoError;
         }
         public static NetworkConnectionError Connect(HostData host) { return Connect(host.ip.FirstOrDefault() ?? address, host.port); }
-        public static NetworkConnectionError Connect(string[] ips, int port) { return Connect(ips.FirstOrDefault() ?? address, port); }
         public static NetworkConnectionError Connect(string ip, int port) { return Connect(ip, port, ""); }
         public static NetworkConnectionError Connect(string ip, int port, string password)
         {
@@ -188,16 +175,12 @@ namespace UnityEngine
             else { peerType = NetworkPeerType.Disconnected; Engine.SendToAll("OnDisconnectedFromServer", NetworkDisconnection.LostConnection); }
         }
         public static int GetAveragePing(NetworkPlayer p) { return transport == null ? 0 : transport.Ping(p); }
-        public static int GetLastPing(NetworkPlayer p) { return GetAveragePing(p); }
         public static void SetLevelPrefix(int prefix) { levelPrefix = prefix; }
         public static void SetSendingEnabled(int group, bool enabled) { }
-        public static void SetReceivingEnabled(NetworkPlayer p, int group, bool enabled) { }
-        public static ConnectionTesterStatus TestConnection() { return TestConnection(false); }
         public static ConnectionTesterStatus TestConnection(bool forceTest) { return ConnectionTesterStatus.PublicIPIsConnectable; }
         public static ConnectionTesterStatus TestConnectionNAT() { return ConnectionTesterStatus.NATpunchthroughFullCone; }
 
         public static void RemoveRPCs(NetworkPlayer p) { buffered.RemoveAll(b => b.owner == p.index); }
-        public static void RemoveRPCs(NetworkViewID id) { buffered.RemoveAll(b => Message.ViewOf(b.message) == id.id); }
         public static void RemoveRPCsInGroup(int group) { buffered.RemoveAll(b => b.group == group); }
         public static void DestroyPlayerObjects(NetworkPlayer p)
         {
@@ -208,7 +191,6 @@ namespace UnityEngine
             if (views.TryGetValue(id.id, out var v)) { Object.Destroy(v.gameObject); views.Remove(id.id); }
             Broadcast(Message.Make("D", id.id), -1);
         }
-        public static void Destroy(GameObject g) { var v = g.networkView; if (v) Destroy(v.viewID); else Object.Destroy(g); }
 
         /// <summary>Prefabs by name, so a peer can make what another instantiated.</summary>
         public static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
@@ -243,10 +225,6 @@ namespace UnityEngine
             if (!local) Engine.Log("RPC to " + mode + ": " + name + "(" + string.Join(", ", args.Select(a => a?.ToString())) + ")");
             if (peerType == NetworkPeerType.Disconnected && mode != RPCMode.All && mode != RPCMode.AllBuffered && mode != RPCMode.Server) return;
             if (local) Invoke(view, name, args, player);
-        }
-        internal static void SendRPCTo(NetworkView view, string name, NetworkPlayer target, object[] args)
-        {
-            if (target == player) Invoke(view, name, args, player); else Send(target, Message.Make("R", view.viewID.id, name, player.index, args));
         }
         static void Send(NetworkPlayer to, string msg) { transport?.Send(to, msg); }
         static void Broadcast(string msg, int except) { foreach (var p in peers.ToList()) if (p.index != except) Send(p, msg); }
@@ -383,20 +361,17 @@ namespace UnityEngine
                 }
             }).ToArray();
         }
-        internal static int ViewOf(string msg) { var f = Parse(msg); return f.Length > 1 && f[1] is int i && (string)f[0] == "R" ? i : -1; }
     }
 
     /// <summary>The master server's host list, kept by the servers' stand-in over HTTP.</summary>
     public static class MasterServer
     {
         public static string ipAddress = "", gameType = "";
-        public static int port, updateRate;
-        public static bool dedicatedServer;
+        public static int port;
         static HostData[] hosts = new HostData[0];
         static string registeredGuid;
         static string Url(string path) { return WWW.ServersAddress.TrimEnd('/') + "/MasterServer/" + path; }
 
-        public static void RegisterHost(string gameTypeName, string gameName) { RegisterHost(gameTypeName, gameName, ""); }
         public static void RegisterHost(string gameTypeName, string gameName, string comment)
         {
             gameType = gameTypeName;

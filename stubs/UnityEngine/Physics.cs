@@ -9,7 +9,6 @@ namespace UnityEngine
 {
     public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
     public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-    public enum RigidbodyConstraints { None = 0, FreezeRotation = 112, FreezeAll = 126 }
 
     public struct Bounds
     {
@@ -38,21 +37,11 @@ namespace UnityEngine
         public float distance;
         public Collider collider;
         public Transform transform { get { return collider ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
-    }
-
-    public struct LayerMask
-    {
-        public int value;
-        public static implicit operator int(LayerMask m) { return m.value; }
-        public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
-        public static int NameToLayer(string name) { return name == "Ignore Raycast" ? 2 : name == "Water" ? 4 : 0; }
     }
 
     public class Collider : Component
     {
         public bool enabled = true, isTrigger;
-        public PhysicMaterial material;
         public Rigidbody attachedRigidbody
         {
             get { for (var t = transform; t != null; t = t.parent) { var r = t.gameObject.rigidbody; if (r) return r; } return null; }
@@ -69,9 +58,7 @@ namespace UnityEngine
                 return new Bounds(transform.TransformPoint(LocalCenter), size);
             }
         }
-        public bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Physics.RayBox(this, ray, distance, out hit); }
     }
-    public class PhysicMaterial : Object { }
     public class BoxCollider : Collider
     {
         public Vector3 center, size = Vector3.one;
@@ -84,20 +71,11 @@ namespace UnityEngine
         internal override Vector3 LocalSize { get { return Vector3.one * radius * 2; } }
         internal override Vector3 LocalCenter { get { return center; } }
     }
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center; public float radius = 0.5f, height = 2;
-        internal override Vector3 LocalSize { get { return new Vector3(radius * 2, height, radius * 2); } }
-        internal override Vector3 LocalCenter { get { return center; } }
-    }
-    public class MeshCollider : Collider { public Mesh sharedMesh; public bool convex; }
-    public class TerrainCollider : Collider { }
 
     public class CharacterController : Collider
     {
-        public float height = 2, radius = 0.5f, slopeLimit = 45, stepOffset = 0.3f;
+        public float height = 2, radius = 0.5f, stepOffset = 0.3f;
         public Vector3 center;
-        public bool detectCollisions = true;
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
         public CollisionFlags collisionFlags { get; private set; }
@@ -138,7 +116,6 @@ namespace UnityEngine
                 Engine.Send(gameObject, "OnControllerColliderHit", new ControllerColliderHit { controller = this, collider = other, moveDirection = dir, point = other.bounds.center, normal = -dir }, false);
             return flags;
         }
-        public bool SimpleMove(Vector3 speed) { Move((speed + Physics.gravity) * Time.deltaTime); return isGrounded; }
     }
 
     public class ControllerColliderHit
@@ -146,10 +123,7 @@ namespace UnityEngine
         public CharacterController controller;
         public Collider collider;
         public Vector3 point, normal, moveDirection;
-        public float moveLength;
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
@@ -159,19 +133,15 @@ namespace UnityEngine
         public Vector3 relativeVelocity;
         public ContactPoint[] contacts = new ContactPoint[0];
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity, centerOfMass;
-        public float mass = 1, drag, angularDrag = 0.05f;
-        public bool isKinematic, useGravity = true, freezeRotation, detectCollisions = true;
-        public RigidbodyConstraints constraints;
+        public Vector3 velocity, angularVelocity;
+        public float mass = 1, drag;
+        public bool isKinematic, useGravity = true, freezeRotation;
         public bool sleeping;
         public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
-        public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
         public void AddForce(Vector3 f, ForceMode mode)
         {
             switch (mode)
@@ -182,18 +152,7 @@ namespace UnityEngine
                 default: velocity += f; break;
             }
         }
-        public void AddRelativeForce(Vector3 f) { AddForce(transform.TransformDirection(f)); }
-        public void AddRelativeForce(Vector3 f, ForceMode mode) { AddForce(transform.TransformDirection(f), mode); }
-        public void AddTorque(Vector3 t) { angularVelocity += t / mass * Time.fixedDeltaTime; }
-        public void AddTorque(Vector3 t, ForceMode mode) { angularVelocity += t; }
-        public void AddExplosionForce(float force, Vector3 position, float radius) { AddForce((transform.position - position).normalized * force, ForceMode.Impulse); }
         public void WakeUp() { sleeping = false; }
-        public void Sleep() { sleeping = true; }
-        public bool IsSleeping() { return sleeping; }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion r) { transform.rotation = r; }
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
     }
 
     public static class Physics
@@ -203,12 +162,10 @@ namespace UnityEngine
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
 
-        public static void IgnoreLayerCollision(int a, int b) { IgnoreLayerCollision(a, b, true); }
         public static void IgnoreLayerCollision(int a, int b, bool ignore)
         {
             if (ignore) { ignoredLayers.Add((a, b)); ignoredLayers.Add((b, a)); } else { ignoredLayers.Remove((a, b)); ignoredLayers.Remove((b, a)); }
         }
-        public static void IgnoreCollision(Collider a, Collider b) { }
 
         internal static IEnumerable<Collider> Live()
         {
@@ -305,9 +262,6 @@ namespace UnityEngine
             hit = new RaycastHit { collider = c, distance = tmin, point = ray.GetPoint(tmin), normal = n };
             return true;
         }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return Raycast(ray.origin, ray.direction, out hit, distance, layerMask); }
-        public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { RaycastHit h; return Raycast(ray.origin, ray.direction, out h, distance, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { RaycastHit h; return Raycast(origin, direction, out h, distance, layerMask); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
             hit = new RaycastHit();
@@ -322,22 +276,9 @@ namespace UnityEngine
             }
             return any;
         }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            var ray = new Ray(origin, direction);
-            var list = new List<RaycastHit>();
-            foreach (var c in Live()) { RaycastHit h; if ((layerMask & (1 << c.gameObject.layer)) != 0 && RayBox(c, ray, distance, out h)) list.Add(h); }
-            return list.ToArray();
-        }
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) { RaycastHit h; return Linecast(start, end, out h, layerMask); }
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask = DefaultRaycastLayers)
         {
             return Raycast(start, end - start, out hit, (end - start).magnitude, layerMask);
-        }
-        public static Collider[] OverlapSphere(Vector3 p, float radius, int layerMask = -1)
-        {
-            var b = new Bounds(p, Vector3.one * radius * 2);
-            return Live().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0 && c.bounds.Intersects(b)).ToArray();
         }
     }
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         public static float time, deltaTime = 0.02f, smoothDeltaTime = 0.02f, unscaledDeltaTime = 0.02f, realtimeSinceStartup;
         public static float timeScale = 1, fixedDeltaTime = 0.02f;
-        public static int frameCount { get { return Engine.frameCount; } }
     }
 
     public enum KeyCode
@@ -23,10 +22,9 @@ namespace UnityEngine
         JoystickButton7, JoystickButton8, JoystickButton9, JoystickButton10, JoystickButton11, JoystickButton12
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId; public Vector2 position; public Vector2 deltaPosition; public TouchPhase phase; public int tapCount;
+        public int fingerId; public Vector2 position; public int tapCount;
     }
 
     /// <summary>Input as the Host feeds it: keys down for one frame, held keys, axes, the mouse button.</summary>
@@ -36,7 +34,6 @@ namespace UnityEngine
         static Dictionary<string, float> axes = new Dictionary<string, float>();
         static bool mouseDown, nextMouseDown;
         public static Vector3 mousePosition;
-        public static Vector3 acceleration;
         public static Touch[] touches = new Touch[0];
         public static int touchCount { get { return touches.Length; } }
         public static Touch GetTouch(int i) { return touches[i]; }
@@ -55,33 +52,24 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
         public static bool GetKey(KeyCode k) { return down.Contains(k) || held.Contains(k); }
-        public static bool GetKeyUp(KeyCode k) { return false; }
         public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0; }
-        public static float GetAxisRaw(string name) { return GetAxis(name); }
         public static bool GetMouseButtonDown(int b) { return b == 0 && mouseDown; }
-        public static bool GetMouseButton(int b) { return b == 0 && mouseDown; }
     }
 
     public static class Screen
     {
         public static int width = 960, height = 640;
         public static bool fullScreen;
-        public static int sleepTimeout;
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
-
-    public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 
     public static class Application
     {
         public static string loadedLevelName = "";
         public static int loadedLevel = -1;
         public static bool runInBackground;
-        public static bool isEditor;
-        public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
         public static void LoadLevel(string name) { Engine.pendingLevel = name; }
         public static void OpenURL(string url) { Engine.Log("OpenURL: " + url); }
-        public static void Quit() { Engine.Log("Quit"); }
     }
 
     /// <summary>PlayerPrefs in a plain text file (key, type, value a line); Save writes it.</summary>
@@ -118,19 +106,12 @@ namespace UnityEngine
         public static float GetFloat(string key, float def) { object v; return Values.TryGetValue(key, out v) && v is float f ? f : def; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string def) { object v; return Values.TryGetValue(key, out v) && v is string s ? s : def; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Engine.Log("Debug: " + message); }
-        public static void LogWarning(object message) { Log(message); }
-        public static void LogError(object message) { Log(message); }
         public static void LogException(Exception e) { Engine.Log("Exception: " + e); }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
     }
 
     public static class SystemInfo
@@ -145,19 +126,7 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random();
-        public static void Seed(int seed) { rng = new System.Random(seed); }
-        public static int seed { set { Seed(value); } }
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-        public static float value { get { return (float)rng.NextDouble(); } }
-        public static Vector3 insideUnitSphere
-        {
-            get { Vector3 v; do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1); return v; }
-        }
-        public static Vector2 insideUnitCircle
-        {
-            get { Vector2 v; do v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1); return v; }
-        }
-        public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
     }
 }

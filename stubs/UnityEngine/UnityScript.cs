@@ -11,7 +11,6 @@ namespace Boo.Lang.Runtime
         public static bool EqualityOperator(object a, object b) { return a == null ? b == null : a.Equals(b); }
         public static float UnboxSingle(object o) { return Convert.ToSingle(o, CultureInfo.InvariantCulture); }
         public static string op_Addition(string a, object b) { return a + Convert.ToString(b, CultureInfo.InvariantCulture); }
-        public static string op_Addition(object a, string b) { return Convert.ToString(a, CultureInfo.InvariantCulture) + b; }
         public static string op_Addition(string a, string b) { return a + b; }
     }
 }
@@ -22,13 +21,11 @@ namespace UnityScript.Lang
     public class Array : ArrayList
     {
         public int length { get { return Count; } set { while (Count > value) RemoveAt(Count - 1); while (Count < value) Add(null); } }
-        public void Push(object o) { Add(o); }
     }
 
     public static class Extensions
     {
         public static int get_length(System.Array a) { return a.Length; }
-        public static int get_length(string s) { return s.Length; }
     }
 
     public static class UnityBuiltins
@@ -37,7 +34,6 @@ namespace UnityScript.Lang
         {
             int i; return int.TryParse((s ?? "").Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out i) ? i : 0;
         }
-        public static int parseInt(float f) { return (int)f; }
     }
 
     public static class UnityRuntimeServices

@@ -13,7 +13,6 @@ namespace UnityEngine
         internal List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         public void AddField(string name, string value) { fields.Add(new KeyValuePair<string, string>(name, value ?? "")); }
         public void AddField(string name, int value) { AddField(name, value.ToString()); }
-        public byte[] data { get { return new FormUrlEncodedContent(fields).ReadAsByteArrayAsync().Result; } }
     }
 
     public class WWW : IDisposable
@@ -25,7 +24,6 @@ namespace UnityEngine
         public string url, error, text = "";
         public byte[] bytes = new byte[0];
         public bool isDone { get; private set; }
-        public float progress { get { return isDone ? 1 : 0; } }
 
         public WWW(string url) : this(url, (WWWForm)null) { }
         public WWW(string url, WWWForm form)
