@@ -52,7 +52,6 @@ public class MultiplayerTests : IClassFixture<MultiplayerTests.Servers>
     static string WalkIn(HostSession host)
     {
         var raptor = GameObject.Find("Player");
-        if (!raptor) { raptor = new GameObject("Player"); raptor.AddComponent<CharacterController>().center = Vector3.up; }
         raptor.transform.position = new Vector3(12, 0, 0);
         return host.Do("wait 0.1");
     }
