@@ -80,7 +80,6 @@ namespace UnityEngine
             var s = this[name];
             endsAt = Time.time + s.length / Mathf.Max(Mathf.Abs(s.speed), 0.01f);
         }
-        internal static void Tick() { }
     }
 
     public class Material : Object
@@ -110,7 +109,7 @@ namespace UnityEngine
                 bool seen = r.enabled && cams.Any(c => { var v = c.WorldToViewportPoint(r.transform.position); return v.z >= c.nearClipPlane && v.z <= c.farClipPlane && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1; });
                 if (seen == r.isVisible) continue;
                 r.isVisible = seen;
-                Engine.Send(r.gameObject, seen ? "OnBecameVisible" : "OnBecameInvisible", null, false);
+                Engine.Send(r.gameObject, seen ? "OnBecameVisible" : "OnBecameInvisible", null);
             }
         }
     }

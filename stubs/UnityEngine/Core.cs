@@ -312,7 +312,7 @@ namespace UnityEngine
             return value;
         }
         /// <summary>Sends a message to every enabled-or-not script of one object; true if one had it.</summary>
-        internal static bool Send(GameObject g, string method, object value, bool evenDisabled)
+        internal static bool Send(GameObject g, string method, object value)
         {
             bool any = false;
             foreach (var c in g.components.OfType<MonoBehaviour>().ToList())
@@ -322,7 +322,7 @@ namespace UnityEngine
         /// <summary>Sends an engine message to every live object, as Unity does for level and network events.</summary>
         public static void SendToAll(string method, object value = null)
         {
-            foreach (var g in objects.ToList()) if (!g.destroyed && g.activeInHierarchy) Send(g, method, value, false);
+            foreach (var g in objects.ToList()) if (!g.destroyed && g.activeInHierarchy) Send(g, method, value);
         }
 
         // ---- coroutines ----
@@ -458,12 +458,10 @@ namespace UnityEngine
             coroutines.RemoveAll(co => co.done);
             foreach (var tm in timers.Where(x => Time.time >= x.at).ToList()) { timers.Remove(tm); tm.act(); }
             Broadcast("LateUpdate");
-            Animation.Tick();
             Renderer.See();
             GUI.BeginFrame();
             Broadcast("OnGUI");
             GUI.EndFrame();
-            Input.EndFrame();
             if (pendingLevel != null)
             {
                 string level = pendingLevel;

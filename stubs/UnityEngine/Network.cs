@@ -199,14 +199,9 @@ namespace UnityEngine
             var g = (GameObject)(prefab is Component c ? c.gameObject : prefab);
             prefabs[g.name] = g;
             var ids = g.GetComponentsInChildren(typeof(NetworkView)).Select(_ => AllocateViewID()).ToArray();
-            var copy = Make(g, position, rotation, ids);
+            var copy = Engine.Instantiate(g, position, rotation, ids);
             var msg = Message.Make("I", g.name, position, rotation, group, player.index, string.Join(",", ids.Select(i => i.id)));
             if (peerType != NetworkPeerType.Disconnected) { buffered.Add((group, player.index, msg)); Broadcast(msg, -1); }
-            return copy;
-        }
-        static GameObject Make(GameObject prefab, Vector3 position, Quaternion rotation, NetworkViewID[] ids)
-        {
-            var copy = (GameObject)Engine.Instantiate(prefab, position, rotation, ids);
             return copy;
         }
         internal static void Assign(NetworkView v, NetworkViewID id) { v.id = id; views[id.id] = v; }
@@ -294,7 +289,7 @@ namespace UnityEngine
                     if (!prefabs.TryGetValue((string)f[1], out prefab)) break;
                     var ids = ((string)f[6]).Split(',').Select(s => new NetworkViewID { id = int.Parse(s), ownerIndex = (int)f[5] }).ToArray();
                     if (ids.Any(i => views.ContainsKey(i.id))) break;
-                    Make(prefab, (Vector3)f[2], (Quaternion)f[3], ids);
+                    Engine.Instantiate(prefab, (Vector3)f[2], (Quaternion)f[3], ids);
                     if (isServer) { buffered.Add(((int)f[4], (int)f[5], msg)); Broadcast(msg, from.index); }
                     break;
                 case "S":
@@ -381,7 +376,7 @@ namespace UnityEngine
             form.AddField("comment", comment); form.AddField("ip", Network.address); form.AddField("port", Network.listenPort);
             form.AddField("connectedPlayers", Network.connections.Length + 1); form.AddField("playerLimit", Network.maxConnections + 1);
             form.AddField("passwordProtected", Network.incomingPassword == "" ? 0 : 1);
-            new WWW(Url("register"), form).Wait();
+            new WWW(Url("register"), form);
             Engine.Log("MasterServer: registered " + gameName);
         }
         public static void UnregisterHost()
@@ -389,7 +384,7 @@ namespace UnityEngine
             if (registeredGuid == null) return;
             var form = new WWWForm();
             form.AddField("guid", registeredGuid);
-            new WWW(Url("unregister"), form).Wait();
+            new WWW(Url("unregister"), form);
             registeredGuid = null;
         }
         public static void RequestHostList(string gameTypeName)

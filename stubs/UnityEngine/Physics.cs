@@ -113,7 +113,7 @@ namespace UnityEngine
             isGrounded = (flags & CollisionFlags.Below) != 0;
             velocity = Time.deltaTime > 0 ? (transform.position - before) / Time.deltaTime : Vector3.zero;
             foreach (var (other, dir) in hits)
-                Engine.Send(gameObject, "OnControllerColliderHit", new ControllerColliderHit { controller = this, collider = other, moveDirection = dir, point = other.bounds.center, normal = -dir }, false);
+                Engine.Send(gameObject, "OnControllerColliderHit", new ControllerColliderHit { controller = this, collider = other, moveDirection = dir, point = other.bounds.center, normal = -dir });
             return flags;
         }
     }
@@ -236,9 +236,9 @@ namespace UnityEngine
         static void Notify(Collider self, Collider other, string message, object arg)
         {
             if (self.destroyed || other.destroyed) return;
-            Engine.Send(self.gameObject, message, arg, false);
+            Engine.Send(self.gameObject, message, arg);
             var rb = self.attachedRigidbody;
-            if (rb && rb.gameObject != self.gameObject) Engine.Send(rb.gameObject, message, arg, false);
+            if (rb && rb.gameObject != self.gameObject) Engine.Send(rb.gameObject, message, arg);
         }
         internal static void Reset() { touching.Clear(); }
 

@@ -47,7 +47,6 @@ namespace UnityEngine
             down = nextDown; nextDown = new HashSet<KeyCode>();
             mouseDown = nextMouseDown; nextMouseDown = false;
         }
-        internal static void EndFrame() { }
         internal static void Reset() { down.Clear(); held.Clear(); nextDown.Clear(); axes.Clear(); mouseDown = nextMouseDown = false; }
 
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }

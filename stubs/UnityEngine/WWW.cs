@@ -43,7 +43,6 @@ namespace UnityEngine
             if (error != null) Engine.Log("HTTP error: " + error);
             isDone = true;
         }
-        internal void Wait() { }
         internal void OnDone(Action action) { Engine.Later(0, action); }
         public Texture2D texture { get { var t = new Texture2D(4, 4) { name = url }; t.LoadImage(bytes); return t; } }
         public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); tex.name = url; }
