@@ -135,6 +135,7 @@ public class ShopTests
             host.Do("wait 0.5");
             Assert.Equal(2f, staticV.gameProgress);
             Assert.Equal(new[] { 0, 0, 50 }, new[] { "1A", "2A", "SCOREDNA" }.Select(k => PlayerPrefs.GetInt(k)));
+            Assert.Equal(0f, PlayerPrefs.GetFloat("CHAIRX"));
             Assert.DoesNotContain("Shows Fruit", host.screen);
             Assert.DoesNotContain("Shows Chair", host.screen);
         }
@@ -169,6 +170,8 @@ public class ShopTests
             Assert.Equal(1, staticV.pet);
             host.Do("key JoystickButton0", "wait 0.12");
             Assert.Equal(0, staticV.pet);
+            host.Do("click hub", "wait 0.5");
+            Assert.Equal(1, PlayerPrefs.GetInt("FEATHERS"));
         }
     }
 }

@@ -711,8 +711,8 @@ public class DNAShop : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Saves DNA, the equipped head, skin and pet, and the egg state. Together with saveA and save
-	/// it writes every value this screen changes.
+	/// Saves DNA, the equipped head, skin and pet, the egg state and feathers. Together with saveA
+	/// and save it writes every value this screen changes.
 	/// </summary>
 	public virtual void  save2 (){
 		PlayerPrefs.SetInt("SCOREDNA", staticV.dna);
@@ -721,11 +721,13 @@ public class DNAShop : MonoBehaviour {
 		PlayerPrefs.SetInt("HEAD", staticV.head);
 		PlayerPrefs.SetInt("EGGPROGRESS", staticV.eggProgress);
 		PlayerPrefs.SetInt("HOLDINGEGG", staticV.holdingEgg);
+		PlayerPrefs.SetInt("FEATHERS", staticV.feathers);
 		PlayerPrefs.Save();
 	}
 	
 	/// <summary>
-	/// Saves the furniture active flags under keys "1A".."9A".
+	/// Saves the furniture active flags under keys "1A".."9A" and the pushable items' saved position
+	/// and rotation.
 	/// </summary>
 	public virtual void  saveA (){
 		PlayerPrefs.SetInt("SCOREDNA", staticV.dna);
@@ -739,6 +741,34 @@ public class DNAShop : MonoBehaviour {
 		PlayerPrefs.SetInt("7A", staticV.item7A);
 		PlayerPrefs.SetInt("8A", staticV.item8A);
 		PlayerPrefs.SetInt("9A", staticV.item9A);
+
+		PlayerPrefs.SetFloat("FRUITX", staticV.fruitOBJPX);
+		PlayerPrefs.SetFloat("FRUITZ", staticV.fruitOBJPZ);
+		PlayerPrefs.SetFloat("FRUITYR", staticV.fruitOBJRY);
+		PlayerPrefs.SetFloat("CHAIRX", staticV.chairOBJPX);
+		PlayerPrefs.SetFloat("CHAIRZ", staticV.chairOBJPZ);
+		PlayerPrefs.SetFloat("CHAIRYR", staticV.chairOBJRY);
+		PlayerPrefs.SetFloat("LAMPX", staticV.lampOBJPX);
+		PlayerPrefs.SetFloat("LAMPZ", staticV.lampOBJPZ);
+		PlayerPrefs.SetFloat("LAMPYR", staticV.lampOBJRY);
+		PlayerPrefs.SetFloat("TABLEX", staticV.tableOBJPX);
+		PlayerPrefs.SetFloat("TABLEZ", staticV.tableOBJPZ);
+		PlayerPrefs.SetFloat("TABLEYR", staticV.tableOBJRY);
+		PlayerPrefs.SetFloat("VENDINGX", staticV.vendingOBJPX);
+		PlayerPrefs.SetFloat("VENDINGZ", staticV.vendingOBJPZ);
+		PlayerPrefs.SetFloat("VENDINGYR", staticV.vendingOBJRY);
+		PlayerPrefs.SetFloat("MEATX", staticV.meatOBJPX);
+		PlayerPrefs.SetFloat("MEATZ", staticV.meatOBJPZ);
+		PlayerPrefs.SetFloat("MEATYR", staticV.meatOBJRY);
+		PlayerPrefs.SetFloat("CAMPFIREX", staticV.campfireOBJPX);
+		PlayerPrefs.SetFloat("CAMPFIREZ", staticV.campfireOBJPZ);
+		PlayerPrefs.SetFloat("CAMPFIREYR", staticV.campfireOBJRY);
+		PlayerPrefs.SetFloat("POKEBALLX", staticV.pokeballOBJPX);
+		PlayerPrefs.SetFloat("POKEBALLZ", staticV.pokeballOBJPZ);
+		PlayerPrefs.SetFloat("POKEBALLYR", staticV.pokeballOBJRY);
+		PlayerPrefs.SetFloat("PINEAPPLEX", staticV.pineappleOBJPX);
+		PlayerPrefs.SetFloat("PINEAPPLEZ", staticV.pineappleOBJPZ);
+		PlayerPrefs.SetFloat("PINEAPPLEYR", staticV.pineappleOBJRY);
 		
 		PlayerPrefs.Save();
 	}
