@@ -1,4 +1,4 @@
-// The Host's typed commands: click, type, key, hold, release, axis, mouse, wait, show, prefs, quit.
+// The Host's typed commands: click, type, key, hold, release, axis, mouse, wait, fps, show, prefs, quit.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -39,6 +39,8 @@ public static class Commands
                 return true;
             case "mouse": Input.Click(); Frames(1); return true;
             case "wait": Frames((int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Engine.FrameTime)); return true;
+            // How many frames a second the device runs; `wait` still counts seconds.
+            case "fps": Engine.FrameTime = 1f / float.Parse(rest, CultureInfo.InvariantCulture); Frames(1); return true;
             case "show": return true;
             case "prefs":
                 foreach (var kv in PlayerPrefs.All.OrderBy(k => k.Key, StringComparer.Ordinal)) Console.WriteLine("  " + kv.Key + " = " + Convert.ToString(kv.Value, CultureInfo.InvariantCulture));

@@ -55,6 +55,7 @@ public class LevelTests
             health = staticV.healthAmount;
             Assert.Contains("Sound: Hurt", All(host, "axis Horizontal -1", "wait 0.5", "axis Horizontal 0"));
             Assert.Equal(health - 8, staticV.healthAmount, 0);
+            Assert.Contains("Graphics switched: Ultra -> High", host.Do("fps 12", "wait 5"));
             staticV.hungerAmount = 0.1f;
             Assert.Contains("Label \"Fainted\"", host.Do("wait 6"));
         }

@@ -251,8 +251,7 @@ public class MultiplayerTests : IClassFixture<MultiplayerTests.Servers>
             host.Do("click accept", "wait 6", "click arrowR", "wait 1", "click host", "wait 0.2", "click arrowR", "wait 0.1");
             var cam = Find<Camera>("Main Camera");
             Assert.Equal(65, cam.farClipPlane);
-            Time.timeScale = 3; // a slow machine: 60 ms a frame, about 17 fps
-            Assert.Contains("Graphics switched: Medium -> Low", Log(host, "wait 1.7", "wait 0.3"));
+            Assert.Contains("Graphics switched: Medium -> Low", Log(host, "fps 12", "wait 5", "wait 1"));
             Assert.Equal((55f, 3), (cam.farClipPlane, staticV.graphicsStatus));
         }
     }

@@ -183,7 +183,8 @@ namespace UnityEngine
     /// <summary>The loop and the scene: the Host builds objects, calls LoadScene, then Step per frame.</summary>
     public static class Engine
     {
-        public const float FrameTime = 0.02f;
+        /// <summary>Seconds a frame takes on the device; the Host's `fps N` sets it.</summary>
+        public static float FrameTime = 0.02f;
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         internal static List<Invocation> invokes = new List<Invocation>();
@@ -502,7 +503,7 @@ namespace UnityEngine
         public static void Reset()
         {
             objects.Clear(); coroutines.Clear(); invokes.Clear(); pendingStart.Clear(); started.Clear(); timers.Clear(); log.Clear();
-            pendingLevel = null; frameCount = 0; fixedAccumulator = 0;
+            pendingLevel = null; frameCount = 0; fixedAccumulator = 0; FrameTime = 0.02f;
             Time.time = 0; Time.timeScale = 1; Time.realtimeSinceStartup = 0;
             Input.Reset(); GUI.Reset(); Network.Reset(); Physics.Reset(); PlayerPrefs.Reload();
             Application.loadedLevelName = ""; Application.loadedLevel = -1;
