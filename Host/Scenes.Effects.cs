@@ -69,19 +69,6 @@ public static partial class Scenes
         spawn.spawnWater = true;
     }
 
-    // ---- the Moon: the turret's bullet ----
-    static void Moon_Effects()
-    {
-        var bullet = MarkedObj("bullet", EffectPrefabs(), Vector3.zero);
-        bullet.transform.localScale = Vector3.one * 0.2f;
-        Add<Rigidbody>(bullet).useGravity = false;
-        Add<BoxCollider>(bullet).isTrigger = true;
-        Add<BulletProjectile>(bullet);
-        // Fired once into a wall, as TurretEnemy fires it from its cannon.
-        Add<BoxCollider>(Obj("Wall", null, new Vector3(10, 1, -40))).size = new Vector3(1, 4, 4);
-        Object.Instantiate(bullet, new Vector3(-10, 1, -40), Quaternion.LookRotation(Vector3.right));
-    }
-
     // ---- the multiplayer world: its meteor and explosion, camera pivot and water shown; facing, idle when seen, sound trigger ----
     static void Multiplayer_Effects()
     {

@@ -191,19 +191,27 @@ public static partial class Scenes
         Add<Animation>(t.turretOBJ);
         t.lineRendererC1 = Add<LineRenderer>(Obj("Cannon1", t.turretOBJ.transform, t.turretOBJ.transform.TransformPoint(new Vector3(-0.6f, 0, 2))));
         t.lineRendererC2 = Add<LineRenderer>(Obj("Cannon2", t.turretOBJ.transform, t.turretOBJ.transform.TransformPoint(new Vector3(0.6f, 0, 2))));
+        // The eye looks where the body faces, its ray at the raptor's height.
         t.laserOBJ = Obj("LaserEye", g.transform, g.transform.TransformPoint(new Vector3(0, 1.5f, 1.5f)));
+        t.laserOBJ.transform.rotation = g.transform.rotation;
         t.lineRenderer = Add<LineRenderer>(t.laserOBJ);
-        t.bulletTurret = Engine.All.First(o => o.name == "bullet");
-        var laser = MarkedObj("laser", EffectPrefabs(), Vector3.zero);
-        laser.transform.localScale = Vector3.one * 0.2f;
-        Add<Rigidbody>(laser).useGravity = false;
-        Add<BoxCollider>(laser).isTrigger = true;
-        Add<BulletProjectile>(laser);
-        t.bulletLaser = laser;
+        t.bulletTurret = Shot("bullet");
+        t.bulletLaser = Shot("laser");
         t.guiHealth = Picture("MechaHealth");
         Add<Shown>(t.guiHealth.gameObject);
         t.patrolSpeed = 1.5f;
         t.attackSpeed = 3;
+    }
+
+    /// <summary>A shot the cannons or the laser fire: a small trigger that BulletProjectile pushes forward, kept as a prefab.</summary>
+    static GameObject Shot(string name)
+    {
+        var shot = MarkedObj(name, EffectPrefabs(), Vector3.zero);
+        shot.transform.localScale = Vector3.one * 0.2f;
+        Add<Rigidbody>(shot).useGravity = false;
+        Add<BoxCollider>(shot).isTrigger = true;
+        Add<BulletProjectile>(shot);
+        return shot;
     }
 
     /// <summary>RaptorController2: the raptor turned enemy (Trex) and its clones (Spino).</summary>

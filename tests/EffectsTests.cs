@@ -26,8 +26,9 @@ public class EffectsTests : IClassFixture<MultiplayerTests.Servers>
         using (var host = new HostSession())
         {
             Open(host, "Moon");
-            Assert.Contains("bullet(Clone) at (-2.", host.Do("wait 0.4"));
-            Assert.DoesNotContain("bullet(Clone)", host.Do("wait 0.6"));
+            GameObject.Find("Player").transform.position = new Vector3(3, 0, 30); // in front of the Mecha T-Rex
+            string fire = string.Concat(Enumerable.Range(0, 20).Select(i => host.Do("wait 0.1")));
+            foreach (var seen in new[] { "Sound: MechaTRexCannon", "bullet(Clone) at", "Sound: MechaTRexLaser", "laser(Clone) at", "Sound: Hurt" }) Assert.Contains(seen, fire);
 
             Open(host, "Hub");
             string screen = host.Do("wait 2.1");
