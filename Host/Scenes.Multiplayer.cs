@@ -295,7 +295,8 @@ public static partial class Scenes
         var a = Obj("Allosaurus", null, at);
         var cc = Add<CharacterController>(a);
         cc.radius = 1; cc.height = 3; cc.center = new Vector3(0, 1.5f, 0);
-        Add<NetworkView>(a);
+        Add<NetworkView>(a).observed = a.transform;
+        Add<Shown>(a);
         var ai = Add<EnemyAIAllosaurus>(a);
         ai.character = cc;
         ai.mapController = map;
