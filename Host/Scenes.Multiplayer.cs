@@ -2,7 +2,7 @@
 // the world "Multiplayer". Layout round the spawn points near the origin: a north wall (z = 34)
 // with the nest in its middle, the coconut tree in its east corner and the food in its west
 // corner; south of each corner, an NPC (nutritionist east, catapult keeper west) and, in the west,
-// the catapult; water then lava to the east, the Allosaurus to the west (x = -60), open land south.
+// the catapult; water then lava to the east, the Allosaurus to the west (x = -60), open land south with the host's party.
 using System.Linq;
 using UnityEngine;
 
@@ -97,6 +97,10 @@ public static partial class Scenes
         var lightning = Effect("Lightning", holder, 1);
         Box(Obj("DamageLightning", lightning.transform, new Vector3(0, 0, 4)), new Vector3(3, 8, 3), true);
         var parties = new[] { "PartyEvent", "ChristmasEvent", "HalloweenEvent", "ValentinesEvent", "EasterEvent" }.Select(n => { var p = Obj(n); p.SetActive(false); return p; }).ToArray();
+        // The host's world is set up for a party, on the open land south; who joins hears of it from the host.
+        parties[0].transform.position = new Vector3(8, 0, -20);
+        Add<Shown>(parties[0]);
+        parties[0].SetActive(Network.isServer);
         var catapult = Sound("CatapultObject", null);
         catapult.transform.position = new Vector3(-23.5f, 0, 12);
         var catapult2 = Sound("CatapultObject2", null);

@@ -64,6 +64,7 @@ public class TwoPlayerTests : IClassFixture<MultiplayerTests.Servers>
         Assert.Contains("RPC: NetworkSetup(0, 0, blue, 1, 0, red)", sa);
         Assert.Matches(@"Object Player\(Clone\) at .* animation idle", sa);
         Assert.Contains("Level loaded: Multiplayer", sb);
+        Assert.Contains("Label \" - Party event created! - \"", sb);
         Assert.Matches(@"Object Player\(Clone\) at .* animation idle", sb);
 
         b.Do("key Q");
