@@ -2,7 +2,8 @@
 // the world "Multiplayer". Layout round the spawn points near the origin: a north wall (z = 34)
 // with the nest in its middle, the coconut tree in its east corner and the food in its west
 // corner; south of each corner, an NPC (nutritionist east, catapult keeper west) and, in the west,
-// the catapult; water then lava to the east, the Allosaurus to the west (x = -60), open land south with the host's party.
+// the catapult; water then lava to the east, the Allosaurus to the west (x = -60), open land south
+// with the host's party.
 using System.Linq;
 using UnityEngine;
 
