@@ -325,6 +325,8 @@ public static partial class Scenes
     static void Forest_Egg() { CarriedEgg(); }
     static void Lava_Egg() { CarriedEgg(); }
     static void Tutorial_Egg() { CarriedEgg(); }
+    /// <summary>The shop has no raptor: the egg it carries stands on its own, and EggManager grows it there too.</summary>
+    static void DNAShop_Egg() { Add<EggManager>(MarkedObj("EggCarried", null, new Vector3(0, 1.5f, 0.8f))); }
 
     /// <summary>Progress 12: the egg still alive lies in the nest (PlayerScript.gameObjects[14], hidden from 13 on).</summary>
     static void NestingGrounds_Egg()

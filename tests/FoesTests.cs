@@ -122,6 +122,9 @@ public class FoesTests
             host.Do("axis Vertical 1", "wait 0.35", "axis Vertical 0", "key E", "axis Vertical 1", "wait 0.9", "axis Vertical 0", "wait 0.5");
             Assert.Contains("Object EggCarried", host.screen);
             Assert.Equal(45, staticV.eggProgress);
+            Application.LoadLevel("DNAShop"); // the shop grows it too
+            Assert.Contains("Object EggCarried", host.Do("wait 10.1"));
+            Assert.Equal(50, staticV.eggProgress);
         }
         // Put in the incubator full, it cracks over the hubs' loads and hatches.
         using (var host = Play("Hub2", 17, new Dictionary<string, object> { { "HOLDINGEGG", 1 }, { "EGGPROGRESS", 150 } }))
