@@ -25,7 +25,8 @@ public static partial class Scenes
 
     static void Hub2()
     {
-        Level(false, ("NestingGrounds", new Vector3(0, 1, 10)), ("Trex", new Vector3(-3, 1, 10)), ("Spino", new Vector3(3, 1, 10)));
+        Level(false, ("NestingGrounds", new Vector3(0, 1, 10)), ("Trex", new Vector3(-3, 1, 10)), ("Spino", new Vector3(3, 1, 10)),
+            ("Hub", new Vector3(0, 1, 24)));
     }
 
     static void Desert() { Level(true, ("Hub", new Vector3(0, 1, 24))); }

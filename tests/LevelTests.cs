@@ -146,6 +146,10 @@ public class LevelTests
             Put(0, 23);
             Assert.Contains("Level loaded: Hub", All(host, "wait 0.5"));
             Assert.Equal(1f, PlayerPrefs.GetFloat("GAMEPROGRESS"));
+            Application.LoadLevel("Hub2");
+            host.Do("wait 0.1");
+            Put(0, 23);
+            Assert.Contains("Level loaded: Hub\n", All(host, "wait 0.5"));
         }
     }
 
