@@ -25,7 +25,7 @@ public static partial class Scenes
         Box(trigger, new Vector3(4, 2, 4), true);
         Add<AudioSource>(trigger).clip = new AudioClip { name = "lobbyButton" };
         var menu = Add<MultiplayerMenu>(trigger);
-        menu.customSkin = Skin();
+        menu.customSkin = Skin("news");
         menu.parentM = inHub ? portal : null;
         menu.portalSound = Sound("PortalSound", holder);
         menu.buttonSound = Sound("ButtonSound", trigger.transform);

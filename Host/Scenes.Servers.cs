@@ -20,8 +20,15 @@ public static partial class Scenes
 
     /// <summary>
     /// The news image beside the lobby (Hub, Hub2): NewsurlRender loads it into its GUITexture's
-    /// texture, which the lobby's "news" box shows; the GUITexture itself is not drawn.
+    /// texture, which the lobby's "news" box shows, one texture shared as in the editor; the
+    /// GUITexture itself is not drawn.
     /// </summary>
-    static void Hub_News() { Add<NewsurlRender>(Picture("News", null, false).gameObject); }
+    static void Hub_News()
+    {
+        var news = Picture("News", null, false);
+        Add<NewsurlRender>(news.gameObject);
+        var lobby = (MultiplayerMenu)GameObject.Find("MultiplayerMenu").GetComponent(typeof(MultiplayerMenu));
+        lobby.customSkin.GetStyle("news").normal.background = (Texture2D)news.texture;
+    }
     static void Hub2_News() { Hub_News(); }
 }

@@ -90,6 +90,7 @@ public class MultiplayerTests : IClassFixture<MultiplayerTests.Servers>
             WalkIn(host);
             host.Do("click accept", "wait 1.5");
             Assert.Contains("Version okay!", host.screen);
+            Assert.Contains("[news] (x:320.00, y:200.00, width:440.00, height:220.00) image http://news.example/news/newsRRPGMMO.png 4x4", host.screen);
             host.Do("wait 4", "type x", "wait 0.1");
             Assert.Contains("Box \"\" [deny] (x:40.00, y:400.00", host.screen);
             host.Do("type bitch", "wait 0.1");

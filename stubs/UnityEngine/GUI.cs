@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not the engine itself): immediate-mode GUI recorded each frame
-// (kind, rect, text, style name), clicks and typing from the Host; GUITexture, GUIText, textures.
+// (kind, rect, text, style name and its background), clicks and typing from the Host; GUITexture, GUIText, textures.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,9 +8,12 @@ namespace UnityEngine
 {
     public class RectOffset { public int left, right; }
 
+    public class GUIStyleState { public Texture2D background; }
+
     public class GUIStyle
     {
         public string name = "";
+        public GUIStyleState normal = new GUIStyleState();
         public int fontSize;
         public float fixedWidth;
         public RectOffset overflow = new RectOffset();
@@ -36,7 +39,9 @@ namespace UnityEngine
     public class GUIControl
     {
         public string kind, text, style; public Rect rect;
-        public override string ToString() { return kind + " \"" + text + "\" [" + style + "] " + rect; }
+        /// <summary>The style's background, printed once an image is loaded into it.</summary>
+        public Texture2D image;
+        public override string ToString() { return kind + " \"" + text + "\" [" + style + "] " + rect + (image != null && image.data != null ? " image " + image.name + " " + image.width + "x" + image.height : ""); }
     }
 
     public static class GUI
@@ -63,7 +68,7 @@ namespace UnityEngine
         static GUIControl Record(string kind, Rect r, string text, GUIStyle style)
         {
             var o = offsets.Count > 0 ? offsets.Peek() : Vector2.zero;
-            var c = new GUIControl { kind = kind, text = text ?? "", style = style == null ? "" : style.name, rect = new Rect(r.x + o.x, r.y + o.y, r.width, r.height) };
+            var c = new GUIControl { kind = kind, text = text ?? "", style = style == null ? "" : style.name, image = style == null ? null : style.normal.background, rect = new Rect(r.x + o.x, r.y + o.y, r.width, r.height) };
             recording.Add(c);
             return c;
         }
