@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not the engine itself): immediate-mode GUI recorded each frame
-// (kind, rect, text, style name and its background), clicks and typing from the Host; GUITexture, GUIText, textures.
+// (kind, rect, text, style name and its background), clicks and typing from the Host; GUITexture,
+// GUIText, textures.
 using System;
 using System.Collections.Generic;
 using System.Linq;
