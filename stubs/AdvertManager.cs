@@ -1,5 +1,6 @@
 // Stand-in for the ad service's wrapper (not an ad service): it logs what would show. A rewarded
-// video is never watched here; only a test's own call sets rewardStatus otherwise.
+// video is never watched here: the stand-in never sets rewardStatus; the game's own rewards NPC
+// (NPCs.cs) sets and clears it, and a test's own call may set it.
 using UnityEngine;
 
 public class AdvertManager : MonoBehaviour
