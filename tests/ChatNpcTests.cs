@@ -113,7 +113,7 @@ public class ChatNpcTests : IClassFixture<MultiplayerTests.Servers>
             Assert.Contains("Label \" - You are muted - \"", muted);
             Assert.DoesNotContain("ApplyGlobalChatText", muted);
             Assert.Contains("Label \" - Chats cleared - \"", Send(host, "/clear"));
-            Chat.ApplyGlobalChatText("/ban rex", 2, ""); // as another player's chat reaches this one
+            Chat.ApplyGlobalChatText("/ban rex", 2, ""); // as the games host's chat reaches this one
             Assert.Contains("Scene: Hub", host.Do("wait 2.1"));
             Assert.Equal(1, PlayerPrefs.GetInt("TEMPBAN"));
             GameObject.Find("Player").transform.position = new Vector3(12, 0, 0);

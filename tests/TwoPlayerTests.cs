@@ -50,16 +50,22 @@ public class TwoPlayerTests : IClassFixture<MultiplayerTests.Servers>
 
     const string ToTheLobby = "wait 6.5\nmouse\nwait 3\nclick arrowR\nwait 0.2\naxis Horizontal 1\nwait 1.2\naxis Horizontal 0\nwait 0.1";
 
+    /// <summary>The first hosts a game from the lobby, the second lists it and joins; what each showed.</summary>
+    static (string, string) Join(Peer a, Peer b)
+    {
+        a.Do(ToTheLobby); b.Do(ToTheLobby);
+        Assert.Contains("rex joined.", a.Do("click accept", "wait 6", "click arrowR", "wait 1", "click host", "wait 0.2", "click arrowR", "wait 3.5"));
+        Assert.Contains("Label \"rex\n1/10\"", b.Do("click accept", "wait 6", "click arrowR", "wait 1.5", "click filter", "wait 0.3"));
+        b.Do("click empty");
+        return Both(a, b, 2);
+    }
+
     [Fact]
     public void J15_TheSecondJoinsTheListedGameBothSeeEachOtherAndAnAttackIsMirrored()
     {
         using var a = new Peer(url, "Rex");
         using var b = new Peer(url, "Blue");
-        a.Do(ToTheLobby); b.Do(ToTheLobby);
-        Assert.Contains("rex joined.", a.Do("click accept", "wait 6", "click arrowR", "wait 1", "click host", "wait 0.2", "click arrowR", "wait 3.5"));
-        Assert.Contains("Label \"rex\n1/10\"", b.Do("click accept", "wait 6", "click arrowR", "wait 1.5", "click filter", "wait 0.3"));
-        b.Do("click empty");
-        var (sa, sb) = Both(a, b, 2);
+        var (sa, sb) = Join(a, b);
         Assert.Contains("blue joined.", sa);
         Assert.Contains("RPC: NetworkSetup(0, 0, blue, 1, 0, red)", sa);
         Assert.Matches(@"Object Player\(Clone\) at .* animation idle", sa);
@@ -79,5 +85,25 @@ public class TwoPlayerTests : IClassFixture<MultiplayerTests.Servers>
         b.Do(ToTheLobby.Substring(ToTheLobby.IndexOf("click")));
         Assert.Contains("Label \"rex\n1/10\"", b.Do("wait 6", "click arrowR", "wait 1.5", "click filter", "wait 0.3"));
         Assert.Contains("Connection\nfailed", b.Do("click empty", "wait 0.2"));
+    }
+
+    [Fact]
+    public void J19_APlayersBanOrAddressQuestionIsNotTakenTheHostsIsAndItsAnswersGoToTheHostAlone()
+    {
+        using var a = new Peer(url, "Rex");
+        using var b = new Peer(url, "Blue");
+        Join(a, b);
+        b.Do("click chat", "wait 0.6", "type /ban rex", "click Send", "wait 1.1", "type /ip", "click Send", "wait 1.1");
+        var (sa, _) = Both(a, b, 1);
+        Assert.Contains("RPC: ApplyGlobalChatText(/ban rex, 2, )", sa);
+        Assert.DoesNotContain("Temporary banned", sa);
+        Assert.DoesNotContain("ApplyGlobalChatText( - 127.0.0.1", sa);
+        Assert.DoesNotContain("Level loaded: Hub", sa + a.Do("wait 2"));
+        a.Do("click chat", "wait 0.6", "type /ip", "click Send", "wait 1.1");
+        var (_, sb) = Both(a, b, 1);
+        Assert.Contains("RPC to Server: ApplyGlobalChatText( - 127.0.0.1 - blue - ", sb);
+        a.Do("type /ban blue", "click Send", "wait 1.1");
+        (_, sb) = Both(a, b, 1);
+        Assert.Contains("Temporary banned blue", sb);
     }
 }

@@ -197,8 +197,10 @@ public class Chat : MonoBehaviour {
 
 	//chat
 	[RPC]
-	public void ApplyGlobalChatText(string str, int mine, string colour) {
+	public void ApplyGlobalChatText(string str, int mine, string colour, NetworkMessageInfo info = new NetworkMessageInfo()) {
 		bool isTrue = true;
+		// commands that act on a player, or ask for its address or device id, are taken only from the games host
+		bool fromHost = info.sender == networkView.owner;
 		ChatEntry thisText = new ChatEntry();
 		thisText.text = str;
 		tempChat = thisText.text;
@@ -231,7 +233,8 @@ public class Chat : MonoBehaviour {
 				}
 
 				else if (thisText.text.Contains("/ip")) {
-		      		networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + (Network.player.externalIP) + " - " + staticV.name + " - "  + mapController.PSN.textNumber.text, 3, "");
+					if(fromHost)
+		      		networkView.RPC("ApplyGlobalChatText", RPCMode.Server, " - " + (Network.player.externalIP) + " - " + staticV.name + " - "  + mapController.PSN.textNumber.text, 3, "");
 				}
 
 				else if (thisText.text.Contains("/dna")) {
@@ -288,7 +291,8 @@ public class Chat : MonoBehaviour {
 					networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + (staticV.thisVersion) + " - " + staticV.name + " - "  + mapController.PSN.textNumber.text, 3, "");
 				}
 				else if (thisText.text.Contains("/uid")) {
-					networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - " + (SystemInfo.deviceUniqueIdentifier) + " - " + staticV.name + " - "  + mapController.PSN.textNumber.text, 3, "");
+					if(fromHost)
+					networkView.RPC("ApplyGlobalChatText", RPCMode.Server, " - " + (SystemInfo.deviceUniqueIdentifier) + " - " + staticV.name + " - "  + mapController.PSN.textNumber.text, 3, "");
 					Debug.Log (SystemInfo.deviceUniqueIdentifier);
 				}
 				else if (thisText.text.Contains("/progress")) {
@@ -305,7 +309,7 @@ public class Chat : MonoBehaviour {
 						tempArray[0] = tempArray[0].Replace("|", "");
 						tempArray[1] = tempArray[1].Replace("|", "");
 
-						if(tempArray[0] == staticV.name || tempArray[0] == mapController.PSN.textNumber.text) {
+						if(fromHost && (tempArray[0] == staticV.name || tempArray[0] == mapController.PSN.textNumber.text)) {
 							networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Changed " + staticV.name + "'s name to " + tempArray[1] + " - ", 2, "");
 							staticV.name = tempArray[1];
 							PlayerPrefs.SetString("RaptorsName", staticV.name);
@@ -315,7 +319,7 @@ public class Chat : MonoBehaviour {
 				else if (thisText.text.Contains("/mute")) {
 					thisText.text = thisText.text.Replace("/mute ", "");
 					// mute certain player
-					if(thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text) {
+					if(fromHost && (thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text)) {
 						staticV.tempMute = 1;
 						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Temporary muted " + staticV.name + " - ", 2, "");
 					}
@@ -323,7 +327,7 @@ public class Chat : MonoBehaviour {
 				else if (thisText.text.Contains("/unmute")) {
 					thisText.text = thisText.text.Replace("/unmute ", "");
 					// unmute certain player
-					if(thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text) {
+					if(fromHost && (thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text)) {
 						staticV.tempMute = 0;
 						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Un muted " + staticV.name + " - ", 2, "");
 					}
@@ -331,7 +335,7 @@ public class Chat : MonoBehaviour {
 				else if (thisText.text.Contains("/fullmute")) {
 					thisText.text = thisText.text.Replace("/fullmute ", "");
 					// mute certain player
-					if(thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text) {
+					if(fromHost && (thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text)) {
 						staticV.fullMute = 1;
 						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Permanently muted " + staticV.name + " - ", 2, "");
 						PlayerPrefs.SetInt("FULLMUTE", staticV.fullMute);
@@ -340,7 +344,7 @@ public class Chat : MonoBehaviour {
 				else if (thisText.text.Contains("/unfullmute")) {
 					thisText.text = thisText.text.Replace("/unfullmute ", "");
 					// unmute certain player
-					if(thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text) {
+					if(fromHost && (thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text)) {
 						staticV.fullMute = 0;
 						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Removed permanent mute on " + staticV.name + " - ", 2, "");
 						PlayerPrefs.SetInt("FULLMUTE", staticV.fullMute);
@@ -351,7 +355,7 @@ public class Chat : MonoBehaviour {
 
 				else if (thisText.text.Contains("/ban")) {
 					thisText.text = thisText.text.Replace("/ban ", "");
-					if(thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text) {
+					if(fromHost && (thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text)) {
 						staticV.tempBan = 1;
 						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Temporary banned " + staticV.name + " - ", 2, "");
 						PlayerPrefs.SetInt("TEMPBAN", staticV.tempBan);
@@ -360,7 +364,7 @@ public class Chat : MonoBehaviour {
 				}
 				else if (thisText.text.Contains("/fullban")) {
 					thisText.text = thisText.text.Replace("/fullban ", "");
-					if(thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text) {
+					if(fromHost && (thisText.text == staticV.name || thisText.text == mapController.PSN.textNumber.text)) {
 						staticV.fullBan = 1;
 						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Permanently banned " + staticV.name + " - ", 2, "");
 						PlayerPrefs.SetInt("FULLBAN", staticV.fullBan);

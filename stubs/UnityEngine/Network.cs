@@ -33,6 +33,8 @@ namespace UnityEngine
         public override string ToString() { return index.ToString(); }
         public override bool Equals(object o) { return o is NetworkPlayer p && p.index == index; }
         public override int GetHashCode() { return index; }
+        public static bool operator ==(NetworkPlayer a, NetworkPlayer b) { return a.index == b.index; }
+        public static bool operator !=(NetworkPlayer a, NetworkPlayer b) { return a.index != b.index; }
     }
 
     public struct NetworkViewID
