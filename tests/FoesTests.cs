@@ -204,17 +204,27 @@ public class FoesTests
         }
     }
 
-    /// <summary>On reaching a waypoint a foe picks the nearest other one, so it moves on and does not circle the one it reached.</summary>
+    /// <summary>On reaching a waypoint a foe picks the nearest other one, so it moves on and does not circle the one it reached;
+    /// the Spinosaurus picks it even where rocks (triggers it walks through) hide the waypoints from its sight.</summary>
     [Theory]
-    [InlineData("Storm", 9f, "Spinosaurus")]
-    [InlineData("Trex", 14f, "EnemyRaptor")]
-    [InlineData("GrassyPlains", 6f, "Raptor")]
-    [InlineData("Moon", 11f, "MechaTRex")]
-    public void FoesPatrolOnFromWaypointToWaypoint(string level, float progress, string foe)
+    [InlineData("Storm", 9f, "Spinosaurus", false)]
+    [InlineData("Storm", 9f, "Spinosaurus", true)]
+    [InlineData("Trex", 14f, "EnemyRaptor", false)]
+    [InlineData("GrassyPlains", 6f, "Raptor", false)]
+    [InlineData("Moon", 11f, "MechaTRex", false)]
+    public void FoesPatrolOnFromWaypointToWaypoint(string level, float progress, string foe, bool rocks)
     {
         using (var host = Play(level, progress))
         {
             var t = GameObject.Find(foe).transform;
+            if (rocks)
+                foreach (var w in GameObject.FindGameObjectsWithTag("WayPoint"))
+                {
+                    var rock = new GameObject("Rock").AddComponent<BoxCollider>();
+                    rock.transform.position = w.transform.position;
+                    rock.size = Vector3.one * 4;
+                    rock.isTrigger = true;
+                }
             var reached = new HashSet<GameObject>();
             for (int i = 0; i < 60; i++)
             {
@@ -222,6 +232,23 @@ public class FoesTests
                 reached.UnionWith(GameObject.FindGameObjectsWithTag("WayPoint").Where(w => Vector3.Distance(t.position, w.transform.position) <= 3));
             }
             Assert.True(reached.Count >= 2, foe + " reached " + reached.Count);
+        }
+    }
+
+    [Fact]
+    public void DinosaurJawsAreOffOnceTheRaptorLeavesMidSwing()
+    {
+        using (var host = Play("Storm", 9))
+        {
+            host.Do("wait 1.2");
+            var spino = (Dinosaur)GameObject.Find("Spinosaurus").GetComponent(typeof(Dinosaur));
+            Raptor.position = spino.transform.position + spino.transform.forward * 4;
+            for (int i = 0; i < 100 && !spino.colliders[2].enabled; i++) host.Do("wait 0.02");
+            Assert.True(spino.colliders[2].enabled);
+            Raptor.position = spino.transform.position + new Vector3(0, 0, 40);
+            host.Do("wait 0.04");
+            Assert.True(spino.animationMesh.animation.IsPlaying("attack1"));
+            Assert.False(spino.colliders[2].enabled || spino.colliders[3].enabled || spino.colliders[4].enabled);
         }
     }
 

@@ -71,7 +71,7 @@ public class Dinosaur : MonoBehaviour
 				bool patrol = true;
 				// Within 3 units of the target the next waypoint is chosen, excluding the current
 				// one so the dinosaur does not stall on it.
-				if (inPatrol == patrol) if(Vector3.Distance(transform.position, waypointArray[closestWaypoint].transform.position) <= 3) findClosestWaypoint();
+				if (inPatrol == patrol) if(Vector3.Distance(transform.position, waypointArray[closestWaypoint].transform.position) <= 3) if(spino) findClosestWaypointSpino(); else findClosestWaypoint();
 				if (inPatrol == patrol) {
 					MoveTowards (waypointArray[closestWaypoint].transform.position);
 					if(!waitSound) if(soundAggro) { 
@@ -124,7 +124,7 @@ public class Dinosaur : MonoBehaviour
 			if (inAttack) {
 				if (animationMesh.animation.IsPlaying("attack1")) {
 					// Colliders 2 to 4 are the attack hit volumes and are live only while attack1
-					// plays.
+					// plays in an attack; out of one they are off.
 					colliders[2].enabled = true;
 					colliders[3].enabled = true;
 					colliders[4].enabled = true;
@@ -154,14 +154,19 @@ public class Dinosaur : MonoBehaviour
 				else {
 					MoveTowards (player.transform.position);
 				}
+			} else {
+				colliders[2].enabled = false;
+				colliders[3].enabled = false;
+				colliders[4].enabled = false;
 			}
 		}
 	}
 	
 	public void findClosestWaypointSpino () {
 		float closest = Mathf.Infinity;
+		int current = closestWaypoint;
 		for (int i = 0; i < waypointArray.Length; i++)
-		if (i != closestWaypoint) {
+		if (i != current) {
 			float distance = Vector3.Distance(waypointArray[i].transform.position, transform.position);
 			if (distance < closest) {
 				closestWaypoint = i;
