@@ -160,9 +160,10 @@ public class ShopTests
             Assert.Equal("Skin1", GameObject.Find("RaptorMesh").renderer.material.name);
             host.Do("key JoystickButton0", "wait 0.12");
             Assert.Equal(1, staticV.skin);
-            Click(host, "empty");
+            host.Do("key JoystickButton2", "wait 0.12");
             Assert.Equal(1, staticV.feathers);
             Assert.False(GameObject.FindWithTag("Feathers"));
+            Assert.Contains("\"19 / 36\"", host.screen);
             host.Do("key JoystickButton0", "wait 0.12");
             Assert.Equal(0, staticV.skin);
             Click(host, "arrowR", 9);

@@ -525,7 +525,7 @@ public class DNAShop : MonoBehaviour {
 				// The feather toggle is shown only while previewing a skin, because feathers are
 				// visible only on the raptor body.
 				if(item >= 19 && item <= 27 ){
-					if ((GUI.Button(new Rect(141*heightScale,0*heightScale,100*heightScale,50*heightScale),"","empty"))||(Input.GetKeyDown(KeyCode.JoystickButton5))){
+					if ((GUI.Button(new Rect(141*heightScale,0*heightScale,100*heightScale,50*heightScale),"","empty"))||(Input.GetKeyDown(KeyCode.JoystickButton2))){
 						if(buttonWaited){
 							audio.Play();
 							if(staticV.feathers == 1)
