@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -105,7 +106,7 @@ public class MultiplayerTests : IClassFixture<MultiplayerTests.Servers>
             host.Do("click host", "wait 0.2");
             for (int i = 0; i < 6; i++) host.Do("click arrowL", "wait 0.2");
             Assert.Contains("Max Players:\n\n32", host.screen);
-            var log = host.Do("click arrowR");
+            var log = host.Do("key R");
             Assert.Contains("MasterServer: registered rex", log);
             Assert.Contains("Level loaded: Multiplayer", log);
             Assert.Contains("rex\t   \t127.0.0.1\t25013\t1\t32", new HttpClient().GetStringAsync(servers.url + "/MasterServer/list").Result);
@@ -117,6 +118,17 @@ public class MultiplayerTests : IClassFixture<MultiplayerTests.Servers>
     {
         using (var host = InHub(12))
             Assert.DoesNotContain("Terms", WalkIn(host));
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // the server's "1.19" read where a comma separates decimals
+        try
+        {
+            using (var host = InHub())
+            {
+                WalkIn(host);
+                Assert.Contains("Version okay!", host.Do("click accept", "wait 2"));
+            }
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
         using (var host = InHub())
         {
             staticV.thisVersion = 1.0f;

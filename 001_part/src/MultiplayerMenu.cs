@@ -373,7 +373,7 @@ public class MultiplayerMenu : MonoBehaviour
             else if (mState == 5)
             {
                 GUI.Label(new Rect((float)10 * heightScale, (float)15 * heightScale, (float)120 * heightScale, (float)40 * heightScale), "Max Players:\n\n" + playerAmount, "labelTextCenter");
-                if (GUI.Button(new Rect((float)10 * heightScale, (float)32 * heightScale, (float)35 * heightScale, (float)35 * heightScale), string.Empty, "arrowL") || Input.GetKeyDown(KeyCode.JoystickButton0) || Input.GetKeyDown(KeyCode.Q) || Input.GetKeyDown(KeyCode.R))
+                if (GUI.Button(new Rect((float)10 * heightScale, (float)32 * heightScale, (float)35 * heightScale, (float)35 * heightScale), string.Empty, "arrowL") || Input.GetKeyDown(KeyCode.Q))
                     if (buttonWaited)
                     {
                         playerAmount--;
@@ -381,7 +381,7 @@ public class MultiplayerMenu : MonoBehaviour
                             playerAmount = playerMax;
                         StartCoroutine_Auto(ButtonWait());
                     }
-                if (GUI.Button(new Rect((float)95 * heightScale, (float)32 * heightScale, (float)35 * heightScale, (float)35 * heightScale), string.Empty, "arrowR") || Input.GetKeyDown(KeyCode.JoystickButton0) || Input.GetKeyDown(KeyCode.E) || Input.GetKeyDown(KeyCode.R))
+                if (GUI.Button(new Rect((float)95 * heightScale, (float)32 * heightScale, (float)35 * heightScale, (float)35 * heightScale), string.Empty, "arrowR") || Input.GetKeyDown(KeyCode.E))
                     if (buttonWaited)
                     {
                         playerAmount++;
@@ -521,11 +521,10 @@ public class MultiplayerMenu : MonoBehaviour
         yield return wWW;
         if (!string.IsNullOrEmpty(wWW.error))
             state = 1;
-        else if (wWW.text == string.Empty || wWW.text == null)
+        else if (wWW.text == string.Empty || wWW.text == null || !float.TryParse(wWW.text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out staticV.remoteVersion))
             state = 2;
         else
         {
-            staticV.remoteVersion = float.Parse(wWW.text);
             if (staticV.thisVersion >= staticV.remoteVersion)
             {
                 state = 3;
