@@ -95,6 +95,18 @@ public class FoesTests
     }
 
     [Fact]
+    public void InfusionRaptorJumpsFromTheGround()
+    {
+        using (var host = Play("Spino", 15))
+        {
+            host.Do("click arrowR", "wait 0.5", "key Space", "wait 0.3");
+            Assert.True(Raptor.position.y > 1, "jumped: " + Raptor.position);
+            host.Do("wait 2");
+            Assert.True(Raptor.position.y < 0.1f, "landed: " + Raptor.position);
+        }
+    }
+
+    [Fact]
     public void J9_EggFoundCarriedIncubatedGrownHatchedAndTheBabyFollows()
     {
         using (var host = Play("NestingGrounds", 12))

@@ -436,7 +436,11 @@ public class PlayerScriptInfusion : MonoBehaviour
 					horizontalVelocity = character.velocity;
 					
 					if(cameraJoystick.tapCount == 2 || Input.GetKeyDown(KeyCode.Space)|| Input.GetKeyDown(KeyCode.JoystickButton0))
+					{
 						gameObjects[4].audio.Play();
+						velocity = character.velocity;
+						velocity.y = jumpSpeed;
+					}
 						
 					// At 5.5 or above the run animation plays, from 0.1 up to 5.5 walk, and below
 					// 0.1 idle.
