@@ -316,10 +316,12 @@ public class MultiplayerTests : IClassFixture<MultiplayerTests.Servers>
             host.Do("axis Vertical 1", "wait 6", "axis Vertical 0", "axis Horizontal 1", "wait 3", "axis Horizontal 0", "key E", "wait 1.2");
             Assert.False(tree.objectArray[0].rigidbody.isKinematic);
             Assert.Contains("Coconuts: 1/10", host.Do("axis Vertical -1", "wait 1", "axis Vertical 0", "key E", "wait 0.6"));
-            host.Do("click deny", "wait 21");
+            // Back at the tree while the nuts regrow, a headbutt drops nothing and leaves the tree to be hit once they are grown.
+            host.Do("click deny", "wait 10", "axis Horizontal -1", "wait 1", "axis Horizontal 0", "axis Vertical 1", "wait 1.5", "axis Vertical 0", "axis Horizontal 1", "wait 1.5", "axis Horizontal 0", "key E", "wait 7");
             Assert.True(tree.canHit && tree.@event == 0);
             Assert.Equal(Vector3.one, tree.objectArray[0].transform.localScale);
-            host.Do("axis Horizontal -1", "wait 1", "axis Horizontal 0", "axis Vertical 1", "wait 1.5", "axis Vertical 0", "axis Horizontal 1", "wait 1.5", "axis Horizontal 0", "key E", "wait 1.2");
+            Assert.Equal(1, Find<NPCs>("Options").coconuts);
+            host.Do("axis Horizontal -1", "wait 1", "axis Horizontal 0", "axis Horizontal 1", "wait 1", "axis Horizontal 0", "key E", "wait 1.2");
             Assert.Equal(2, Find<NPCs>("Options").coconuts);
         }
     }

@@ -105,7 +105,6 @@ public class extrasNetwork : MonoBehaviour
 		objectArray[0].transform.eulerAngles  = rotArray[0];
 		objectArray[1].transform.localPosition  = posArray[1];
 		objectArray[1].transform.eulerAngles  = rotArray[1];
-		canHit = true;
 		yield return new WaitForSeconds(10f);
 		// Grows by 0.1 per 0.1 s from 0.01 up to 0.9, then snaps to exactly 1 so float drift is
 		// discarded.
@@ -117,6 +116,7 @@ public class extrasNetwork : MonoBehaviour
 		objectArray[0].transform.localScale  = new Vector3(1, 1, 1);
 		objectArray[1].transform.localScale  = new Vector3(1, 1, 1);
 		@event = 0;
+		canHit = true;
 	}
 
 }
