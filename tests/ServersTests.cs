@@ -112,7 +112,13 @@ public class ServersTests
             Assert.Contains("Box \"" + ad[3] + "\"", host.Do("click 0empty", "wait 1"));
             Assert.Contains("OpenURL: " + ad[2], host.Do("click 0empty"));
             Assert.Contains("Box \"Click to\"", host.Do("click X", "wait 1"));
-            Assert.Equal(1, servers.Data().GetProperty("adClicks").GetProperty(ad[0]).GetInt32());
+            // A tap on the strip while the banner is still sliding down takes it up again, and it comes down again.
+            Assert.Contains("GUITexture AdImageBig", host.Do("click 0empty", "wait 0.4", "click X", "wait 0.1", "click 0empty", "wait 1"));
+            var down = host.Do("click X", "wait 1");
+            Assert.DoesNotContain("GUITexture AdImageBig", down);
+            Assert.Contains("GUITexture AdImage alpha", down);
+            Assert.False(AdSteManager.showingAdSte);
+            Assert.Equal(3, servers.Data().GetProperty("adClicks").GetProperty(ad[0]).GetInt32());
             Assert.Equal(1, servers.Data().GetProperty("adAfterClicks").GetProperty(ad[0]).GetInt32());
         }
     }

@@ -355,6 +355,7 @@ public class AdSteManager : MonoBehaviour
                     // Slides up in steps of 0.04 every 0.04 s. Going from 0 to 0.35 takes about
                     // nine steps, roughly 0.36 s.
                     objects[3].SetActive(false);
+                    CancelInvoke("bannerDown");
                     InvokeRepeating("bannerUp", 0.04f, 0.04f);
                 }
             }
@@ -395,6 +396,7 @@ public class AdSteManager : MonoBehaviour
                     // collapsed image again at the bottom.
                     objects[0].SetActive(false);
                     objects[1].SetActive(false);
+                    CancelInvoke("bannerUp");
                     InvokeRepeating("bannerDown", 0.04f, 0.04f);
                 }
             }
