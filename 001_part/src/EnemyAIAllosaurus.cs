@@ -264,14 +264,14 @@ public class EnemyAIAllosaurus : MonoBehaviour {
 				ApplyDamage(5,other.transform.position);
 
 				// if there is no player, attack the player damaging!
-				if(isServer && player != other.gameObject.transform) {
+				if(isServer && player != other.gameObject.transform.root) {
 					// go get a player, there might be more than one of them.
 					findPlayer();
 				}
-			}
 		
-			// waitDamage notation is done to avoid spammed damage through the entire melee (can be several frames)
-			StartCoroutine(damageBeWait());
+				// waitDamage notation is done to avoid spammed damage through the entire melee (can be several frames)
+				StartCoroutine(damageBeWait());
+			}
 		}
 	}
 	

@@ -163,7 +163,7 @@ public class HerbivoreController : MonoBehaviour
 		for (int x = 0; x < foodArray.Length; x++)
 		{
 			RaycastHit @checked = new RaycastHit();
-			if (x != closestFood && !Physics.Linecast(transform.position, foodArray[x].transform.position, out @checked))
+			if (!Physics.Linecast(transform.position, foodArray[x].transform.position, out @checked))
 			{
 				float distance = Vector3.Distance(foodArray[x].transform.position, transform.position);
 				if (!(distance >= closestDistance))
@@ -211,9 +211,9 @@ public class HerbivoreController : MonoBehaviour
 			healthAmount -= damage;
 			inRage = true;
 			currentSpeed = rageSpeed;
-			// The flee target is a random waypoint, which may be the current one; waypointArray
-			// must already be filled, or this throws in the first second after spawn.
-			int randomPoint = UnityEngine.Random.Range(0, waypointArray.Length);
+			// The flee target is a random waypoint, which may be the current one; before waypointArray
+			// is filled, in the first second after spawn, the current one is kept.
+			int randomPoint = waypointArray == null ? closestWaypoint : UnityEngine.Random.Range(0, waypointArray.Length);
 			closestWaypoint = randomPoint;
 			if (staticV.blood == 2)
 			{

@@ -77,7 +77,7 @@ public class MultiplayerMenu : MonoBehaviour
         customSkin.verticalScrollbar.overflow.left = (int)((float)-20 * heightScale);
         customSkin.verticalScrollbarThumb.overflow.left = (int)((float)-11 * heightScale);
         customSkin.verticalScrollbarThumb.overflow.right = (int)((float)2 * heightScale);
-        if (staticV.name == string.Empty || staticV.name == " " || staticV.name == null || inputField.Contains("  ") || inputField.Contains("name") || inputField.Contains("enter"))
+        if (staticV.name == string.Empty || staticV.name == " " || staticV.name == null || staticV.name.Contains("  ") || staticV.name.Contains("name") || staticV.name.Contains("enter"))
             staticV.name = "enter name";
         inputField = staticV.name;
         uid = SystemInfo.deviceUniqueIdentifier;

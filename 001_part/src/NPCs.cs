@@ -431,7 +431,7 @@ public void StoryGUI ()
             }
             else if (npcStatus == 702)
             {
-                if (AdvertManager.rewardStatus == 1 && randR > 4)
+                if (AdvertManager.rewardStatus == 1 && randR > 3)
                 {
                     mapController.networkAT("Winner! You won a reward!");
                     mapController.networkView.RPC("networkAT", RPCMode.Others, staticV.name+" won a reward! waahoooo!!!");

@@ -1065,7 +1065,7 @@ public class PlayerScriptNetwork : MonoBehaviour
                     }
                     else
                     {
-                        if(!(staticV.hungerAmount > 0))
+                        if(!(staticV.hungerAmount > 0) && living)
                         {
                             Color first = guiTextures[1].color;
                             first.a = 0.1f;

@@ -267,7 +267,8 @@ public class RaptorController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Same rule as findClosestWaypoint, applied to food.
+	/// Picks the nearest food with a clear line of sight, as findClosestWaypoint does, but skips
+	/// none: it runs once, at Start.
 	/// </summary>
 	public virtual void findClosestFood()
 	{
@@ -276,7 +277,7 @@ public class RaptorController : MonoBehaviour
 		while (num2 < Extensions.get_length(foodArray))
 		{
 			var hitInfo = default(RaycastHit);
-			if (num2 != closestFood && !Physics.Linecast(transform.position, foodArray[num2].transform.position, out hitInfo))
+			if (!Physics.Linecast(transform.position, foodArray[num2].transform.position, out hitInfo))
 			{
 				var num3 = Vector3.Distance(foodArray[num2].transform.position, transform.position);
 				if (!(num3 >= num))
@@ -354,6 +355,7 @@ public class RaptorController : MonoBehaviour
 				var num2 = default(int);
 				num2 = UnityEngine.Random.Range(0, Extensions.get_length(waypointArray));
 				closestWaypoint = num2;
+				colliders[2].enabled = false;
 				if (!IsAlternateForm)
 				{
 					colliders[3].enabled = false;

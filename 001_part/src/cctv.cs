@@ -19,13 +19,13 @@ public class cctv : MonoBehaviour {
         // materials needs eight entries and the renderer at least two.
         int roll = Random.Range(1, 21);
         int index = Random.Range(0, 4);
-        var current = this.renderer.materials;
+        var current = this.renderer.sharedMaterials;
         if (roll == 1) {
             current[1] = this.materials[index + 4];
         } else {
             current[1] = this.materials[index];
         }
         // The material array is copied on read, so it must be assigned back to take effect.
-        this.renderer.materials = current;
+        this.renderer.sharedMaterials = current;
     }
 }
