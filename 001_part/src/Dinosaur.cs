@@ -124,7 +124,7 @@ public class Dinosaur : MonoBehaviour
 			if (inAttack) {
 				if (animationMesh.animation.IsPlaying("attack1")) {
 					// Colliders 2 to 4 are the attack hit volumes and are live only while attack1
-					// plays in an attack; out of one they are off.
+					// plays; out of an attack they are off.
 					colliders[2].enabled = true;
 					colliders[3].enabled = true;
 					colliders[4].enabled = true;
