@@ -417,11 +417,9 @@ public class PlayerScriptNetwork : MonoBehaviour
         if(skin >= 0 && skin < featherMs.Length)
         {
             int i = 0;
-            GameObject[] feathers = featherObjs;
-            for(; i < feathers.Length; ++i)
+            for(; i < featherObjs.Length; ++i)
             {
-                GameObject item = feathers[i];
-                item.renderer.material = featherMs[skin];
+                featherObjs[i].renderer.material = featherMs[skin];
             }
         }
         textName.text = textname;
@@ -434,14 +432,13 @@ public class PlayerScriptNetwork : MonoBehaviour
         colourRPC = colourremote;
         {
             int i = 0;
-            Material[] materials = textColour;
-            for(; i < materials.Length; ++i)
+            for(; i < textColour.Length; ++i)
             {
-                Material item = materials[i];
-                if(item.name == System.String.Concat("3DTextShader", colourRPC))
+                Material material = textColour[i];
+                if(material.name == System.String.Concat("3DTextShader", colourRPC))
                 {
-                    textName.renderer.material = item;
-                    textNumber.renderer.material = item;
+                    textName.renderer.material = material;
+                    textNumber.renderer.material = material;
                 }
             }
         }
@@ -482,14 +479,13 @@ public class PlayerScriptNetwork : MonoBehaviour
         colourRPC = colourremote;
         {
             int i = 0;
-            Material[] materials = textColour;
-            for(; i < materials.Length; ++i)
+            for(; i < textColour.Length; ++i)
             {
-                Material item = materials[i];
-                if(item.name == System.String.Concat("3DTextShader", colourRPC))
+                Material material = textColour[i];
+                if(material.name == System.String.Concat("3DTextShader", colourRPC))
                 {
-                    textName.renderer.material = item;
-                    textNumber.renderer.material = item;
+                    textName.renderer.material = material;
+                    textNumber.renderer.material = material;
                 }
             }
         }
@@ -2099,11 +2095,9 @@ public class PlayerScriptNetwork : MonoBehaviour
         {
             {
                 int i = 0;
-                GameObject[] feathers = featherObjs;
-                for(; i < feathers.Length; ++i)
+                for(; i < featherObjs.Length; ++i)
                 {
-                    GameObject item = feathers[i];
-                    item.renderer.enabled = true;
+                    featherObjs[i].renderer.enabled = true;
                 }
             }
         }
@@ -2111,11 +2105,9 @@ public class PlayerScriptNetwork : MonoBehaviour
         {
             {
                 int i = 0;
-                GameObject[] feathers = featherObjs;
-                for(; i < feathers.Length; ++i)
+                for(; i < featherObjs.Length; ++i)
                 {
-                    GameObject item = feathers[i];
-                    item.renderer.enabled = false;
+                    featherObjs[i].renderer.enabled = false;
                 }
             }
         }
@@ -2127,11 +2119,9 @@ public class PlayerScriptNetwork : MonoBehaviour
         {
             {
                 int i = 0;
-                GameObject[] feathers = featherObjs;
-                for(; i < feathers.Length; ++i)
+                for(; i < featherObjs.Length; ++i)
                 {
-                    GameObject item = feathers[i];
-                    item.renderer.enabled = false;
+                    featherObjs[i].renderer.enabled = false;
                 }
             }
             raptorMesh.renderer.enabled = false;
@@ -2151,11 +2141,9 @@ public class PlayerScriptNetwork : MonoBehaviour
             {
                 {
                     int i = 0;
-                    GameObject[] feathers = featherObjs;
-                    for(; i < feathers.Length; ++i)
+                    for(; i < featherObjs.Length; ++i)
                     {
-                        GameObject item = feathers[i];
-                        item.renderer.enabled = true;
+                        featherObjs[i].renderer.enabled = true;
                     }
                 }
             }
