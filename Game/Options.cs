@@ -20,10 +20,10 @@ public class Options : MonoBehaviour
 	{
 		// Layout is authored for a 480x320 reference screen. On a 960x640 screen both scales are
 		// 2, so every rect below doubles.
-		this.widthScale = (float)Screen.width / 480f;
+		this.widthScale = Screen.width / 480f;
 		// Square widgets and right-anchored buttons use heightScale on both axes so they stay
 		// square when the aspect ratio differs from 3:2.
-		this.heightScale = (float)Screen.height / 320f;
+		this.heightScale = Screen.height / 320f;
 		this.buttonWaited = true;
 	}
 
@@ -102,10 +102,9 @@ public class Options : MonoBehaviour
 		// A feathers value of 1 means hidden and 0 means shown, the opposite sense from shadows.
 		if (staticV.feathers == 1)
 		{
-			GameObject[] array = this.featherArray;
-			foreach (GameObject gameObject in array)
+			foreach (GameObject feather in this.featherArray)
 			{
-				gameObject.SetActive(false);
+				feather.SetActive(false);
 			}
 		}
 	}
@@ -118,18 +117,16 @@ public class Options : MonoBehaviour
 	{
 		if (staticV.feathers == 0)
 		{
-			GameObject[] array = this.featherArray;
-			foreach (GameObject gameObject in array)
+			foreach (GameObject feather in this.featherArray)
 			{
-				gameObject.SetActive(true);
+				feather.SetActive(true);
 			}
 		}
 		else
 		{
-			GameObject[] array2 = this.featherArray;
-			foreach (GameObject gameObject2 in array2)
+			foreach (GameObject feather in this.featherArray)
 			{
-				gameObject2.SetActive(false);
+				feather.SetActive(false);
 			}
 		}
 	}
@@ -157,7 +154,7 @@ public class Options : MonoBehaviour
 			{
 				// Only one of the two settings buttons is drawn each frame, and both sit at the
 				// same spot. Joystick button 7 toggles the overlay from either state.
-				if (GUI.Button(new Rect((float)Screen.width - 40f * this.heightScale, 0f * this.heightScale, 40f * this.heightScale, 40f * this.heightScale), string.Empty, "settings2") || Input.GetKeyDown(KeyCode.JoystickButton7))
+				if (GUI.Button(new Rect(Screen.width - 40f * this.heightScale, 0f * this.heightScale, 40f * this.heightScale, 40f * this.heightScale), string.Empty, "settings2") || Input.GetKeyDown(KeyCode.JoystickButton7))
 				{
 					if (this.buttonWaited)
 					{
@@ -169,7 +166,7 @@ public class Options : MonoBehaviour
 					}
 				}
 			}
-			else if (GUI.Button(new Rect((float)Screen.width - 40f * this.heightScale, 0f * this.heightScale, 40f * this.heightScale, 40f * this.heightScale), string.Empty, "settings") || Input.GetKeyDown(KeyCode.JoystickButton7))
+			else if (GUI.Button(new Rect(Screen.width - 40f * this.heightScale, 0f * this.heightScale, 40f * this.heightScale, 40f * this.heightScale), string.Empty, "settings") || Input.GetKeyDown(KeyCode.JoystickButton7))
 			{
 				if (this.buttonWaited)
 				{
@@ -229,10 +226,10 @@ public class Options : MonoBehaviour
 					{
 						// Entry 10 highlights the home button, which is placed 120 scaled units in
 						// from the right edge.
-						GUI.Box(new Rect((float)Screen.width - 120f * this.heightScale, 0f * this.heightScale, 40f * this.heightScale, 40f * this.heightScale), string.Empty, "cloud");
+						GUI.Box(new Rect(Screen.width - 120f * this.heightScale, 0f * this.heightScale, 40f * this.heightScale, 40f * this.heightScale), string.Empty, "cloud");
 					}
 				}
-				if (GUI.Button(new Rect((float)Screen.width - 120f * this.heightScale, 0f * this.heightScale, 40f * this.heightScale, 40f * this.heightScale), string.Empty, "home"))
+				if (GUI.Button(new Rect(Screen.width - 120f * this.heightScale, 0f * this.heightScale, 40f * this.heightScale, 40f * this.heightScale), string.Empty, "home"))
 				{
 					this.home();
 				}
@@ -496,13 +493,12 @@ public class Options : MonoBehaviour
 	/// </summary>
 	public virtual void blood()
 	{
-		bool flag = true;
 		this.audio.Play();
 		if (staticV.blood == 2)
 		{
 			staticV.blood = 1;
 		}
-		else if (staticV.kidsVersion == flag && staticV.plBlood == flag && this.parentalLockSte)
+		else if (staticV.kidsVersion && staticV.plBlood && this.parentalLockSte)
 		{
 			this.parentalLockSte.reset();
 			this.parentalLockSte.unlock = "Blood effects";
@@ -552,8 +548,7 @@ public class Options : MonoBehaviour
 	/// </summary>
 	public virtual void website()
 	{
-		bool flag = true;
-		if (staticV.kidsVersion == flag && staticV.plAdverts == 0 && this.parentalLockSte)
+		if (staticV.kidsVersion && staticV.plAdverts == 0 && this.parentalLockSte)
 		{
 			this.parentalLockSte.reset();
 			this.parentalLockSte.unlock = "Safe links unlocked";
@@ -573,8 +568,7 @@ public class Options : MonoBehaviour
 	/// </summary>
 	public virtual void youtube()
 	{
-		bool flag = true;
-		if (staticV.kidsVersion == flag && staticV.plAdverts == 0 && this.parentalLockSte)
+		if (staticV.kidsVersion && staticV.plAdverts == 0 && this.parentalLockSte)
 		{
 			this.parentalLockSte.reset();
 			this.parentalLockSte.unlock = "Safe links unlocked";
@@ -594,8 +588,7 @@ public class Options : MonoBehaviour
 	/// </summary>
 	public virtual void twitter()
 	{
-		bool flag = true;
-		if (staticV.kidsVersion == flag && staticV.plAdverts == 0 && this.parentalLockSte)
+		if (staticV.kidsVersion && staticV.plAdverts == 0 && this.parentalLockSte)
 		{
 			this.parentalLockSte.reset();
 			this.parentalLockSte.unlock = "Safe links unlocked";
