@@ -6,7 +6,7 @@ public class PetFollow : MonoBehaviour
 {
 	public Transform target;
 	public float smoothTime;
-	private Vector3 targetRotation;
+	private Vector3 lookPoint;
 	private Transform thisTransform;
 	private Vector3 velocity;
 	private bool canFollow;
@@ -45,8 +45,8 @@ public class PetFollow : MonoBehaviour
 			this.thisTransform.position = new Vector3(thisTransform.position.x, thisTransform.position.y, Mathf.SmoothDamp(thisTransform.position.z, this.target.position.z, ref this.velocity.z, this.smoothTime));
 			// The look point uses the pet's own height, so the pet only turns around the vertical
 			// axis and never tilts.
-			this.targetRotation = new Vector3(this.target.position.x, this.transform.position.y, this.target.position.z);
-			this.transform.LookAt(this.targetRotation);
+			this.lookPoint = new Vector3(this.target.position.x, this.transform.position.y, this.target.position.z);
+			this.transform.LookAt(this.lookPoint);
 		}
 	}
 

@@ -120,8 +120,8 @@ public class PlayerScript : MonoBehaviour
 		actionEvent = string.Empty;
 		// The HUD was laid out for a 480x320 reference screen. Only heightScale is used below, so
 		// insets keep their aspect ratio on wider screens.
-		widthScale = (float)Screen.width / 480f;
-		heightScale = (float)Screen.height / 320f;
+		widthScale = Screen.width / 480f;
+		heightScale = Screen.height / 320f;
 		living = true;
 		canEat = true;
 		canDamage = true;
@@ -266,12 +266,11 @@ public class PlayerScript : MonoBehaviour
 			ragdolling = 1;
 			base.animation.enabled = false;
 			int boneIndex = 0;
-			Rigidbody[] bones = boneRig;
-			int boneCount = bones.Length;
+			int boneCount = boneRig.Length;
 			while (boneIndex < boneCount)
 			{
-				bones[boneIndex].isKinematic = false;
-				bones[boneIndex].gameObject.collider.enabled = true;
+				boneRig[boneIndex].isKinematic = false;
+				boneRig[boneIndex].gameObject.collider.enabled = true;
 				boneIndex++;
 			}
 			// randUp sets both the upward force and the sound. Values below 1000 play 23, the rest
@@ -286,8 +285,8 @@ public class PlayerScript : MonoBehaviour
 			{
 				gameObjects[22].audio.Play();
 			}
-			rigidbody.AddForce(base.transform.forward * (float)randForward);
-			rigidbody.AddForce(base.transform.up * (float)randUp);
+			rigidbody.AddForce(base.transform.forward * randForward);
+			rigidbody.AddForce(base.transform.up * randUp);
 			// The CharacterController is turned off so it does not fight the physics bones.
 			// Footstep audio is silenced until the player gets up.
 			character.enabled = false;
@@ -315,12 +314,11 @@ public class PlayerScript : MonoBehaviour
 		rigidbody.velocity = new Vector3(0f, 40f, 0f);
 		yield return new WaitForSeconds(0.75f);
 		int boneIndex = 0;
-		Rigidbody[] bones = boneRig;
-		int boneCount = bones.Length;
+		int boneCount = boneRig.Length;
 		while (boneIndex < boneCount)
 		{
-			bones[boneIndex].isKinematic = true;
-			bones[boneIndex].gameObject.collider.enabled = false;
+			boneRig[boneIndex].isKinematic = true;
+			boneRig[boneIndex].gameObject.collider.enabled = false;
 			boneIndex++;
 		}
 		position = base.transform.position;
@@ -402,7 +400,7 @@ public class PlayerScript : MonoBehaviour
 			// Once progress reaches 12, each DNA pickup is worth 2 instead of 1.
 			if (!(staticV.gameProgress < 12f))
 			{
-				if ((bool)onScreenNotify)
+				if (onScreenNotify)
 				{
 					StartCoroutine_Auto(onScreenNotify.adventuretext("DNA + 2"));
 				}
@@ -410,7 +408,7 @@ public class PlayerScript : MonoBehaviour
 			}
 			else
 			{
-				if ((bool)onScreenNotify)
+				if (onScreenNotify)
 				{
 					StartCoroutine_Auto(onScreenNotify.adventuretext("DNA + 1"));
 				}
@@ -446,7 +444,7 @@ public class PlayerScript : MonoBehaviour
 		else if (other.gameObject.name == "EggSteTrigger" && staticV.gameProgress == 12f && staticV.eggProgress == 0)
 		{
 			gameObjects[16].audio.Play();
-			if ((bool)onScreenNotify)
+			if (onScreenNotify)
 			{
 				StartCoroutine_Auto(onScreenNotify.adventuretext("Egg Found"));
 			}
@@ -593,7 +591,6 @@ public class PlayerScript : MonoBehaviour
 	/// </summary>
 	public virtual void check()
 	{
-		bool showingHelp = true;
 		if (!living || ragdolling == 1)
 		{
 			return;
@@ -754,7 +751,7 @@ public class PlayerScript : MonoBehaviour
 			StartCoroutine_Auto(starved());
 		}
 		// Help text on screen slows the player to a crawl, whatever the hunger band.
-		if (onScreenNotify.showHelp == showingHelp)
+		if (onScreenNotify.showHelp)
 		{
 			speed = 1f;
 		}
@@ -1063,7 +1060,7 @@ public class PlayerScript : MonoBehaviour
 				}
 				// For 1 s after eating, the body turns toward the food. Only yaw is meant to be
 				// kept.
-				if (lookEvent && (bool)tempObject)
+				if (lookEvent && tempObject)
 				{
 					targetRotation = Quaternion.LookRotation(tempObject.transform.position - character.transform.position, Vector3.up);
 					targetRotation.x = 0f;
@@ -1099,7 +1096,7 @@ public class PlayerScript : MonoBehaviour
 			while (enumerator.MoveNext())
 			{
 				float f = RuntimeServices.UnboxSingle(enumerator.Current);
-				averageFps += f / (float)fpses.length;
+				averageFps += f / fpses.length;
 				UnityRuntimeServices.Update(enumerator, f);
 			}
 			// The sample list is emptied every 0.3 s, so it stays small.

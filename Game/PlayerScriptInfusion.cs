@@ -301,7 +301,7 @@ public class PlayerScriptInfusion : MonoBehaviour
 			
 			float healthFraction = Mathf.Clamp01(staticV.healthAmount / healthAmountMax);
 			// Same health-bar resize as in drainHealth.
-			Rect tempinset16 = guiTextures[6].pixelInset; tempinset16.xMax = tempinset16.xMin + healthGUIWidth * healthFraction; guiTextures[6].pixelInset = tempinset16;
+			Rect healthInset = guiTextures[6].pixelInset; healthInset.xMax = healthInset.xMin + healthGUIWidth * healthFraction; guiTextures[6].pixelInset = healthInset;
 		
 		
 			actionEvent = "";
@@ -311,15 +311,15 @@ public class PlayerScriptInfusion : MonoBehaviour
 			if(staticV.healthAmount <= 0)
 			StartCoroutine(defeated());
 		
-        		Color tempalpha03 = guiTextures[4].color; tempalpha03.a = 0.1f; guiTextures[4].color = tempalpha03;
-        		Color tempalpha04 = guiTextures[5].color; tempalpha04.a = 0.2f; guiTextures[5].color = tempalpha04;
+        		Color actionColor = guiTextures[4].color; actionColor.a = 0.1f; guiTextures[4].color = actionColor;
+        		Color attackColor = guiTextures[5].color; attackColor.a = 0.2f; guiTextures[5].color = attackColor;
 
 			if(staticV.hungerAmount < 0)
 				staticV.hungerAmount = 0;
 
-        		Color tempalpha05 = guiTextures[1].color;tempalpha05.a = 0.4f; guiTextures[1].color = tempalpha05;
-			Color tempalpha06 = guiTextures[2].color; tempalpha06.a = 0.4f; guiTextures[2].color = tempalpha06;
-			Color tempalpha07 = guiTextures[3].color; tempalpha07.a = 0.4f; guiTextures[3].color = tempalpha07;
+        		Color hungerColor1 = guiTextures[1].color;hungerColor1.a = 0.4f; guiTextures[1].color = hungerColor1;
+			Color hungerColor2 = guiTextures[2].color; hungerColor2.a = 0.4f; guiTextures[2].color = hungerColor2;
+			Color hungerColor3 = guiTextures[3].color; hungerColor3.a = 0.4f; guiTextures[3].color = hungerColor3;
      
 			// Setting speed every tick restores normal movement after an attack drops it to 1.
 			if(spino){
@@ -395,7 +395,7 @@ public class PlayerScriptInfusion : MonoBehaviour
 					actionEvent = "Attack";
 					colliders[0].enabled = true;
 					gameObjects[7].audio.Play();
-					Color tempalpha33 = guiTextures[5].color; tempalpha33.a = 0.9f; guiTextures[5].color = tempalpha33;
+					Color attackColor = guiTextures[5].color; attackColor.a = 0.9f; guiTextures[5].color = attackColor;
 					speed = 1.0f;
 				}
 

@@ -15,7 +15,6 @@ public class PortalTrigger : MonoBehaviour
 	
 	public virtual IEnumerator OnTriggerEnter(Collider other)
 	{
-		bool a = true;
 		if ( !core && other.gameObject.name == "Player" )
 		{
 			audio.Play();
@@ -29,7 +28,7 @@ public class PortalTrigger : MonoBehaviour
 				audio.pitch = audio.pitch + 0.06f;
 			}
 		}
-		else if ( core == a && other.gameObject.name == "Player" )
+		else if ( core && other.gameObject.name == "Player" )
 		{
 			Instantiate(portalSound);
 			// Progress is stored before the level load begins.
