@@ -68,15 +68,15 @@ public class MultiplayerMenu : MonoBehaviour
         connectionType = "   ";
         connectionInfo = "Connectable";
         Application.runInBackground = true;
-        customSkin.customStyles[42].fontSize = (int)((float)14 * heightScale);
-        customSkin.customStyles[19].fontSize = (int)((float)12 * heightScale);
-        customSkin.customStyles[20].fontSize = (int)((float)13 * heightScale);
-        customSkin.customStyles[27].fontSize = (int)((float)13 * heightScale);
-        customSkin.verticalScrollbar.fixedWidth = (float)35 * heightScale;
-        customSkin.verticalScrollbarThumb.fixedWidth = (float)40 * heightScale;
-        customSkin.verticalScrollbar.overflow.left = (int)((float)-20 * heightScale);
-        customSkin.verticalScrollbarThumb.overflow.left = (int)((float)-11 * heightScale);
-        customSkin.verticalScrollbarThumb.overflow.right = (int)((float)2 * heightScale);
+        customSkin.customStyles[42].fontSize = (int)(14f * heightScale);
+        customSkin.customStyles[19].fontSize = (int)(12f * heightScale);
+        customSkin.customStyles[20].fontSize = (int)(13f * heightScale);
+        customSkin.customStyles[27].fontSize = (int)(13f * heightScale);
+        customSkin.verticalScrollbar.fixedWidth = 35f * heightScale;
+        customSkin.verticalScrollbarThumb.fixedWidth = 40f * heightScale;
+        customSkin.verticalScrollbar.overflow.left = (int)(-20f * heightScale);
+        customSkin.verticalScrollbarThumb.overflow.left = (int)(-11f * heightScale);
+        customSkin.verticalScrollbarThumb.overflow.right = (int)(2f * heightScale);
         if (staticV.name == string.Empty || staticV.name == " " || staticV.name == null || staticV.name.Contains("  ") || staticV.name.Contains("name") || staticV.name.Contains("enter"))
             staticV.name = "enter name";
         inputField = staticV.name;
@@ -97,14 +97,13 @@ public class MultiplayerMenu : MonoBehaviour
 
     public virtual IEnumerator autoFilter()
     {
-        yield return new WaitForSeconds((float)0.5f);
+        yield return new WaitForSeconds(0.5f);
         filterStatus = "On";
     }
 
     public virtual void setup()
     {
-        bool flag = true;
-        if (staticV.readTerms == flag)
+        if (staticV.readTerms)
             if (staticV.tempBan == 1 || staticV.fullBan == 1)
             {
                 staticV.readTerms = false;
@@ -183,10 +182,10 @@ public class MultiplayerMenu : MonoBehaviour
             if (!doneTesting)
                 TestConnection();
             GUI.skin = customSkin;
-            GUI.Box(new Rect((float)0 * widthScale, (float)0 * heightScale, (float)480 * widthScale, (float)320 * heightScale), string.Empty, "black");
+            GUI.Box(new Rect(0f * widthScale, 0f * heightScale, 480f * widthScale, 320f * heightScale), string.Empty, "black");
             if (mState != 4)
-                GUI.Box(new Rect((float)0 * heightScale, (float)0 * heightScale, (float)140 * heightScale, (float)280 * heightScale), string.Empty, "descOverlay");
-            if (GUI.Button(new Rect((float)Screen.width - (float)50 * heightScale, (float)0 * heightScale, (float)50 * heightScale, (float)50 * heightScale), string.Empty, "hub") || Input.GetKeyDown(KeyCode.JoystickButton7))
+                GUI.Box(new Rect(0f * heightScale, 0f * heightScale, 140f * heightScale, 280f * heightScale), string.Empty, "descOverlay");
+            if (GUI.Button(new Rect(Screen.width - 50f * heightScale, 0f * heightScale, 50f * heightScale, 50f * heightScale), string.Empty, "hub") || Input.GetKeyDown(KeyCode.JoystickButton7))
                 if (buttonWaited)
                 {
                     StartCoroutine_Auto(ButtonWait());
@@ -200,15 +199,15 @@ public class MultiplayerMenu : MonoBehaviour
                 }
             if (mState == 0)
             {
-                GUI.Label(new Rect((float)10 * heightScale, (float)15 * heightScale, (float)120 * heightScale, (float)200 * heightScale), "Terms\n\nBy clicking accept you agree to:\n\n- Not use offensive or adult language in chat or as your name.\n- To not alter game files in an attempt to cheat.\n\nBreaking these may result in a permanent ban from ALL the Developers games.", "labelTextCenter");
-                if (GUI.Button(new Rect((float)20 * heightScale, (float)225 * heightScale, (float)40 * heightScale, (float)40 * heightScale), string.Empty, "deny") || Input.GetKeyDown(KeyCode.JoystickButton1) || Input.GetKeyDown(KeyCode.Q))
+                GUI.Label(new Rect(10f * heightScale, 15f * heightScale, 120f * heightScale, 200f * heightScale), "Terms\n\nBy clicking accept you agree to:\n\n- Not use offensive or adult language in chat or as your name.\n- To not alter game files in an attempt to cheat.\n\nBreaking these may result in a permanent ban from ALL the Developers games.", "labelTextCenter");
+                if (GUI.Button(new Rect(20f * heightScale, 225f * heightScale, 40f * heightScale, 40f * heightScale), string.Empty, "deny") || Input.GetKeyDown(KeyCode.JoystickButton1) || Input.GetKeyDown(KeyCode.Q))
                     if (buttonWaited)
                     {
                         showMP = false;
                         staticV.priority = 1;
                         StartCoroutine_Auto(ButtonWait());
                     }
-                if (GUI.Button(new Rect((float)80 * heightScale, (float)225 * heightScale, (float)40 * heightScale, (float)40 * heightScale), string.Empty, "accept") || Input.GetKeyDown(KeyCode.JoystickButton0) || Input.GetKeyDown(KeyCode.E))
+                if (GUI.Button(new Rect(80f * heightScale, 225f * heightScale, 40f * heightScale, 40f * heightScale), string.Empty, "accept") || Input.GetKeyDown(KeyCode.JoystickButton0) || Input.GetKeyDown(KeyCode.E))
                     if (buttonWaited)
                     {
                         staticV.readTerms = true;
@@ -219,10 +218,10 @@ public class MultiplayerMenu : MonoBehaviour
             else if (mState == 1)
             {
                 if (staticV.fullBan == 1)
-                    GUI.Label(new Rect((float)10 * heightScale, (float)15 * heightScale, (float)120 * heightScale, (float)200 * heightScale), "Permanently banned\n\n- You have either been repeatedly using offensive or adult language.\n\n- Or altering game files in an attempt to cheat.\n\nThis may result in you being banned from all the Developers games.", "labelTextCenter");
+                    GUI.Label(new Rect(10f * heightScale, 15f * heightScale, 120f * heightScale, 200f * heightScale), "Permanently banned\n\n- You have either been repeatedly using offensive or adult language.\n\n- Or altering game files in an attempt to cheat.\n\nThis may result in you being banned from all the Developers games.", "labelTextCenter");
                 else if (staticV.tempBan == 1)
-                    GUI.Label(new Rect((float)10 * heightScale, (float)15 * heightScale, (float)120 * heightScale, (float)200 * heightScale), "Temporary banned for:\n\n- Using offensive or adult language.\n\nSome players are very young, so please be aware of that!\n\n- Or altering game files in an attempt to cheat.\n\nThis is a warning, if you carry on it may result in you being banned from all the Developers games.", "labelTextCenter");
-                if (GUI.Button(new Rect((float)50 * heightScale, (float)225 * heightScale, (float)40 * heightScale, (float)40 * heightScale), string.Empty, "deny") || Input.GetKeyDown(KeyCode.JoystickButton1) || Input.GetKeyDown(KeyCode.Q))
+                    GUI.Label(new Rect(10f * heightScale, 15f * heightScale, 120f * heightScale, 200f * heightScale), "Temporary banned for:\n\n- Using offensive or adult language.\n\nSome players are very young, so please be aware of that!\n\n- Or altering game files in an attempt to cheat.\n\nThis is a warning, if you carry on it may result in you being banned from all the Developers games.", "labelTextCenter");
+                if (GUI.Button(new Rect(50f * heightScale, 225f * heightScale, 40f * heightScale, 40f * heightScale), string.Empty, "deny") || Input.GetKeyDown(KeyCode.JoystickButton1) || Input.GetKeyDown(KeyCode.Q))
                     if (buttonWaited)
                     {
                         showMP = false;
@@ -232,19 +231,19 @@ public class MultiplayerMenu : MonoBehaviour
             }
             else if (mState == 2)
             {
-                GUI.Label(new Rect((float)10 * heightScale, (float)15 * heightScale, (float)120 * heightScale, (float)40 * heightScale), status, "labelTextCenter");
+                GUI.Label(new Rect(10f * heightScale, 15f * heightScale, 120f * heightScale, 40f * heightScale), status, "labelTextCenter");
                 if (checkStatus > 1 || state == 3)
-                    GUI.Box(new Rect((float)20 * heightScale, (float)60 * heightScale, (float)40 * heightScale, (float)40 * heightScale), string.Empty, "accept");
+                    GUI.Box(new Rect(20f * heightScale, 60f * heightScale, 40f * heightScale, 40f * heightScale), string.Empty, "accept");
                 else
-                    GUI.Box(new Rect((float)20 * heightScale, (float)60 * heightScale, (float)40 * heightScale, (float)40 * heightScale), string.Empty, "deny");
+                    GUI.Box(new Rect(20f * heightScale, 60f * heightScale, 40f * heightScale, 40f * heightScale), string.Empty, "deny");
                 if (checkStatus > 2 || state == 8 || state == 7 || state == 6)
-                    GUI.Box(new Rect((float)80 * heightScale, (float)60 * heightScale, (float)40 * heightScale, (float)40 * heightScale), string.Empty, "accept");
+                    GUI.Box(new Rect(80f * heightScale, 60f * heightScale, 40f * heightScale, 40f * heightScale), string.Empty, "accept");
                 else
-                    GUI.Box(new Rect((float)80 * heightScale, (float)60 * heightScale, (float)40 * heightScale, (float)40 * heightScale), string.Empty, "deny");
+                    GUI.Box(new Rect(80f * heightScale, 60f * heightScale, 40f * heightScale, 40f * heightScale), string.Empty, "deny");
                 if (state == 1 || state == 2 || state == 5)
                 {
                     if (hasWaited)
-                        if (GUI.Button(new Rect((float)45 * heightScale, (float)200 * heightScale, (float)50 * heightScale, (float)50 * heightScale), string.Empty, "restart") || Input.GetKeyDown(KeyCode.JoystickButton0) || Input.GetKeyDown(KeyCode.E) || Input.GetKeyDown(KeyCode.R))
+                        if (GUI.Button(new Rect(45f * heightScale, 200f * heightScale, 50f * heightScale, 50f * heightScale), string.Empty, "restart") || Input.GetKeyDown(KeyCode.JoystickButton0) || Input.GetKeyDown(KeyCode.E) || Input.GetKeyDown(KeyCode.R))
                         {
                             status = "Retrying..";
                             checkStatus = 1;
@@ -254,7 +253,7 @@ public class MultiplayerMenu : MonoBehaviour
                             StartCoroutine_Auto(GetVC());
                             StartCoroutine_Auto(retrying());
                         }
-                    GUI.Label(new Rect((float)10 * heightScale, (float)125 * heightScale, (float)120 * heightScale, (float)65 * heightScale), "Check your internet connection.", "labelTextCenter");
+                    GUI.Label(new Rect(10f * heightScale, 125f * heightScale, 120f * heightScale, 65f * heightScale), "Check your internet connection.", "labelTextCenter");
                 }
                 if (state == 1 || state == 2)
                     status = "Version check\nfailed.";
@@ -274,14 +273,14 @@ public class MultiplayerMenu : MonoBehaviour
             }
             else if (mState == 3)
             {
-                inputField = GUI.TextField(new Rect((float)7 * widthScale, (float)20 * heightScale, (float)126 * heightScale, (float)40 * heightScale), inputField, maxInput, "border");
-                GUI.Label(new Rect((float)10 * heightScale, (float)75 * heightScale, (float)120 * heightScale, (float)110 * heightScale), "Click above to enter a name.\n\nA green tick will appear along with the arrow button to continue if the name is okay.", "labelTextCenter");
+                inputField = GUI.TextField(new Rect(7f * widthScale, 20f * heightScale, 126f * heightScale, 40f * heightScale), inputField, maxInput, "border");
+                GUI.Label(new Rect(10f * heightScale, 75f * heightScale, 120f * heightScale, 110f * heightScale), "Click above to enter a name.\n\nA green tick will appear along with the arrow button to continue if the name is okay.", "labelTextCenter");
                 if (nameStatus == 0)
-                    GUI.Box(new Rect((float)20 * heightScale, (float)200 * heightScale, (float)40 * heightScale, (float)40 * heightScale), string.Empty, "deny");
+                    GUI.Box(new Rect(20f * heightScale, 200f * heightScale, 40f * heightScale, 40f * heightScale), string.Empty, "deny");
                 else
                 {
-                    GUI.Box(new Rect((float)20 * heightScale, (float)200 * heightScale, (float)40 * heightScale, (float)40 * heightScale), string.Empty, "accept");
-                    if (GUI.Button(new Rect((float)80 * heightScale, (float)200 * heightScale, (float)40 * heightScale, (float)40 * heightScale), string.Empty, "arrowR") || Input.GetKeyDown(KeyCode.JoystickButton0) || Input.GetKeyDown(KeyCode.E) || Input.GetKeyDown(KeyCode.R))
+                    GUI.Box(new Rect(20f * heightScale, 200f * heightScale, 40f * heightScale, 40f * heightScale), string.Empty, "accept");
+                    if (GUI.Button(new Rect(80f * heightScale, 200f * heightScale, 40f * heightScale, 40f * heightScale), string.Empty, "arrowR") || Input.GetKeyDown(KeyCode.JoystickButton0) || Input.GetKeyDown(KeyCode.E) || Input.GetKeyDown(KeyCode.R))
                         if (buttonWaited)
                         {
                             staticV.name = inputField;
@@ -301,11 +300,11 @@ public class MultiplayerMenu : MonoBehaviour
             }
             else if (mState == 4)
             {
-                GUI.Box(new Rect((float)20 * heightScale, Screen.height / 2 - (float)90 * heightScale, (float)340 * heightScale, (float)180 * heightScale), string.Empty, "dORounded");
-                GUI.Label(new Rect((float)203 * heightScale, Screen.height / 2 - (float)75 * heightScale, (float)142 * heightScale, (float)60 * heightScale), networkStatus, "labelTextSmall");
-                GUI.Box(new Rect((float)0, (float)0, (float)200 * heightScale, (float)375 * heightScale), string.Empty, "descOverlay");
-                GUI.Label(new Rect((float)205 * heightScale, (float)150 * heightScale, (float)95 * heightScale, (float)35 * heightScale), "Filter: " + filterStatus, "labelTextSmall");
-                if (GUI.Button(new Rect((float)300 * heightScale, (float)150 * heightScale, (float)40 * heightScale, (float)40 * heightScale), string.Empty, "filter"))
+                GUI.Box(new Rect(20f * heightScale, Screen.height / 2 - 90f * heightScale, 340f * heightScale, 180f * heightScale), string.Empty, "dORounded");
+                GUI.Label(new Rect(203f * heightScale, Screen.height / 2 - 75f * heightScale, 142f * heightScale, 60f * heightScale), networkStatus, "labelTextSmall");
+                GUI.Box(new Rect(0, 0, 200f * heightScale, 375f * heightScale), string.Empty, "descOverlay");
+                GUI.Label(new Rect(205f * heightScale, 150f * heightScale, 95f * heightScale, 35f * heightScale), "Filter: " + filterStatus, "labelTextSmall");
+                if (GUI.Button(new Rect(300f * heightScale, 150f * heightScale, 40f * heightScale, 40f * heightScale), string.Empty, "filter"))
                     if (buttonWaited)
                     {
                         audio.Play();
@@ -315,8 +314,8 @@ public class MultiplayerMenu : MonoBehaviour
                             filterStatus = "Off";
                         StartCoroutine_Auto(ButtonWait());
                     }
-                GUI.Label(new Rect((float)205 * heightScale, (float)195 * heightScale, (float)95 * heightScale, (float)35 * heightScale), "Host Game ", "labelTextSmall");
-                if (GUI.Button(new Rect((float)300 * heightScale, (float)195 * heightScale, (float)40 * heightScale, (float)40 * heightScale), string.Empty, "host"))
+                GUI.Label(new Rect(205f * heightScale, 195f * heightScale, 95f * heightScale, 35f * heightScale), "Host Game ", "labelTextSmall");
+                if (GUI.Button(new Rect(300f * heightScale, 195f * heightScale, 40f * heightScale, 40f * heightScale), string.Empty, "host"))
                     if (buttonWaited)
                     {
                         CancelInvoke("refreshHostList");
@@ -324,56 +323,55 @@ public class MultiplayerMenu : MonoBehaviour
                         audio.Play();
                         StartCoroutine_Auto(ButtonWait());
                     }
-                scrollViewVector = GUI.BeginScrollView(new Rect((float)0 * heightScale, (float)15 * heightScale, (float)220 * heightScale, (float)305 * heightScale), scrollViewVector, new Rect((float)0, (float)0, (float)180 * heightScale, (float)(windowSize + 50) * heightScale), GUIStyle.none, GUIStyle.none);
-                int num = 0;
-                HostData[] array = MasterServer.PollHostList();
+                scrollViewVector = GUI.BeginScrollView(new Rect(0f * heightScale, 15f * heightScale, 220f * heightScale, 305f * heightScale), scrollViewVector, new Rect(0, 0, 180f * heightScale, (windowSize + 50) * heightScale), GUIStyle.none, GUIStyle.none);
+                int y = 0;
+                HostData[] hosts = MasterServer.PollHostList();
                 if (MasterServer.PollHostList().Length == 0)
                 {
-                    GUI.Label(new Rect((float)47 * heightScale, (float)0, (float)110 * heightScale, (float)35 * heightScale), "Loading list..", "labelTextLeft");
+                    GUI.Label(new Rect(47f * heightScale, 0, 110f * heightScale, 35f * heightScale), "Loading list..", "labelTextLeft");
                 }
                 else
                 {
-                    HostData[] array2 = array;
-                    int num2 = 0;
-                    int length = array2.Length;
-                    while (num2 < length)
+                    int i = 0;
+                    int length = hosts.Length;
+                    while (i < length)
                     {
-                        if (filterStatus == "On" && ((connectionType != string.Empty && array2[num2].comment == "  " && connectionType == "   ") || (array2[num2].comment == "   " && connectionType == "  ") || (array2[num2].comment == "   " && connectionType == "   ") || array2[num2].comment == "    "))
+                        if (filterStatus == "On" && ((connectionType != string.Empty && hosts[i].comment == "  " && connectionType == "   ") || (hosts[i].comment == "   " && connectionType == "  ") || (hosts[i].comment == "   " && connectionType == "   ") || hosts[i].comment == "    "))
                         {
-                            num2++;
+                            i++;
                             continue;
                         }
-                        if (filterStatus == "On" && array2[num2].comment != " ")
+                        if (filterStatus == "On" && hosts[i].comment != " ")
                         {
-                            num2++;
+                            i++;
                             continue;
                         }
-                        if (array2[num2].gameName == "developer")
-                            GUI.Box(new Rect((float)120 * heightScale, (float)(num + 2) * heightScale, (float)30 * heightScale, (float)30 * heightScale), string.Empty, "rosette");
-                        GUI.Label(new Rect((float)47 * heightScale, (float)num * heightScale, (float)110 * heightScale, (float)35 * heightScale), array2[num2].gameName + "\n" + array2[num2].connectedPlayers + "/" + array2[num2].playerLimit, "labelTextLeft");
+                        if (hosts[i].gameName == "developer")
+                            GUI.Box(new Rect(120f * heightScale, (y + 2) * heightScale, 30f * heightScale, 30f * heightScale), string.Empty, "rosette");
+                        GUI.Label(new Rect(47f * heightScale, y * heightScale, 110f * heightScale, 35f * heightScale), hosts[i].gameName + "\n" + hosts[i].connectedPlayers + "/" + hosts[i].playerLimit, "labelTextLeft");
                         if (hasWaited)
-                            GUI.Label(new Rect((float)150 * heightScale, (float)num * heightScale, (float)35 * heightScale, (float)35 * heightScale), string.Empty, "arrowR");
+                            GUI.Label(new Rect(150f * heightScale, y * heightScale, 35f * heightScale, 35f * heightScale), string.Empty, "arrowR");
                         if (hasWaited)
-                            if (GUI.Button(new Rect((float)80 * heightScale, (float)num * heightScale, (float)120 * heightScale, (float)35 * heightScale), string.Empty, "empty"))
+                            if (GUI.Button(new Rect(80f * heightScale, y * heightScale, 120f * heightScale, 35f * heightScale), string.Empty, "empty"))
                             {
-                                networkStatus = "Connecting to\n" + array2[num2].gameName + "..";
+                                networkStatus = "Connecting to\n" + hosts[i].gameName + "..";
                                 findNLL();
-                                Network.Connect(array2[num2]);
+                                Network.Connect(hosts[i]);
                                 StartCoroutine_Auto(wait());
                             }
-                        num += 45;
-                        windowSize = num;
-                        num2++;
+                        y += 45;
+                        windowSize = y;
+                        i++;
                     }
                 }
                 GUI.EndScrollView();
-                scrollViewVector = GUI.BeginScrollView(new Rect((float)0 * heightScale, (float)15 * heightScale, (float)35 * heightScale, (float)305 * heightScale), scrollViewVector, new Rect((float)0, (float)0, (float)35 * heightScale, (float)(windowSize + 50) * heightScale), false, false);
+                scrollViewVector = GUI.BeginScrollView(new Rect(0f * heightScale, 15f * heightScale, 35f * heightScale, 305f * heightScale), scrollViewVector, new Rect(0, 0, 35f * heightScale, (windowSize + 50) * heightScale), false, false);
                 GUI.EndScrollView();
             }
             else if (mState == 5)
             {
-                GUI.Label(new Rect((float)10 * heightScale, (float)15 * heightScale, (float)120 * heightScale, (float)40 * heightScale), "Max Players:\n\n" + playerAmount, "labelTextCenter");
-                if (GUI.Button(new Rect((float)10 * heightScale, (float)32 * heightScale, (float)35 * heightScale, (float)35 * heightScale), string.Empty, "arrowL") || Input.GetKeyDown(KeyCode.Q))
+                GUI.Label(new Rect(10f * heightScale, 15f * heightScale, 120f * heightScale, 40f * heightScale), "Max Players:\n\n" + playerAmount, "labelTextCenter");
+                if (GUI.Button(new Rect(10f * heightScale, 32f * heightScale, 35f * heightScale, 35f * heightScale), string.Empty, "arrowL") || Input.GetKeyDown(KeyCode.Q))
                     if (buttonWaited)
                     {
                         playerAmount--;
@@ -381,21 +379,21 @@ public class MultiplayerMenu : MonoBehaviour
                             playerAmount = playerMax;
                         StartCoroutine_Auto(ButtonWait());
                     }
-                if (GUI.Button(new Rect((float)95 * heightScale, (float)32 * heightScale, (float)35 * heightScale, (float)35 * heightScale), string.Empty, "arrowR") || Input.GetKeyDown(KeyCode.E))
+                if (GUI.Button(new Rect(95f * heightScale, 32f * heightScale, 35f * heightScale, 35f * heightScale), string.Empty, "arrowR") || Input.GetKeyDown(KeyCode.E))
                     if (buttonWaited)
                     {
                         playerAmount++;
-                        if (playerAmount > 32)
+                        if (playerAmount > playerMax)
                             playerAmount = 5;
                         StartCoroutine_Auto(ButtonWait());
                     }
-                GUI.Label(new Rect((float)10 * heightScale, (float)100 * heightScale, (float)120 * heightScale, (float)40 * heightScale), "Connection Status:\n" + connectionInfo, "labelTextCenter");
+                GUI.Label(new Rect(10f * heightScale, 100f * heightScale, 120f * heightScale, 40f * heightScale), "Connection Status:\n" + connectionInfo, "labelTextCenter");
                 if (connectionType == string.Empty)
-                    GUI.Box(new Rect((float)20 * heightScale, (float)200 * heightScale, (float)40 * heightScale, (float)40 * heightScale), string.Empty, "deny");
+                    GUI.Box(new Rect(20f * heightScale, 200f * heightScale, 40f * heightScale, 40f * heightScale), string.Empty, "deny");
                 else
                 {
-                    GUI.Box(new Rect((float)20 * heightScale, (float)200 * heightScale, (float)40 * heightScale, (float)40 * heightScale), string.Empty, "accept");
-                    if (GUI.Button(new Rect((float)80 * heightScale, (float)200 * heightScale, (float)40 * heightScale, (float)40 * heightScale), string.Empty, "arrowR") || Input.GetKeyDown(KeyCode.JoystickButton0) || Input.GetKeyDown(KeyCode.E) || Input.GetKeyDown(KeyCode.R))
+                    GUI.Box(new Rect(20f * heightScale, 200f * heightScale, 40f * heightScale, 40f * heightScale), string.Empty, "accept");
+                    if (GUI.Button(new Rect(80f * heightScale, 200f * heightScale, 40f * heightScale, 40f * heightScale), string.Empty, "arrowR") || Input.GetKeyDown(KeyCode.JoystickButton0) || Input.GetKeyDown(KeyCode.E) || Input.GetKeyDown(KeyCode.R))
                         if (buttonWaited)
                         {
                             connectionInfo = "Starting game..";
@@ -403,7 +401,7 @@ public class MultiplayerMenu : MonoBehaviour
                             findNLL();
                             registerHost();
                         }
-                    GUI.Label(new Rect((float)10 * heightScale, (float)170 * heightScale, (float)120 * heightScale, (float)20 * heightScale), "Click to continue!", "labelTextCenter");
+                    GUI.Label(new Rect(10f * heightScale, 170f * heightScale, 120f * heightScale, 20f * heightScale), "Click to continue!", "labelTextCenter");
                 }
                 if (!doneTesting)
                     TestConnection();
@@ -430,8 +428,8 @@ public class MultiplayerMenu : MonoBehaviour
 
     public virtual void findNLL()
     {
-        GameObject[] array = GameObject.FindGameObjectsWithTag("GameController");
-        if (array.Length <= 0 || array == null)
+        GameObject[] controllers = GameObject.FindGameObjectsWithTag("GameController");
+        if (controllers.Length <= 0 || controllers == null)
             UnityEngine.Object.Instantiate(networkLL);
         networkLevelLoad = (NetworkLevelLoad)GameObject.Find("NetworkLevelLoad(Clone)").GetComponent(typeof(NetworkLevelLoad));
     }
@@ -453,10 +451,10 @@ public class MultiplayerMenu : MonoBehaviour
             Network.natFacilitatorIP = staticV.serverIP;
             Network.natFacilitatorPort = 50005;
         }
-        yield return new WaitForSeconds((float)0.5f);
+        yield return new WaitForSeconds(0.5f);
         refreshHostList();
         CancelInvoke("refreshHostList");
-        InvokeRepeating("refreshHostList", (float)5, (float)10);
+        InvokeRepeating("refreshHostList", 5, 10);
         Debug.Log("Master Server Info:" + MasterServer.ipAddress + ":" + MasterServer.port + ":" + staticV.gameName);
         StartCoroutine_Auto(autoFilter());
     }
@@ -475,22 +473,22 @@ public class MultiplayerMenu : MonoBehaviour
 
     public virtual void OnFailedToConnect(NetworkConnectionError info)
     {
-        string text = string.Empty + info;
-        if (text == "ConnectionFailed")
+        string error = string.Empty + info;
+        if (error == "ConnectionFailed")
             networkStatus = "Connection\nfailed";
-        else if (text == "TooManyConnectedPlayers")
+        else if (error == "TooManyConnectedPlayers")
             networkStatus = "Server\nfull";
-        else if (text == "AlreadyConnectedToServer")
+        else if (error == "AlreadyConnectedToServer")
             networkStatus = "Disconnect and try again";
-        else if (text == "AlreadyConnectedToAnotherServer")
+        else if (error == "AlreadyConnectedToAnotherServer")
             networkStatus = "Disconnect and try again";
-        else if (text == "InternalDirectConnectFailed")
+        else if (error == "InternalDirectConnectFailed")
             networkStatus = "Same Network error";
-        else if (text == "NATTargetNotConnected")
+        else if (error == "NATTargetNotConnected")
             networkStatus = "Cannot\nconnect";
-        else if (text == "NATTargetConnectionLost")
+        else if (error == "NATTargetConnectionLost")
             networkStatus = "Cannot\nconnect";
-        else if (text == "NATPunchthroughFailed")
+        else if (error == "NATPunchthroughFailed")
             networkStatus = "Cannot\nconnect";
     }
 
@@ -504,24 +502,24 @@ public class MultiplayerMenu : MonoBehaviour
         MasterServer.port = 23466;
         Network.natFacilitatorIP = "203.0.113.20";
         Network.natFacilitatorPort = 50005;
-        yield return new WaitForSeconds((float)0.5f);
+        yield return new WaitForSeconds(0.5f);
         refreshHostList();
         CancelInvoke("refreshHostList");
-        InvokeRepeating("refreshHostList", (float)5, (float)10);
+        InvokeRepeating("refreshHostList", 5, 10);
         Debug.Log("Master Server Info:" + MasterServer.ipAddress + ":" + MasterServer.port + ":" + staticV.gameName);
         StartCoroutine_Auto(autoFilter());
     }
 
     public virtual IEnumerator GetVC()
     {
-        yield return new WaitForSeconds((float)1);
-        WWWForm wWWForm = new WWWForm();
-        wWWForm.AddField("section", game);
-        WWW wWW = new WWW(VCUrl, wWWForm);
-        yield return wWW;
-        if (!string.IsNullOrEmpty(wWW.error))
+        yield return new WaitForSeconds(1);
+        WWWForm form = new WWWForm();
+        form.AddField("section", game);
+        WWW www = new WWW(VCUrl, form);
+        yield return www;
+        if (!string.IsNullOrEmpty(www.error))
             state = 1;
-        else if (wWW.text == string.Empty || wWW.text == null || !float.TryParse(wWW.text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out staticV.remoteVersion))
+        else if (www.text == string.Empty || www.text == null || !float.TryParse(www.text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out staticV.remoteVersion))
             state = 2;
         else
         {
@@ -538,22 +536,22 @@ public class MultiplayerMenu : MonoBehaviour
 
     public virtual IEnumerator GetIP()
     {
-        yield return new WaitForSeconds((float)1);
+        yield return new WaitForSeconds(1);
         state = 9;
-        yield return new WaitForSeconds((float)1);
-        WWWForm wWWForm = new WWWForm();
-        wWWForm.AddField("game", game);
-        WWW wWW = new WWW(IPUrl, wWWForm);
-        yield return wWW;
-        if (!string.IsNullOrEmpty(wWW.error))
+        yield return new WaitForSeconds(1);
+        WWWForm form = new WWWForm();
+        form.AddField("game", game);
+        WWW www = new WWW(IPUrl, form);
+        yield return www;
+        if (!string.IsNullOrEmpty(www.error))
             state = 5;
         else
         {
-            if (wWW.text == string.Empty || wWW.text == null)
+            if (www.text == string.Empty || www.text == null)
                 state = 6;
             else
             {
-                staticV.serverIP = wWW.text;
+                staticV.serverIP = www.text;
                 state = 7;
             }
             checkStatus = 3;
@@ -563,30 +561,30 @@ public class MultiplayerMenu : MonoBehaviour
 
     public virtual IEnumerator completed()
     {
-        yield return new WaitForSeconds((float)1);
+        yield return new WaitForSeconds(1);
         state = 8;
         checkStatus = 4;
-        yield return new WaitForSeconds((float)1);
+        yield return new WaitForSeconds(1);
         mState = 3;
     }
 
     public virtual IEnumerator retrying()
     {
-        yield return new WaitForSeconds((float)2);
+        yield return new WaitForSeconds(2);
         retries++;
     }
 
     public virtual IEnumerator ButtonWait()
     {
         buttonWaited = false;
-        yield return new WaitForSeconds((float)0.1f);
+        yield return new WaitForSeconds(0.1f);
         buttonWaited = true;
     }
 
     public virtual IEnumerator wait()
     {
         hasWaited = false;
-        yield return new WaitForSeconds((float)3);
+        yield return new WaitForSeconds(3);
         hasWaited = true;
     }
 
@@ -794,8 +792,8 @@ public class MultiplayerMenu : MonoBehaviour
 
     public virtual void newsGUI()
     {
-        GUI.Box(new Rect(Screen.width / 2 - (float)85 * heightScale, (float)90 * heightScale, (float)230 * heightScale, (float)120 * heightScale), string.Empty, "dORounded");
-        GUI.Box(new Rect(Screen.width / 2 - (float)80 * heightScale, (float)100 * heightScale, (float)220 * heightScale, (float)110 * heightScale), string.Empty, "news");
+        GUI.Box(new Rect(Screen.width / 2 - 85f * heightScale, 90f * heightScale, 230f * heightScale, 120f * heightScale), string.Empty, "dORounded");
+        GUI.Box(new Rect(Screen.width / 2 - 80f * heightScale, 100f * heightScale, 220f * heightScale, 110f * heightScale), string.Empty, "news");
     }
 
     public virtual void Main()

@@ -135,7 +135,6 @@ public IEnumerator GetPacks()
 
 public void acceptDenyGUI ()
 {
-    bool allow = true;
     //deny
     if (GUI.Button (new Rect (20*heightScale,225*heightScale,40*heightScale,40*heightScale), "", "deny") || Input.GetKeyDown (KeyCode.JoystickButton3) || Input.GetKeyDown (KeyCode.Q))
     if (buttonWaited)
@@ -170,7 +169,7 @@ public void acceptDenyGUI ()
         
         else if (npc == "catapult" || npc == "engineer")
         {
-        if (!(catapultPermission) && staticV.dna >=10 || catapultPermission == allow)
+        if (!(catapultPermission) && staticV.dna >=10 || catapultPermission)
         {
             if (!(catapultPermission) && staticV.dna >= 10)
             staticV.dna -=10;

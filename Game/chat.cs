@@ -198,7 +198,6 @@ public class Chat : MonoBehaviour {
 	//chat
 	[RPC]
 	public void ApplyGlobalChatText(string str, int mine, string colour, NetworkMessageInfo info = new NetworkMessageInfo()) {
-		bool isTrue = true;
 		// commands that act on a player, or ask for its address or device id, are taken only from the games host
 		bool fromHost = info.sender == networkView.owner;
 		ChatEntry thisText = new ChatEntry();
@@ -254,19 +253,19 @@ public class Chat : MonoBehaviour {
 				}
 
 				else if (thisText.text.Contains("/meteor")) {
-					if(optionsNetwork.canEvent == isTrue) {
+					if(optionsNetwork.canEvent) {
 						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Meteor strike! Take cover! - ", 2, "");
 					}
 				}
 
 				else if (thisText.text.Contains("/lightning")) {
-					if(optionsNetwork.canEvent == isTrue) {
+					if(optionsNetwork.canEvent) {
 						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Lightning strike! Run! - ", 2, "");
 					}
 				}
 
 				else if (thisText.text.Contains("/fog")) {
-					if(optionsNetwork.canEvent == isTrue) {
+					if(optionsNetwork.canEvent) {
 						networkView.RPC("ApplyGlobalChatText", RPCMode.All, " - Thick fog, brace yourselves! - ", 2, "");
 					}
 				}
@@ -384,7 +383,7 @@ public class Chat : MonoBehaviour {
 				}
 			}
 			else {
-				if(optionsNetwork.canEvent == isTrue) {
+				if(optionsNetwork.canEvent) {
 					if(thisText.text == " - Meteor strike! Take cover! - ")
 						StartCoroutine(optionsNetwork.@event("meteor"));
 					else if(thisText.text == " - Lightning strike! Run! - ")
@@ -393,7 +392,7 @@ public class Chat : MonoBehaviour {
 						StartCoroutine(optionsNetwork.@event("fog"));
 				}
 
-				if(staticV.isDev == isTrue && (thisText.text == " - Meteor strike! Take cover! - " || thisText.text == " - Lightning strike! Run! - " || thisText.text == " - Thick fog, brace yourselves! - ")) {
+				if(staticV.isDev && (thisText.text == " - Meteor strike! Take cover! - " || thisText.text == " - Lightning strike! Run! - " || thisText.text == " - Thick fog, brace yourselves! - ")) {
 				}
 				else
 					entries.Add (thisText);
