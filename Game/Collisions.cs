@@ -18,7 +18,7 @@ public class Collisions : MonoBehaviour {
         if (@event == 1) {
             // The integer overload excludes 15000, so force ranges from 7000 to 14999.
             var randAmount = Random.Range(7000, 15000);
-            rigidbody.AddForce(transform.forward * (float)randAmount);
+            rigidbody.AddForce(transform.forward * randAmount);
             // Stronger launches become collidable sooner: below 10000 waits one second, otherwise
             // half a second.
             if (randAmount < 10000) yield return new WaitForSeconds(1);

@@ -26,8 +26,8 @@ public class NetworkSpawnPlayer : MonoBehaviour {
 	}
 	public virtual void respawnPlayer() {
 		// Computes a new position and rotation but does not instantiate anything.
-		int num = UnityEngine.Random.Range(0, Extensions.get_length(spawnLocations));
-		position = new Vector3(UnityEngine.Random.Range(spawnLocations[num].position.x-10, spawnLocations[num].position.x+10), spawnLocations[num].position.y, UnityEngine.Random.Range(spawnLocations[num].position.z-10, spawnLocations[num].position.z+10));
+		int locationIndex = UnityEngine.Random.Range(0, Extensions.get_length(spawnLocations));
+		position = new Vector3(UnityEngine.Random.Range(spawnLocations[locationIndex].position.x-10, spawnLocations[locationIndex].position.x+10), spawnLocations[locationIndex].position.y, UnityEngine.Random.Range(spawnLocations[locationIndex].position.z-10, spawnLocations[locationIndex].position.z+10));
 		rotation = Quaternion.Euler(0, UnityEngine.Random.Range(0,360), 0);
 	}
 	public virtual void Main() {

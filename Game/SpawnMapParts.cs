@@ -16,7 +16,7 @@ public class SpawnMapParts : MonoBehaviour {
     private int PieceNumber;
     private int spawned = 0;
     private GameObject CurrentPiece;
-    private Vector3 height;
+    private Vector3 spawnPoint;
 	// Use this for initialization
     
 	public void Start () {
@@ -29,16 +29,16 @@ public class SpawnMapParts : MonoBehaviour {
             CurrentPiece = partsToUse[PieceNumber];
             
             
-            RaycastHit hit; hit = new RaycastHit();
-            Vector3 forward = transform.TransformDirection(-Vector3.up);
+            RaycastHit hit = new RaycastHit();
+            Vector3 down = transform.TransformDirection(-Vector3.up);
 
             if (spawnOnAnything)
             {
-                if (Physics.Raycast(position, forward, out hit, 50))
+                if (Physics.Raycast(position, down, out hit, 50))
                 {
-                    height = new Vector3(position.x, hit.point.y + areaHeight, position.z);
+                    spawnPoint = new Vector3(position.x, hit.point.y + areaHeight, position.z);
 
-                    CurrentPiece = (GameObject)Instantiate(CurrentPiece, height, rotation);
+                    CurrentPiece = (GameObject)Instantiate(CurrentPiece, spawnPoint, rotation);
                     CurrentPiece.transform.parent = transform;
                     spawned++;
                 }
@@ -47,11 +47,11 @@ public class SpawnMapParts : MonoBehaviour {
             else if (spawnFloor)
             {
                 
-                if (Physics.Raycast(position, forward, out hit, 50) && hit.transform.gameObject.name == "Floor")
+                if (Physics.Raycast(position, down, out hit, 50) && hit.transform.gameObject.name == "Floor")
                 {
-                    height = new Vector3(position.x, hit.point.y + areaHeight, position.z);
+                    spawnPoint = new Vector3(position.x, hit.point.y + areaHeight, position.z);
                     
-                    CurrentPiece = (GameObject)Instantiate(CurrentPiece, height, rotation);
+                    CurrentPiece = (GameObject)Instantiate(CurrentPiece, spawnPoint, rotation);
                     CurrentPiece.transform.parent = transform;
                     spawned++;
                 }
@@ -62,11 +62,11 @@ public class SpawnMapParts : MonoBehaviour {
             else if (spawnWater)
             {
                 
-                if (Physics.Raycast(position, forward, out hit, 50) && hit.transform.gameObject.name == "Water")
+                if (Physics.Raycast(position, down, out hit, 50) && hit.transform.gameObject.name == "Water")
                 {
-                    height = new Vector3(position.x, hit.point.y + areaHeight, position.z);
+                    spawnPoint = new Vector3(position.x, hit.point.y + areaHeight, position.z);
                     
-                    CurrentPiece = (GameObject)Instantiate(CurrentPiece, height, rotation);
+                    CurrentPiece = (GameObject)Instantiate(CurrentPiece, spawnPoint, rotation);
                     CurrentPiece.transform.parent = transform;
                     spawned++;
                 }
@@ -76,12 +76,12 @@ public class SpawnMapParts : MonoBehaviour {
             }
             else 
                 
-                if (Physics.Raycast(position, forward, out hit, 50))
+                if (Physics.Raycast(position, down, out hit, 50))
                 if (hit.transform.gameObject.name == "Floor" || hit.transform.gameObject.name == "Water")
                 {
-                    height = new Vector3(position.x, hit.point.y + areaHeight, position.z);
+                    spawnPoint = new Vector3(position.x, hit.point.y + areaHeight, position.z);
 
-                    CurrentPiece = (GameObject)Instantiate(CurrentPiece, height, rotation);
+                    CurrentPiece = (GameObject)Instantiate(CurrentPiece, spawnPoint, rotation);
                     CurrentPiece.transform.parent = transform;
                     spawned++;
                 }
