@@ -92,8 +92,8 @@ public class AdSteManager : MonoBehaviour
     {
         // Screen size is read when the component is constructed, so a later resolution change does
         // not rescale the layout.
-        widthScale = (float)Screen.width / 480f;
-        heightScale = (float)Screen.height / 320f;
+        widthScale = Screen.width / 480f;
+        heightScale = Screen.height / 320f;
         offlineInfo = string.Empty;
         offlineName = string.Empty;
         Name = "More awesome games !";
@@ -115,30 +115,24 @@ public class AdSteManager : MonoBehaviour
         // Rect is a struct, so each pixelInset edit copies it, changes one field and assigns it
         // back; otherwise the change is lost. Width and height scale by heightScale to keep the
         // image's aspect ratio, while x scales by widthScale to follow screen width.
-        var width = (float)objects[1].guiTexture.pixelInset.width * heightScale;
         var rect = objects[1].guiTexture.pixelInset;
-        rect.width = width;
+        rect.width = objects[1].guiTexture.pixelInset.width * heightScale;
         objects[1].guiTexture.pixelInset = rect;
-        var height = (float)objects[1].guiTexture.pixelInset.height * heightScale;
-        var rect2 = objects[1].guiTexture.pixelInset;
-        rect2.height = height;
-        objects[1].guiTexture.pixelInset = rect2;
-        var x = (float)objects[1].guiTexture.pixelInset.x * widthScale;
-        var rect3 = objects[1].guiTexture.pixelInset;
-        rect3.x = x;
-        objects[1].guiTexture.pixelInset = rect3;
-        var width2 = (float)objects[3].guiTexture.pixelInset.width * heightScale;
-        var rect4 = objects[3].guiTexture.pixelInset;
-        rect4.width = width2;
-        objects[3].guiTexture.pixelInset = rect4;
-        var height2 = (float)objects[3].guiTexture.pixelInset.height * heightScale;
-        var rect5 = objects[3].guiTexture.pixelInset;
-        rect5.height = height2;
-        objects[3].guiTexture.pixelInset = rect5;
-        var x2 = (float)objects[3].guiTexture.pixelInset.x * widthScale;
-        var rect6 = objects[3].guiTexture.pixelInset;
-        rect6.x = x2;
-        objects[3].guiTexture.pixelInset = rect6;
+        rect = objects[1].guiTexture.pixelInset;
+        rect.height = objects[1].guiTexture.pixelInset.height * heightScale;
+        objects[1].guiTexture.pixelInset = rect;
+        rect = objects[1].guiTexture.pixelInset;
+        rect.x = objects[1].guiTexture.pixelInset.x * widthScale;
+        objects[1].guiTexture.pixelInset = rect;
+        rect = objects[3].guiTexture.pixelInset;
+        rect.width = objects[3].guiTexture.pixelInset.width * heightScale;
+        objects[3].guiTexture.pixelInset = rect;
+        rect = objects[3].guiTexture.pixelInset;
+        rect.height = objects[3].guiTexture.pixelInset.height * heightScale;
+        objects[3].guiTexture.pixelInset = rect;
+        rect = objects[3].guiTexture.pixelInset;
+        rect.x = objects[3].guiTexture.pixelInset.x * widthScale;
+        objects[3].guiTexture.pixelInset = rect;
         StartCoroutine_Auto(getAdAmount());
     }
 
@@ -156,9 +150,9 @@ public class AdSteManager : MonoBehaviour
     public virtual System.Collections.IEnumerator getAdAmount()
     {
         string url = "http://brisalix.example/AdSte/AdSte.php";
-        var wWWForm = new WWWForm();
-        wWWForm.AddField("adNumber", 0);
-        var www = new WWW(url, wWWForm);
+        var form = new WWWForm();
+        form.AddField("adNumber", 0);
+        var www = new WWW(url, form);
         yield return www;
         if (!string.IsNullOrEmpty(www.error))
         {
@@ -231,8 +225,7 @@ public class AdSteManager : MonoBehaviour
         yield return www;
         if (www.error != null)
         {
-            var currentStatus = www.error;
-            Debug.Log(RuntimeServices.op_Addition(currentStatus, " errooorr"));
+            Debug.Log(RuntimeServices.op_Addition(www.error, " errooorr"));
             objects[1].guiTexture.texture = offlineImage;
             objects[3].guiTexture.texture = offlineImage;
         }
@@ -252,8 +245,7 @@ public class AdSteManager : MonoBehaviour
         // The integer Random.Range excludes its upper bound, so this picks 1..AdAmount. With
         // AdAmount 0 it returns 1 and the branch below does nothing, leaving the current ad as it
         // is.
-        var randNo = UnityEngine.Random.Range(1, AdAmount + 1);
-        AdNumber = randNo;
+        AdNumber = UnityEngine.Random.Range(1, AdAmount + 1);
         if (AdAmount == 0)
         {
         }
@@ -264,9 +256,9 @@ public class AdSteManager : MonoBehaviour
         else
         {
             var url = "http://brisalix.example/AdSte/AdSte.php";
-            var wWWForm = new WWWForm();
-            wWWForm.AddField("adNumber", AdNumber);
-            var www = new WWW(url, wWWForm);
+            var form = new WWWForm();
+            form.AddField("adNumber", AdNumber);
+            var www = new WWW(url, form);
             yield return www;
             if (!string.IsNullOrEmpty(www.error))
             {
@@ -299,10 +291,10 @@ public class AdSteManager : MonoBehaviour
     public virtual System.Collections.IEnumerator postClicks()
     {
         var url = "http://brisalix.example/AdSte/AdSte.php";
-        var wWWForm = new WWWForm();
-        wWWForm.AddField("adNumber", AdNumber);
-        wWWForm.AddField("clicks", AdNumber);
-        var www = new WWW(url, wWWForm);
+        var form = new WWWForm();
+        form.AddField("adNumber", AdNumber);
+        form.AddField("clicks", AdNumber);
+        var www = new WWW(url, form);
         yield return www;
         if (www.text == "done")
         {
@@ -312,10 +304,10 @@ public class AdSteManager : MonoBehaviour
     public virtual System.Collections.IEnumerator postAfterClicks()
     {
         var url = "http://brisalix.example/AdSte/AdSte.php";
-        var wWWForm = new WWWForm();
-        wWWForm.AddField("adNumber", AdNumber);
-        wWWForm.AddField("afterClicks", AdNumber);
-        var www = new WWW(url, wWWForm);
+        var form = new WWWForm();
+        form.AddField("adNumber", AdNumber);
+        form.AddField("afterClicks", AdNumber);
+        var www = new WWW(url, form);
         yield return www;
         if (www.text == "done")
         {
@@ -324,7 +316,6 @@ public class AdSteManager : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        var flag = true;
         // Lower depth draws on top, so the parental lock at -4 covers this banner at -2.
         GUI.depth = -2;
         GUI.skin = customSkin;
@@ -360,7 +351,7 @@ public class AdSteManager : MonoBehaviour
                 }
             }
         }
-        else if (showAd == flag && adEvent == 1)
+        else if (showAd && adEvent == 1)
         {
             GUI.Box(
                 new Rect(
@@ -416,11 +407,11 @@ public class AdSteManager : MonoBehaviour
                     // In kids builds the link stays locked until plAdverts is set to 1. The unlock
                     // text must match exactly the string ParentalLockSte checks, or a correct
                     // answer unlocks nothing.
-                    if (staticV.kidsVersion == flag && (staticV.plAdverts == 0 && parentalLockSte))
+                    if (staticV.kidsVersion && (staticV.plAdverts == 0 && parentalLockSte))
                     {
                         parentalLockSte.reset();
                         parentalLockSte.unlock = "Safe links unlocked";
-                        ((Behaviour)parentalLockSte).enabled = true;
+                        parentalLockSte.enabled = true;
                     }
                     else
                     {
@@ -445,10 +436,9 @@ public class AdSteManager : MonoBehaviour
         }
         else
         {
-            float y2 = 0.35f;
-            var position2 = adMove.transform.position;
-            position2.y = y2;
-            adMove.transform.position = position2;
+            var position = adMove.transform.position;
+            position.y = 0.35f;
+            adMove.transform.position = position;
             CancelInvoke("bannerUp");
             adEvent = 1;
             objects[0].SetActive(true);
@@ -469,10 +459,9 @@ public class AdSteManager : MonoBehaviour
         }
         else
         {
-            float y2 = 0f;
-            var position2 = adMove.transform.position;
-            position2.y = y2;
-            adMove.transform.position = position2;
+            var position = adMove.transform.position;
+            position.y = 0f;
+            adMove.transform.position = position;
             CancelInvoke("bannerDown");
             showingAdSte = false;
             adEvent = 0;

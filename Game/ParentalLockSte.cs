@@ -36,8 +36,8 @@ public class ParentalLockSte : MonoBehaviour
     private bool websites;
     public ParentalLockSte()
     {
-        widthScale = (float)Screen.width / 480f;
-        heightScale = (float)Screen.height / 320f;
+        widthScale = Screen.width / 480f;
+        heightScale = Screen.height / 320f;
         reply = string.Empty;
         unlock = string.Empty;
     }
@@ -84,7 +84,7 @@ public class ParentalLockSte : MonoBehaviour
             if (!closing)
             {
                 reset();
-                ((Behaviour)this).enabled = false;
+                enabled = false;
             }
         }
         GUI.Label(
@@ -189,7 +189,7 @@ public class ParentalLockSte : MonoBehaviour
         }
         reset();
         closing = false;
-        ((Behaviour)this).enabled = false;
+        enabled = false;
     }
 
     public virtual void generateSum()
