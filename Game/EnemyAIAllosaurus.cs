@@ -281,14 +281,13 @@ public class EnemyAIAllosaurus : MonoBehaviour {
 		// framerate independent!
 		
 		// this is kind of messy, but very simple... Ensures the proper position of the healthbar (either left or right display) and damage potential.
-		float tempHealth = TempHealth;
 		// The bar's x scale is set to the health fraction, and its x position to 5 - 5 * fraction.
 		// For example, 0.6 gives scale 0.6 at x = 2, and full health gives scale 1 at x = 0. This
 		// moves the shrinking bar to one side.
 		Vector3 tempScale = HealthBar.transform.localScale;
 		
 		// put the percentage into the as for tempScale
-		tempScale.x = tempHealth;
+		tempScale.x = TempHealth;
 		
 		// put the tempScale into the as for the HB game object.
 		HealthBar.transform.localScale = tempScale;
@@ -325,9 +324,8 @@ public class EnemyAIAllosaurus : MonoBehaviour {
 		
 		// Blood only spawns while the mesh is rendering, so hidden or dead creatures spawn no
 		// spray.
-		var tempBool = true; // just a boolean conversion to provide for animation status
 		//make sure the animal is present and damageable!
-		if(staticV.blood==2 && meshObj.renderer.enabled==tempBool) {
+		if(staticV.blood==2 && meshObj.renderer.enabled) {
 			// adjust blood quickly
 			if(mapController.PSN.IsMine) {
 				mapController.optionsNetwork.npcs.bloodcollector = mapController.optionsNetwork.npcs.bloodcollector + 1;
@@ -759,9 +757,8 @@ public class EnemyAIAllosaurus : MonoBehaviour {
 			eatCollider.enabled = false;
 			
 			// check to see if the animal was even loaded?!(bad connection...!)
-			var tempBool = true;
 			// Bones only spawn on clients where the mesh was rendering.
-			if(meshObj.renderer.enabled == tempBool)
+			if(meshObj.renderer.enabled)
 				// spawn ribs etc.
 				Instantiate(deathObj, eatCollider.transform.position, eatCollider.transform.rotation);
 			
@@ -926,9 +923,8 @@ public class EnemyAIAllosaurus : MonoBehaviour {
 	public virtual void show() {
 		
 		// really basic here...
-		var tempBool2 = true;
 		// Feathers return only when the user option is 0. The mesh always returns while living.
-		if(living==tempBool2) {
+		if(living) {
 			
 			// only show the feathers if the user option allows them
 			if(staticV.feathers==0) {

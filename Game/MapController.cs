@@ -103,8 +103,7 @@ public class MapController : MonoBehaviour
 	[RPC]
 	public IEnumerator catapultNetwork()
 	{
-		bool act=true;
-		if(optionsNetwork.gameObjects[17].activeInHierarchy==act)
+		if(optionsNetwork.gameObjects[17].activeInHierarchy)
 		{
 			optionsNetwork.gameObjects[17].audio.Play();
 			optionsNetwork.gameObjects[15].animation.Play();
@@ -129,8 +128,7 @@ public class MapController : MonoBehaviour
 	[RPC]
 	public IEnumerator catapultNetwork2()
 	{
-		bool act=true;
-		if(optionsNetwork.gameObjects[20].activeInHierarchy==act)
+		if(optionsNetwork.gameObjects[20].activeInHierarchy)
 		{
 			optionsNetwork.gameObjects[20].audio.Play();
 			optionsNetwork.gameObjects[18].animation.Play();
@@ -150,7 +148,6 @@ public class MapController : MonoBehaviour
 	
 	public void Start() 
 	{
-		bool act=true;
 		InvokeRepeating("mapSetup", 5, 4);
 		
 		if(staticV.graphicsStatus==1)
@@ -173,7 +170,7 @@ public class MapController : MonoBehaviour
 		
 		// The server keeps every zone's S object active at all times. The zone checks below never
 		// disable these objects when IsServer is set.
-		if(IsServer==act)
+		if(IsServer)
 		{
 			forestObjS.SetActive(true);
 			cityruinsObjS.SetActive(true);
@@ -188,7 +185,7 @@ public class MapController : MonoBehaviour
 		
 		// This runs after the preset above, so dev mode overrides its far plane and object
 		// distance.
-		if(staticV.isDev==act)
+		if(staticV.isDev)
 		{	
 			cameraObj.camera.farClipPlane = 30;
 			terrainObj.basemapDistance = 10;
@@ -207,12 +204,11 @@ public class MapController : MonoBehaviour
 	
 	public IEnumerator randomEvent()
 	{
-		bool eventV = true;
 		while(true)
 		{
 			// An event is attempted every 80 to 360 seconds, and only while canEvent is set.
 			yield return new WaitForSeconds(Random.Range(80f, 360f));
-			if(optionsNetwork.canEvent==eventV)
+			if(optionsNetwork.canEvent)
 			{
 				// The integer overload excludes its maximum, so this picks 1, 2 or 3.
 				int randE = Random.Range(1, 4);
@@ -242,11 +238,9 @@ public class MapController : MonoBehaviour
 	
 	public void feathersSH(int status)
 	{
-		bool checkNull=false;
 		foreach (GameObject t in playersArray)
 		{
-			checkNull=(t!=null);
-			if(checkNull)
+			if(t!=null)
 			{
 				playerScriptNetwork = (PlayerScriptNetwork)t.gameObject.GetComponent(typeof(PlayerScriptNetwork));
 				if(playerScriptNetwork)
@@ -257,11 +251,9 @@ public class MapController : MonoBehaviour
 	
 	public void feathersSHE(int status)
 	{
-		bool checkNull=false;
 		foreach (GameObject t in enemiesArray)
 		{
-			checkNull=(t!=null);
-			if(checkNull&&t.name.Contains("Allosaurus"))
+			if(t!=null&&t.name.Contains("Allosaurus"))
 			{
 				enemyAIAllosaurus = (EnemyAIAllosaurus)t.gameObject.GetComponent(typeof(EnemyAIAllosaurus));
 				if(enemyAIAllosaurus)
@@ -272,11 +264,9 @@ public class MapController : MonoBehaviour
 	
 	public void setupEnemies()
 	{
-		bool checkNull=false;
 		foreach (GameObject t in enemiesArray)
 		{
-			checkNull=(t!=null);
-			if(checkNull)
+			if(t!=null)
 			{
 				enemyAIAllosaurus = (EnemyAIAllosaurus)t.gameObject.GetComponent(typeof(EnemyAIAllosaurus));
 				if(enemyAIAllosaurus)
@@ -344,8 +334,7 @@ public class MapController : MonoBehaviour
 	{
 		foreach (GameObject t in enemiesArray)
 		{
-			bool check=(t!=null);
-			if(check)
+			if(t!=null)
 			{
 				tempDistanceE = Vector3.Distance(t.transform.position, player.position);
 				enemyAIAllosaurus = (EnemyAIAllosaurus)t.gameObject.GetComponent(typeof(EnemyAIAllosaurus));
@@ -362,25 +351,21 @@ public class MapController : MonoBehaviour
 	
 	public void nameLookAt()
 	{
-		bool checkNull=false;
 		foreach (GameObject t in namesArray)
 		{
-			checkNull=(t!=null);
-			if(checkNull)
+			if(t!=null)
 				t.transform.LookAt(cameraObj.transform);
 		}
 		
 		foreach (GameObject t2 in enemiesArrayHB)
 		{
-			checkNull=(t2!=null);
-			if(checkNull)
+			if(t2!=null)
 				t2.transform.LookAt(cameraObj.transform);
 		}
 		
 		foreach (GameObject t3 in namesArrayNPC)
 		{
-			checkNull=(t3!=null);
-			if(checkNull)
+			if(t3!=null)
 				t3.transform.LookAt(cameraObj.transform);
 		}
 	}
@@ -513,7 +498,6 @@ public class MapController : MonoBehaviour
 		
 		if (!player)
 		{	
-			players = null;
 			players = GameObject.FindGameObjectsWithTag("Player");
 			foreach (GameObject p in players)
 			{
@@ -530,20 +514,19 @@ public class MapController : MonoBehaviour
 	
 	public void mapSetup()
 	{			
-		bool act=true;
 		// Runs every 4 seconds from Start after a 5 second delay, and again from the catapult
 		// routines. Nothing below runs until the local player object has been found.
 		getPlayer();
 		
 		if (player)
 		{
-			bool objC=false;
+			bool inRange=false;
 			foreach (GameObject t in objArray)
 			{
 				// Scenery beyond objectDistance is turned off. The distance comes from the quality
 				// preset (80, 70, 60 or 50), or 30 in dev mode.
-				objC=(Vector3.Distance(t.transform.position, player.position) < objectDistance);
-				if (!objC)
+				inRange=(Vector3.Distance(t.transform.position, player.position) < objectDistance);
+				if (!inRange)
 					t.SetActive(false);
 				else				
 					t.SetActive(true);
@@ -566,7 +549,7 @@ public class MapController : MonoBehaviour
 			// This restores normal fog after a weather fog event, but only outside the graveyard,
 			// which keeps its own density. The exact 0.025 it lands on is what checkGraveyard
 			// compares against.
-			if (RenderSettings.fogDensity > 0.025f && !isGraveyard && optionsNetwork.canEvent==act)
+			if (RenderSettings.fogDensity > 0.025f && !isGraveyard && optionsNetwork.canEvent)
 					StartCoroutine(fogDown(0.025f));
 		}
 	}
@@ -739,7 +722,6 @@ public class MapController : MonoBehaviour
 	
 	public void checkCastle()
 	{			
-		bool act=true;
 		if (player.position.x > 285 && player.position.z > -160 && player.position.z < 40)
 		{	
 			if (!castleObj.activeSelf)
@@ -749,17 +731,16 @@ public class MapController : MonoBehaviour
 		}
 		else
 		{
-			if (castleObj.activeSelf==act)
+			if (castleObj.activeSelf)
 				castleObj.SetActive(false);
 			
-			if (!IsServer && castleObjS.activeSelf==act)
+			if (!IsServer && castleObjS.activeSelf)
 				castleObjS.SetActive(false);
 		}
 	}
 	
 	public void checkGraveyard()
 	{		
-		bool act=true;
 		if (player.position.z > -175 && player.position.z < 5 && player.position.x < -130 && player.position.x > -320)
 		{
 			if (!graveyardObj.activeSelf)
@@ -772,15 +753,15 @@ public class MapController : MonoBehaviour
 			// ramp, nothing happens on this pass.
 			if (RenderSettings.fogDensity == 0.025f)
 				StartCoroutine(fogUp(0.09f));
-			else if (RenderSettings.fogDensity == 0.15f && optionsNetwork.canEvent==act)
+			else if (RenderSettings.fogDensity == 0.15f && optionsNetwork.canEvent)
 				StartCoroutine(fogDown(0.09f));
 		}
 		else
 		{
-			if (graveyardObj.activeSelf==act)
+			if (graveyardObj.activeSelf)
 				graveyardObj.SetActive(false);
 			
-			if (!IsServer && graveyardObjS.activeSelf==act)
+			if (!IsServer && graveyardObjS.activeSelf)
 				graveyardObjS.SetActive(false);
 			
 			isGraveyard = false;
@@ -792,7 +773,6 @@ public class MapController : MonoBehaviour
 	
 	public void checkForest()
 	{
-		bool act=true;
 		if (player.position.x > -205 && player.position.z < -175 && player.position.x < 65)
 		{
 			if (!forestObj.activeSelf)
@@ -802,17 +782,16 @@ public class MapController : MonoBehaviour
 		}
 		else
 		{
-			if (forestObj.activeSelf==act)
+			if (forestObj.activeSelf)
 				forestObj.SetActive(false);
 			
-			if (!IsServer && forestObjS.activeSelf==act)
+			if (!IsServer && forestObjS.activeSelf)
 				forestObjS.SetActive(false);
 		}
 	}
 	
 	public void checkCityruins()
 	{		
-		bool act=true;
 		if (player.position.x > 80 && player.position.z < -100 && player.position.z > -310 && player.position.x < 300)
 		{
 			if (!cityruinsObj.activeSelf)
@@ -822,17 +801,16 @@ public class MapController : MonoBehaviour
 		}
 		else
 		{
-			if (cityruinsObj.activeSelf==act)
+			if (cityruinsObj.activeSelf)
 				cityruinsObj.SetActive(false);
 			
-			if (!IsServer && cityruinsObjS.activeSelf==act)
+			if (!IsServer && cityruinsObjS.activeSelf)
 				cityruinsObjS.SetActive(false);
 		}
 	}
 	
 	public void checkShanty()
 	{		
-		bool act=true;
 		if (player.position.x > 80 && player.position.z < -295 && player.position.x < 310)
 		{
 			if (!shantyObj.activeSelf)
@@ -842,17 +820,16 @@ public class MapController : MonoBehaviour
 		}
 		else
 		{
-			if (shantyObj.activeSelf==act)
+			if (shantyObj.activeSelf)
 				shantyObj.SetActive(false);
 			
-			if (!IsServer && shantyObjS.activeSelf==act)
+			if (!IsServer && shantyObjS.activeSelf)
 				shantyObjS.SetActive(false);
 		}
 	}
 	
 	public void checkWaterHole()
 	{
-		bool act=true;
 		if (player.position.x > -130 && player.position.x < 140 && player.position.z > -130 && player.position.z < 130)
 		{
 
@@ -863,17 +840,16 @@ public class MapController : MonoBehaviour
 		}
 		else
 		{
-			if (waterholeObj.activeSelf==act)
+			if (waterholeObj.activeSelf)
 				waterholeObj.SetActive(false);
 			
-			if (!IsServer && waterholeObjS.activeSelf==act)
+			if (!IsServer && waterholeObjS.activeSelf)
 				waterholeObjS.SetActive(false);
 		}
 	}
 
 	public void checkSwamp()
 	{	
-		bool act=true;
 		if (player.position.x > -350 && player.position.z > -15 && player.position.z < 215 && player.position.x < -150)
 		{
 			if (!swampObj.activeSelf)
@@ -883,17 +859,16 @@ public class MapController : MonoBehaviour
 		}
 		else
 		{
-			if (swampObj.activeSelf==act)
+			if (swampObj.activeSelf)
 				swampObj.SetActive(false);
 			
-			if (!IsServer && swampObjS.activeSelf==act)
+			if (!IsServer && swampObjS.activeSelf)
 				swampObjS.SetActive(false);
 		}
 	}
 	
 	public void checkBeach()
 	{		
-		bool act=true;
 		if (player.position.x > 320 && player.position.z < -160)
 		{
 			if (!beachObj.activeSelf)
@@ -903,17 +878,16 @@ public class MapController : MonoBehaviour
 		}
 		else
 		{
-			if (beachObj.activeSelf==act)
+			if (beachObj.activeSelf)
 				beachObj.SetActive(false);
 			
-			if (!IsServer && beachObjS.activeSelf==act)
+			if (!IsServer && beachObjS.activeSelf)
 				beachObjS.SetActive(false);
 		}
 	}
 	
 	public void checkCave()
 	{		
-		bool act=true;
 		if (player.position.x < -210 && player.position.z < -230)
 		{
 			if (!caveObj.activeSelf)
@@ -923,36 +897,34 @@ public class MapController : MonoBehaviour
 		}
 		else
 		{
-			if (caveObj.activeSelf==act)
+			if (caveObj.activeSelf)
 				caveObj.SetActive(false);
 			
-			if (!IsServer && caveObjS.activeSelf==act)
+			if (!IsServer && caveObjS.activeSelf)
 				caveObjS.SetActive(false);
 		}
 	}
 	
 	public void checkVolcano()
 	{	
-		bool act=true;
 		if (player.position.y > 90)
 		{
 			
 			if (!volcanoObj.activeSelf)
 				volcanoObj.SetActive(true);
 		}
-		else if (volcanoObj.activeSelf==act)
+		else if (volcanoObj.activeSelf)
 			volcanoObj.SetActive(false);
 	}
 	
 	public void checkVolcano2()
 	{		
-		bool act=true;
 		if (player.position.y < 105 && player.position.z > 210 && player.position.x < -90)
 		{
 			if (!volcanoObj2.activeSelf)
 				volcanoObj2.SetActive(true);
 		}
-		else if (volcanoObj2.activeSelf==act)
+		else if (volcanoObj2.activeSelf)
 			volcanoObj2.SetActive(false);
 	}
 	
@@ -1076,15 +1048,11 @@ public class MapController : MonoBehaviour
 		// puts the marker at the map's centre, shifted by half the marker's width so the marker is
 		// centred.
 		float xPos = (mapHolder.guiTexture.pixelInset.width * (player.position.x + 500) / 1000) + (mapHolder.guiTexture.pixelInset.x - (mapMarker.guiTexture.pixelInset.width / 2));
-		Rect arx=mapMarker.guiTexture.pixelInset;	
-		float xblahh;
-		Rect blahasx;
-		mapMarker.guiTexture.pixelInset = blahasx=new Rect(arx.x=xblahh=xPos, arx.y, arx.width, arx.height);;
+		Rect inset=mapMarker.guiTexture.pixelInset;
+		mapMarker.guiTexture.pixelInset = new Rect(xPos, inset.y, inset.width, inset.height);
 		float yPos = (mapHolder.guiTexture.pixelInset.height * (player.position.z + 500) / 1000) + (mapHolder.guiTexture.pixelInset.y - (mapMarker.guiTexture.pixelInset.width / 2));					
-		Rect ary=mapMarker.guiTexture.pixelInset;	
-		float yyyy;
-		Rect yblah;
-		mapMarker.guiTexture.pixelInset = yblah=new Rect(ary.x, ary.y=yyyy=yPos, ary.width, ary.height);;
+		inset=mapMarker.guiTexture.pixelInset;
+		mapMarker.guiTexture.pixelInset = new Rect(inset.x, yPos, inset.width, inset.height);
 	}
 	
 	public IEnumerator wait()
