@@ -84,8 +84,8 @@ public class DNAShop : MonoBehaviour {
 		
 		// A feathers value of 1 means feathers are hidden, and 0 means they are shown.
 		if(staticV.feathers == 1)
-			foreach (GameObject obj in featherArray)
-				obj.SetActive(false);
+			foreach (GameObject feather in featherArray)
+				feather.SetActive(false);
 	}
 	
 	/// <summary>
@@ -94,11 +94,11 @@ public class DNAShop : MonoBehaviour {
 	/// </summary>
 	public virtual void  setupFeathers (){
 		if(staticV.feathers == 0)
-			foreach (GameObject obj in featherArray)
-				obj.SetActive(true);
+			foreach (GameObject feather in featherArray)
+				feather.SetActive(true);
 		else
-			foreach (GameObject obj in featherArray)
-				obj.SetActive(false);
+			foreach (GameObject feather in featherArray)
+				feather.SetActive(false);
 	}
 	
 	/// <summary>
@@ -555,8 +555,8 @@ public class DNAShop : MonoBehaviour {
 	/// cost unchanged, with nothing shown.
 	/// </summary>
 	public virtual void  setItem (){
-		foreach (GameObject obj in itemObjects)
-			obj.SetActive(false);
+		foreach (GameObject itemObject in itemObjects)
+			itemObject.SetActive(false);
 		if(item == 1){
 			info = "Don't start quests on empty hunger, Fruit for the Hub!";
 			cost = 5;

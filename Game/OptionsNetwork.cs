@@ -330,8 +330,8 @@ public class OptionsNetwork : MonoBehaviour {
 					}else{
 						// Under legacy networking a client's connections list holds only the host,
 						// so this shows a single ping.
-						for (int wA = 0; wA < Network.connections.Length; wA++) {
-							GUI.Button(new Rect(220*widthScale, 100*heightScale, 255*widthScale, 20*heightScale), "Your Ping" + " : " + Network.GetAveragePing(Network.connections[wA]) + " ms","border2");
+						for (int w = 0; w < Network.connections.Length; w++) {
+							GUI.Button(new Rect(220*widthScale, 100*heightScale, 255*widthScale, 20*heightScale), "Your Ping" + " : " + Network.GetAveragePing(Network.connections[w]) + " ms","border2");
 						}
 						GUI.Button(new Rect(220*widthScale, 140*heightScale, 255*widthScale, 105*heightScale), "Ping: Connection time in milliseconds between you and host, the smaller the number the better.\n\nThe Raptor RPG multiplayer is still being made, consider this an Alpha or Demo version for you lucky Android players! ^_^","border2");
 					}
@@ -712,16 +712,14 @@ public class OptionsNetwork : MonoBehaviour {
 
 			cameraStatus = 1;
 
-			float tempFloatA = 1.75f;
 			// localPosition is a struct copy, so it is read, one axis is changed, and it is
 			// written back.
 			Vector3 tempVector3A = mapController.cameraObj.transform.localPosition;
-			tempVector3A.y = tempFloatA;
+			tempVector3A.y = 1.75f;
 			mapController.cameraObj.transform.localPosition = tempVector3A;
 
-			float tempFloatB = -0.75f;
 			Vector3 tempVector3B = mapController.cameraObj.transform.localPosition;
-			tempVector3B.z = tempFloatB;
+			tempVector3B.z = -0.75f;
 			mapController.cameraObj.transform.localPosition = tempVector3B;
 
 			fts.targetTransform = mapController.PSN.colliders[0].transform;
@@ -730,14 +728,12 @@ public class OptionsNetwork : MonoBehaviour {
 
 			cameraStatus = 0;
 
-			float tempFloatA = 4.3f;
 			Vector3 tempVector3A = mapController.cameraObj.transform.localPosition;
-			tempVector3A.y = tempFloatA;
+			tempVector3A.y = 4.3f;
 			mapController.cameraObj.transform.localPosition = tempVector3A;
 			
-			float tempFloatB = -9.2f;
 			Vector3 tempVector3B = mapController.cameraObj.transform.localPosition;
-			tempVector3B.z = tempFloatB;
+			tempVector3B.z = -9.2f;
 			mapController.cameraObj.transform.localPosition = tempVector3B;
 
 			fts.targetTransform = mapController.player.transform;
