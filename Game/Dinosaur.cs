@@ -68,11 +68,10 @@ public class Dinosaur : MonoBehaviour
 	void Update () {
 		if(living) {
 			if (waypointArray != null && !inAttack) {
-				bool patrol = true;
 				// Within 3 units of the target the next waypoint is chosen, excluding the current
 				// one so the dinosaur does not stall on it.
-				if (inPatrol == patrol) if(Vector3.Distance(transform.position, waypointArray[closestWaypoint].transform.position) <= 3) if(spino) findClosestWaypointSpino(); else findClosestWaypoint();
-				if (inPatrol == patrol) {
+				if (inPatrol) if(Vector3.Distance(transform.position, waypointArray[closestWaypoint].transform.position) <= 3) if(spino) findClosestWaypointSpino(); else findClosestWaypoint();
+				if (inPatrol) {
 					MoveTowards (waypointArray[closestWaypoint].transform.position);
 					if(!waitSound) if(soundAggro) { 
 						StartCoroutine(WaitSound()); 

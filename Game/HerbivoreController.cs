@@ -86,26 +86,25 @@ public class HerbivoreController : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		bool @as = true;
 		if (living)
 		{
 			if (waypointArray != null)
 			{
 				// Wandering and fleeing both use the waypoint route; grazing is skipped from the
 				// first hit, because inRage is never cleared.
-				if (eating == false || inRage == @as)
+				if (eating == false || inRage)
 				{
 					if (!(Vector3.Distance(transform.position, waypointArray[closestWaypoint].transform.position) > 3))
 					{
 						findClosestWaypoint();
 					}
 				}
-				if (eating == false || inRage == @as)
+				if (eating == false || inRage)
 				{
 					isEating = false;
 					MoveTowards(waypointArray[closestWaypoint].transform.position);
 				}
-				else if (eating == @as && !inRage)
+				else if (eating && !inRage)
 				{
 					if (!(Vector3.Distance(transform.position, foodArray[closestFood].transform.position) > eatDistance))
 					{
@@ -144,8 +143,8 @@ public class HerbivoreController : MonoBehaviour
 		int current = closestWaypoint;
 		for (int x = 0; x < waypointArray.Length; x++)
 		{
-			RaycastHit @checked = new RaycastHit();
-			if (x != current && !Physics.Linecast(transform.position, waypointArray[x].transform.position, out @checked))
+			RaycastHit hitInfo = new RaycastHit();
+			if (x != current && !Physics.Linecast(transform.position, waypointArray[x].transform.position, out hitInfo))
 			{
 				float distance = Vector3.Distance(waypointArray[x].transform.position, transform.position);
 				if (!(distance >= closestDistance))
@@ -162,8 +161,8 @@ public class HerbivoreController : MonoBehaviour
 		float closestDistance = float.PositiveInfinity;
 		for (int x = 0; x < foodArray.Length; x++)
 		{
-			RaycastHit @checked = new RaycastHit();
-			if (!Physics.Linecast(transform.position, foodArray[x].transform.position, out @checked))
+			RaycastHit hitInfo = new RaycastHit();
+			if (!Physics.Linecast(transform.position, foodArray[x].transform.position, out hitInfo))
 			{
 				float distance = Vector3.Distance(foodArray[x].transform.position, transform.position);
 				if (!(distance >= closestDistance))

@@ -91,7 +91,6 @@ public class RaptorController : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator Start()
 	{
-		var @bool = true;
 		animationMesh.animation["run"].speed = 1f;
 		animationMesh.animation["walk"].speed = 1f;
 		animationMesh.animation["attack1"].speed = 1f;
@@ -101,7 +100,7 @@ public class RaptorController : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		waypointArray = GameObject.FindGameObjectsWithTag("WayPoint");
 		// Only the alternate form grazes. Other raptors never set eating and so always patrol.
-		if (IsAlternateForm == @bool)
+		if (IsAlternateForm)
 		{
 			animationMesh.animation["eat"].speed = 0.3f;
 			eating = true;
@@ -127,7 +126,6 @@ public class RaptorController : MonoBehaviour
 
 	public virtual void Update()
 	{
-		var @bool = true;
 		if (living)
 		{
 			if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(waypointArray, null) && !inAttack)
@@ -135,18 +133,18 @@ public class RaptorController : MonoBehaviour
 				// On reaching a waypoint (within 3 units), pick the next one. findClosestWaypoint
 				// skips the current index, so the raptor moves on instead of re-selecting where it
 				// stands.
-				if ((!eating || inRage == @bool) && !(Vector3.Distance(transform.position, waypointArray[closestWaypoint].transform.position) > 3))
+				if ((!eating || inRage) && !(Vector3.Distance(transform.position, waypointArray[closestWaypoint].transform.position) > 3))
 				{
 					findClosestWaypoint();
 				}
-				if (!eating || inRage == @bool)
+				if (!eating || inRage)
 				{
 					isEating = false;
 					MoveTowards(waypointArray[closestWaypoint].transform.position);
 				}
 				else
 				{
-					if (eating == @bool && !inRage)
+					if (eating && !inRage)
 					{
 						// Within eatDistance (2.1 by default) it stops and plays "eat". Otherwise
 						// it walks to the chosen food.
@@ -164,18 +162,18 @@ public class RaptorController : MonoBehaviour
 					}
 				}
 			}
-			var vector = this.character.velocity;
+			var velocity = this.character.velocity;
 			// Animation is chosen from the controller's speed: 3 or more runs, 0.2 up to 3 walks,
 			// below 0.2 idles. Eating and attacking keep their own clips.
-			if (!(vector.magnitude < 3f) && !isEating && !isAttacking)
+			if (!(velocity.magnitude < 3f) && !isEating && !isAttacking)
 			{
 				animationMesh.animation.CrossFade("run");
 			}
-			else if (!(vector.magnitude < 0.2f) && !(vector.magnitude >= 3f) && !isEating && !isAttacking)
+			else if (!(velocity.magnitude < 0.2f) && !(velocity.magnitude >= 3f) && !isEating && !isAttacking)
 			{
 				animationMesh.animation.CrossFade("walk");
 			}
-			else if (!(vector.magnitude >= 0.2f) && !isEating && !isAttacking)
+			else if (!(velocity.magnitude >= 0.2f) && !isEating && !isAttacking)
 			{
 				animationMesh.animation.CrossFade("idle");
 			}
@@ -208,11 +206,10 @@ public class RaptorController : MonoBehaviour
 				{
 					if (!(Vector3.Distance(transform.position, player.transform.position) > attackRange))
 					{
-						var num = default(int);
 						if (CanUseSecondAttack)
 						{
-							num = UnityEngine.Random.Range(0, 2);
-							if (num == 0)
+							var randNo = UnityEngine.Random.Range(0, 2);
+							if (randNo == 0)
 							{
 								animationMesh.animation.CrossFade("attack1");
 							}
@@ -225,12 +222,12 @@ public class RaptorController : MonoBehaviour
 						{
 							animationMesh.animation.CrossFade("attack1");
 						}
-						var vector2 = player.transform.position - transform.position;
-						vector2.y = 0;
-						var quaternion = Quaternion.LookRotation(vector2);
+						var direction = player.transform.position - transform.position;
+						direction.y = 0;
+						var targetRotation = Quaternion.LookRotation(direction);
 						// Turns to face the player on the horizontal plane only, at a slow fixed
 						// rate of 1 per second, while in range.
-						transform.rotation = Quaternion.Slerp(transform.rotation, quaternion, Time.deltaTime * 1f);
+						transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * 1f);
 					}
 					else
 					{
@@ -247,22 +244,22 @@ public class RaptorController : MonoBehaviour
 	/// </summary>
 	public virtual void findClosestWaypoint()
 	{
-		var num = float.PositiveInfinity;
-		var num2 = 0;
+		var closestDistance = float.PositiveInfinity;
+		var i = 0;
 		var current = closestWaypoint;
-		while (num2 < Extensions.get_length(waypointArray))
+		while (i < Extensions.get_length(waypointArray))
 		{
 			var hitInfo = default(RaycastHit);
-			if (num2 != current && !Physics.Linecast(transform.position, waypointArray[num2].transform.position, out hitInfo))
+			if (i != current && !Physics.Linecast(transform.position, waypointArray[i].transform.position, out hitInfo))
 			{
-				var num3 = Vector3.Distance(waypointArray[num2].transform.position, transform.position);
-				if (!(num3 >= num))
+				var distance = Vector3.Distance(waypointArray[i].transform.position, transform.position);
+				if (!(distance >= closestDistance))
 				{
-					closestWaypoint = num2;
-					num = num3;
+					closestWaypoint = i;
+					closestDistance = distance;
 				}
 			}
-			num2++;
+			i++;
 		}
 	}
 
@@ -272,21 +269,21 @@ public class RaptorController : MonoBehaviour
 	/// </summary>
 	public virtual void findClosestFood()
 	{
-		var num = float.PositiveInfinity;
-		var num2 = 0;
-		while (num2 < Extensions.get_length(foodArray))
+		var closestDistance = float.PositiveInfinity;
+		var i = 0;
+		while (i < Extensions.get_length(foodArray))
 		{
 			var hitInfo = default(RaycastHit);
-			if (!Physics.Linecast(transform.position, foodArray[num2].transform.position, out hitInfo))
+			if (!Physics.Linecast(transform.position, foodArray[i].transform.position, out hitInfo))
 			{
-				var num3 = Vector3.Distance(foodArray[num2].transform.position, transform.position);
-				if (!(num3 >= num))
+				var distance = Vector3.Distance(foodArray[i].transform.position, transform.position);
+				if (!(distance >= closestDistance))
 				{
-					closestFood = num2;
-					num = num3;
+					closestFood = i;
+					closestDistance = distance;
 				}
 			}
-			num2++;
+			i++;
 		}
 	}
 
@@ -299,15 +296,15 @@ public class RaptorController : MonoBehaviour
 	{
 		if (living)
 		{
-			var vector = position - transform.position;
-			vector.y = 0;
-			transform.rotation = Quaternion.Slerp(transform.localRotation, Quaternion.LookRotation(vector), rotationSpeed * Time.deltaTime);
+			var direction = position - transform.position;
+			direction.y = 0;
+			transform.rotation = Quaternion.Slerp(transform.localRotation, Quaternion.LookRotation(direction), rotationSpeed * Time.deltaTime);
 			// Keeps only yaw, so the raptor never tilts toward targets above or below it.
 			transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, 0f);
-			var vector2 = transform.TransformDirection(Vector3.forward);
-			vector = vector2 * currentSpeed * Time.deltaTime;
-			vector.y = vector.y + Physics.gravity.y * Time.deltaTime;
-			character.Move(vector);
+			var forward = transform.TransformDirection(Vector3.forward);
+			direction = forward * currentSpeed * Time.deltaTime;
+			direction.y = direction.y + Physics.gravity.y * Time.deltaTime;
+			character.Move(direction);
 		}
 	}
 
@@ -343,18 +340,15 @@ public class RaptorController : MonoBehaviour
 		if (living)
 		{
 			healthAmount -= damage;
-			var num = default(int);
 			// Each hit is a coin flip. 0 means flee at rageSpeed to a random waypoint and stop
 			// attacking. 1 means switch to attacking at patrolSpeed.
-			num = UnityEngine.Random.Range(0, 2);
+			var randNo = UnityEngine.Random.Range(0, 2);
 			isEating = false;
-			if (num == 0)
+			if (randNo == 0)
 			{
 				inRage = true;
 				inAttack = false;
-				var num2 = default(int);
-				num2 = UnityEngine.Random.Range(0, Extensions.get_length(waypointArray));
-				closestWaypoint = num2;
+				closestWaypoint = UnityEngine.Random.Range(0, Extensions.get_length(waypointArray));
 				colliders[2].enabled = false;
 				if (!IsAlternateForm)
 				{
@@ -383,7 +377,7 @@ public class RaptorController : MonoBehaviour
 				living = false;
 				if (!(staticV.gameProgress < 12f))
 				{
-					if ((bool)onScreenNotify)
+					if (onScreenNotify)
 					{
 						StartCoroutine_Auto(onScreenNotify.adventuretext("DNA + 30"));
 					}
@@ -391,7 +385,7 @@ public class RaptorController : MonoBehaviour
 				}
 				else
 				{
-					if ((bool)onScreenNotify)
+					if (onScreenNotify)
 					{
 						StartCoroutine_Auto(onScreenNotify.adventuretext("DNA + 15"));
 					}

@@ -92,7 +92,6 @@ public class RaptorController2 : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		bool @as = true;
 		if (living)
 		{
 			if (waypointArray != null)
@@ -101,11 +100,11 @@ public class RaptorController2 : MonoBehaviour
 				{
 					// Within 3 units of the current waypoint, pick another; the search skips the
 					// current index so the creature moves on instead of re-selecting it.
-					if (inPatrol == @as && !(Vector3.Distance(transform.position, waypointArray[closestWaypoint].transform.position) > 3))
+					if (inPatrol && !(Vector3.Distance(transform.position, waypointArray[closestWaypoint].transform.position) > 3))
 					{
 						findClosestWaypoint();
 					}
-					if (inPatrol == @as)
+					if (inPatrol)
 					{
 						MoveTowards(waypointArray[closestWaypoint].transform.position);
 						if (!waitSound && soundAggro)
@@ -246,8 +245,8 @@ public class RaptorController2 : MonoBehaviour
 		int current = closestWaypoint;
 		for (int x = 0; x < waypointArray.Length; x++)
 		{
-			RaycastHit @checked = new RaycastHit();
-			if (x != current && !Physics.Linecast(transform.position, waypointArray[x].transform.position, out @checked))
+			RaycastHit hitInfo = new RaycastHit();
+			if (x != current && !Physics.Linecast(transform.position, waypointArray[x].transform.position, out hitInfo))
 			{
 				float distance = Vector3.Distance(waypointArray[x].transform.position, transform.position);
 				if (!(distance >= closestDistance))

@@ -146,16 +146,15 @@ public class TurretEnemy : MonoBehaviour
 
 	public virtual void Update()
 	{
-		var @bool = true;
 		if (living)
 		{
 			if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(waypointArray, null) && !inAttack)
 			{
-				if (inPatrol == @bool && !(Vector3.Distance(transform.position, waypointArray[closestWaypoint].transform.position) > 3))
+				if (inPatrol && !(Vector3.Distance(transform.position, waypointArray[closestWaypoint].transform.position) > 3))
 				{
 					findClosestWaypoint();
 				}
-				if (inPatrol == @bool)
+				if (inPatrol)
 				{
 					MoveTowards(waypointArray[closestWaypoint].transform.position);
 					if (!waitSound)
@@ -167,16 +166,14 @@ public class TurretEnemy : MonoBehaviour
 					}
 				}
 			}
-			var vector = default(Vector3);
-			var num = default(float);
 			// The player is engaged only within rageRange and within attackAngle of the turret's
 			// facing. attackAngle is 120 by default, widens to 360 after a hit, and resets to 120
 			// once the player is out of the arc or out of range.
 			if (!(Vector3.Distance(transform.position, player.transform.position) > rageRange))
 			{
-				vector = player.transform.position - transform.position;
-				num = Vector3.Angle(transform.forward, vector);
-				if (!(Mathf.Abs(num) >= attackAngle))
+				var dir = player.transform.position - transform.position;
+				var angle = Vector3.Angle(transform.forward, dir);
+				if (!(Mathf.Abs(angle) >= attackAngle))
 				{
 					inAttack = true;
 					currentSpeed = attackSpeed;
@@ -199,16 +196,16 @@ public class TurretEnemy : MonoBehaviour
 				isAttacking = false;
 				attackAngle = 120;
 			}
-			var vector2 = this.character.velocity;
-			if (!(vector2.magnitude < 3f) && !isAttacking)
+			var velocity = this.character.velocity;
+			if (!(velocity.magnitude < 3f) && !isAttacking)
 			{
 				animationMesh.animation.CrossFade("run");
 			}
-			else if (!(vector2.magnitude < 0.2f) && !(vector2.magnitude >= 3f) && !isAttacking)
+			else if (!(velocity.magnitude < 0.2f) && !(velocity.magnitude >= 3f) && !isAttacking)
 			{
 				animationMesh.animation.CrossFade("walk");
 			}
-			else if (!(vector2.magnitude >= 0.2f) && !isAttacking)
+			else if (!(velocity.magnitude >= 0.2f) && !isAttacking)
 			{
 				animationMesh.animation.CrossFade("idle");
 			}
@@ -241,10 +238,10 @@ public class TurretEnemy : MonoBehaviour
 							StartCoroutine_Auto(WaitSoundA());
 							soundAttack.audio.Play();
 						}
-						var vector3 = player.transform.position - transform.position;
-						vector3.y = 0;
-						var quaternion = Quaternion.LookRotation(vector3);
-						transform.rotation = Quaternion.Slerp(transform.rotation, quaternion, Time.deltaTime * 1.5f);
+						var direction = player.transform.position - transform.position;
+						direction.y = 0;
+						var targetRotation = Quaternion.LookRotation(direction);
+						transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * 1.5f);
 					}
 					else
 					{
@@ -252,13 +249,13 @@ public class TurretEnemy : MonoBehaviour
 					}
 				}
 			}
-			if ((bool)player)
+			if (player)
 			{
-				var num2 = Vector3.Distance(transform.position, player.transform.position);
+				var distance = Vector3.Distance(transform.position, player.transform.position);
 				// Cannons work only in a band from attackRange+2 to attackRange+26. With the
 				// default range of 8, that is 10 to 34 units. Outside it, the cannon and laser
 				// beams are cleared.
-				if (!(num2 <= attackRange + 2) && !(num2 >= attackRange + 26))
+				if (!(distance <= attackRange + 2) && !(distance >= attackRange + 26))
 				{
 					turretOBJ.transform.LookAt(player.transform.position);
 					cannons();
@@ -280,9 +277,9 @@ public class TurretEnemy : MonoBehaviour
 			// health gives half of healthGUIWidth.
 			if (!(healthAmount < 0))
 			{
-				var num3 = Mathf.Clamp01(healthAmount / healthAmountMax);
+				var healthFraction = Mathf.Clamp01(healthAmount / healthAmountMax);
 				var rect = guiHealth.pixelInset;
-				rect.xMax = guiHealth.pixelInset.xMin + healthGUIWidth * num3;
+				rect.xMax = guiHealth.pixelInset.xMin + healthGUIWidth * healthFraction;
 				guiHealth.pixelInset = rect;
 			}
 		}
@@ -312,9 +309,9 @@ public class TurretEnemy : MonoBehaviour
 	/// </summary>
 	public virtual void cannons()
 	{
-		var vector = turretOBJ.transform.TransformDirection(Vector3.forward);
+		var forward = turretOBJ.transform.TransformDirection(Vector3.forward);
 		var hitInfo = default(RaycastHit);
-		if (Physics.Raycast(turretOBJ.transform.position, vector, out hitInfo))
+		if (Physics.Raycast(turretOBJ.transform.position, forward, out hitInfo))
 		{
 			if (hitInfo.collider.gameObject.tag == "Player")
 			{
@@ -341,9 +338,9 @@ public class TurretEnemy : MonoBehaviour
 
 	public virtual void laser()
 	{
-		var vector = laserOBJ.transform.TransformDirection(Vector3.forward);
+		var forward = laserOBJ.transform.TransformDirection(Vector3.forward);
 		var hitInfo = default(RaycastHit);
-		if (Physics.Raycast(laserOBJ.transform.position, vector, out hitInfo))
+		if (Physics.Raycast(laserOBJ.transform.position, forward, out hitInfo))
 		{
 			if (hitInfo.collider.gameObject.tag == "Player")
 			{
@@ -398,22 +395,22 @@ public class TurretEnemy : MonoBehaviour
 	/// </summary>
 	public virtual void findClosestWaypoint()
 	{
-		var num = float.PositiveInfinity;
-		var num2 = 0;
+		var closestDistance = float.PositiveInfinity;
+		var i = 0;
 		var current = closestWaypoint;
-		while (num2 < Extensions.get_length(waypointArray))
+		while (i < Extensions.get_length(waypointArray))
 		{
 			var hitInfo = default(RaycastHit);
-			if (num2 != current && !Physics.Linecast(transform.position, waypointArray[num2].transform.position, out hitInfo))
+			if (i != current && !Physics.Linecast(transform.position, waypointArray[i].transform.position, out hitInfo))
 			{
-				var num3 = Vector3.Distance(waypointArray[num2].transform.position, transform.position);
-				if (!(num3 >= num))
+				var distance = Vector3.Distance(waypointArray[i].transform.position, transform.position);
+				if (!(distance >= closestDistance))
 				{
-					closestWaypoint = num2;
-					num = num3;
+					closestWaypoint = i;
+					closestDistance = distance;
 				}
 			}
-			num2++;
+			i++;
 		}
 	}
 
@@ -421,14 +418,14 @@ public class TurretEnemy : MonoBehaviour
 	{
 		if (living)
 		{
-			var vector = position - transform.position;
-			vector.y = 0;
-			transform.rotation = Quaternion.Slerp(transform.localRotation, Quaternion.LookRotation(vector), rotationSpeed * Time.deltaTime);
+			var direction = position - transform.position;
+			direction.y = 0;
+			transform.rotation = Quaternion.Slerp(transform.localRotation, Quaternion.LookRotation(direction), rotationSpeed * Time.deltaTime);
 			transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, 0f);
-			var vector2 = transform.TransformDirection(Vector3.forward);
-			vector = vector2 * currentSpeed * Time.deltaTime;
-			vector.y = vector.y + Physics.gravity.y * Time.deltaTime;
-			character.Move(vector);
+			var forward = transform.TransformDirection(Vector3.forward);
+			direction = forward * currentSpeed * Time.deltaTime;
+			direction.y = direction.y + Physics.gravity.y * Time.deltaTime;
+			character.Move(direction);
 		}
 	}
 
@@ -475,7 +472,7 @@ public class TurretEnemy : MonoBehaviour
 				living = false;
 				if (!(staticV.gameProgress < 12f))
 				{
-					if ((bool)onScreenNotify)
+					if (onScreenNotify)
 					{
 						StartCoroutine_Auto(onScreenNotify.adventuretext("DNA + 200"));
 					}
@@ -483,7 +480,7 @@ public class TurretEnemy : MonoBehaviour
 				}
 				else
 				{
-					if ((bool)onScreenNotify)
+					if (onScreenNotify)
 					{
 						StartCoroutine_Auto(onScreenNotify.adventuretext("DNA + 100"));
 					}
