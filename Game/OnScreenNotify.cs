@@ -438,12 +438,12 @@ public class OnScreenNotify : global::UnityEngine.MonoBehaviour
                 // The panel is centred on the real screen width, and its size comes from
                 // heightScale only. Example: with heightScale 2, the 340 box is 680 pixels wide
                 // and starts 340 pixels left of centre.
-                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 170f * this.heightScale, 60 * this.heightScale, 340 * this.heightScale, 180 * this.heightScale), string.Empty, "dORounded");
-                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 170f * this.heightScale, 50 * this.heightScale, 340 * this.heightScale, 200 * this.heightScale), string.Empty, "border");
-                global::UnityEngine.GUI.Label(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 155f * this.heightScale, 80 * this.heightScale, 310 * this.heightScale, 100 * this.heightScale), this.textEvent, "labelTextSmall");
+                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 170f * this.heightScale, 60 * this.heightScale, 340 * this.heightScale, 180 * this.heightScale), string.Empty, "dORounded");
+                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 170f * this.heightScale, 50 * this.heightScale, 340 * this.heightScale, 200 * this.heightScale), string.Empty, "border");
+                global::UnityEngine.GUI.Label(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 155f * this.heightScale, 80 * this.heightScale, 310 * this.heightScale, 100 * this.heightScale), this.textEvent, "labelTextSmall");
                 // The on-screen arrow, Space or joystick button 0 closes the panel. Button 0 also
                 // respawns on the fainted screen, so one press can act on both.
-                if ((global::UnityEngine.GUI.Button(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 120f * this.heightScale, 185 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "arrowR") || global::UnityEngine.Input.GetKeyDown(global::UnityEngine.KeyCode.Space)) || global::UnityEngine.Input.GetKeyDown(global::UnityEngine.KeyCode.JoystickButton0))
+                if ((global::UnityEngine.GUI.Button(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 120f * this.heightScale, 185 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "arrowR") || global::UnityEngine.Input.GetKeyDown(global::UnityEngine.KeyCode.Space)) || global::UnityEngine.Input.GetKeyDown(global::UnityEngine.KeyCode.JoystickButton0))
                 {
                     if (this.buttonWaited)
                     {
@@ -455,130 +455,130 @@ public class OnScreenNotify : global::UnityEngine.MonoBehaviour
                 // Events with no branch here show text only.
                 if ((this.guiEvent == 0))
                 {
-                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "guiMove");
-                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "guiRotate");
+                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "guiMove");
+                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "guiRotate");
                 }
                 else
                 {
                     if ((this.guiEvent == 2))
                     {
-                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 55f * this.heightScale, 180 * this.heightScale, 55 * this.heightScale, 40 * this.heightScale), string.Empty, "steak");
-                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "lightbulb");
+                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 55f * this.heightScale, 180 * this.heightScale, 55 * this.heightScale, 40 * this.heightScale), string.Empty, "steak");
+                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "lightbulb");
                     }
                     else
                     {
                         if ((this.guiEvent == 4))
                         {
-                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 15f * this.heightScale, 168 * this.heightScale, 50 * this.heightScale, 50 * this.heightScale), string.Empty, "jumpHelp");
+                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 15f * this.heightScale, 168 * this.heightScale, 50 * this.heightScale, 50 * this.heightScale), string.Empty, "jumpHelp");
                         }
                         else
                         {
                             if ((this.guiEvent == 6))
                             {
-                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
-                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 15f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
+                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
+                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 15f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
                             }
                             else
                             {
                                 if ((this.guiEvent == 8))
                                 {
-                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "settings");
-                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
+                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "settings");
+                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
                                 }
                                 else
                                 {
                                     if ((this.guiEvent == 9))
                                     {
-                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 50f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
-                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 20f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
-                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 25f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "desert");
+                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 50f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
+                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 20f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
+                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 25f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "desert");
                                     }
                                     else
                                     {
                                         if ((this.guiEvent == 10))
                                         {
-                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 0f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
-                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 20f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
-                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 40f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
-                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 60f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
-                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 80f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
-                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 25f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
+                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 0f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
+                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 20f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
+                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 40f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
+                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 60f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
+                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 80f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
+                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 25f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
                                         }
                                         else
                                         {
                                             if ((this.guiEvent == 11))
                                             {
-                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 50f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
-                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 25f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "buy");
-                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 26f * this.heightScale, 180 * this.heightScale, 55 * this.heightScale, 40 * this.heightScale), string.Empty, "steak");
+                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 50f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
+                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 25f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "buy");
+                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 26f * this.heightScale, 180 * this.heightScale, 55 * this.heightScale, 40 * this.heightScale), string.Empty, "steak");
                                             }
                                             else
                                             {
                                                 if ((this.guiEvent == 12))
                                                 {
-                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 88f * this.heightScale, 180 * this.heightScale, 55 * this.heightScale, 40 * this.heightScale), string.Empty, "steak");
-                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 20f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
-                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 25f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "forest");
+                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 88f * this.heightScale, 180 * this.heightScale, 55 * this.heightScale, 40 * this.heightScale), string.Empty, "steak");
+                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 20f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
+                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 25f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "forest");
                                                 }
                                                 else
                                                 {
                                                     if ((this.guiEvent == 13))
                                                     {
-                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 25f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
-                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "buy");
+                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 25f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
+                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "buy");
                                                     }
                                                     else
                                                     {
                                                         if ((this.guiEvent == 14))
                                                         {
-                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 25f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
-                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "buy");
+                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 25f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
+                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "buy");
                                                         }
                                                         else
                                                         {
                                                             if ((this.guiEvent == 15))
                                                             {
-                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 65f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
-                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 20f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "desert");
-                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 25f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "forest");
+                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 65f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
+                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 20f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "desert");
+                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 25f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "forest");
                                                             }
                                                             else
                                                             {
                                                                 if ((this.guiEvent == 16))
                                                                 {
-                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
-                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "grassy");
+                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
+                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "grassy");
                                                                 }
                                                                 else
                                                                 {
                                                                     if ((this.guiEvent == 17))
                                                                     {
-                                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
-                                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "grassy");
+                                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
+                                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "grassy");
                                                                     }
                                                                     else
                                                                     {
                                                                         if ((this.guiEvent == 18))
                                                                         {
-                                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 30f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
-                                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 10f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "volcano");
+                                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 30f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
+                                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 10f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "volcano");
                                                                         }
                                                                         else
                                                                         {
                                                                             if ((this.guiEvent == 19))
                                                                             {
-                                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 70f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "jumpHelp");
-                                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 25f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
-                                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 0f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
-                                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
+                                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 70f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "jumpHelp");
+                                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 25f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
+                                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 0f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
+                                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
                                                                             }
                                                                             else
                                                                             {
                                                                                 if ((this.guiEvent == 20))
                                                                                 {
-                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 65f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "lava");
-                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 20f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
-                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 25f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
+                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 65f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "lava");
+                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 20f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
+                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 25f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
                                                                                 }
                                                                                 else
                                                                                 {
@@ -586,70 +586,70 @@ public class OnScreenNotify : global::UnityEngine.MonoBehaviour
                                                                                     // row.
                                                                                     if ((this.guiEvent == 21) || (this.guiEvent == 36) || (this.guiEvent == 37))
                                                                                     {
-                                                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
-                                                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
+                                                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
+                                                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
                                                                                     }
                                                                                     else
                                                                                     {
                                                                                         if ((this.guiEvent == 22))
                                                                                         {
-                                                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
-                                                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "storm");
+                                                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
+                                                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "storm");
                                                                                         }
                                                                                         else
                                                                                         {
                                                                                             if ((this.guiEvent == 23))
                                                                                             {
-                                                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "storm");
-                                                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
+                                                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "storm");
+                                                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
                                                                                             }
                                                                                             else
                                                                                             {
                                                                                                 if ((this.guiEvent == 24))
                                                                                                 {
-                                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 20f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "grassy");
+                                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 20f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "grassy");
                                                                                                 }
                                                                                                 else
                                                                                                 {
                                                                                                     if ((this.guiEvent == 25))
                                                                                                     {
-                                                                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 20f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
+                                                                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 20f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
                                                                                                     }
                                                                                                     else
                                                                                                     {
                                                                                                         if ((this.guiEvent == 26))
                                                                                                         {
-                                                                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
-                                                                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "moon");
+                                                                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
+                                                                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "moon");
                                                                                                         }
                                                                                                         else
                                                                                                         {
                                                                                                             if ((this.guiEvent == 27))
                                                                                                             {
-                                                                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 20f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
+                                                                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 20f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "claw");
                                                                                                             }
                                                                                                             else
                                                                                                             {
                                                                                                                 if ((this.guiEvent == 28))
                                                                                                                 {
-                                                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 20f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
-                                                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 40f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
-                                                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
+                                                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 20f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
+                                                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 40f * this.heightScale, 180 * this.heightScale, 16 * this.heightScale, 40 * this.heightScale), string.Empty, "dnaIcon");
+                                                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
                                                                                                                 }
                                                                                                                 else
                                                                                                                 {
                                                                                                                     if ((this.guiEvent == 29))
                                                                                                                     {
-                                                                                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
-                                                                                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "grassy");
-                                                                                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 55f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "egg");
+                                                                                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
+                                                                                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "grassy");
+                                                                                                                        global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 55f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "egg");
                                                                                                                     }
                                                                                                                     else
                                                                                                                     {
                                                                                                                         if ((this.guiEvent == 30))
                                                                                                                         {
-                                                                                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "egg");
-                                                                                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
+                                                                                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 45f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "egg");
+                                                                                                                            global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 5f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
                                                                                                                         }
                                                                                                                         else
                                                                                                                         {
@@ -658,14 +658,14 @@ public class OnScreenNotify : global::UnityEngine.MonoBehaviour
                                                                                                                             // and the shaking and cracking stages.
                                                                                                                             if ((this.guiEvent == 31) || (this.guiEvent == 34) || (this.guiEvent == 35) || (this.guiEvent == 38) || (this.guiEvent == 39))
                                                                                                                             {
-                                                                                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 20f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "egg");
+                                                                                                                                global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 20f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "egg");
                                                                                                                             }
                                                                                                                             else
                                                                                                                             {
                                                                                                                                 if ((this.guiEvent == 32))
                                                                                                                                 {
-                                                                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) - 65f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "egg");
-                                                                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect((float)(global::UnityEngine.Screen.width / 2) + 25f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
+                                                                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 - 65f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "egg");
+                                                                                                                                    global::UnityEngine.GUI.Box(new global::UnityEngine.Rect(global::UnityEngine.Screen.width / 2 + 25f * this.heightScale, 180 * this.heightScale, 40 * this.heightScale, 40 * this.heightScale), string.Empty, "hub");
                                                                                                                                 }
                                                                                                                             }
                                                                                                                         }
