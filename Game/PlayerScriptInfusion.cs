@@ -63,21 +63,21 @@ public class PlayerScriptInfusion : MonoBehaviour
 		
 		// Only heightScale is applied, to width, height and x alike, so these elements keep their
 		// shape on any aspect ratio. An inset 50 wide becomes 100 at a 640-pixel-high screen.
-		Rect tempinset01 = guiTextures[1].pixelInset; tempinset01.width = tempinset01.width * heightScale; guiTextures[1].pixelInset = tempinset01;
-	Rect tempinset02 = guiTextures[1].pixelInset; tempinset02.height = tempinset02.height * heightScale; guiTextures[1].pixelInset = tempinset02;
-	Rect tempinset03 = guiTextures[1].pixelInset; tempinset03.x = tempinset03.x * heightScale; guiTextures[1].pixelInset = tempinset03;
-	Rect tempinset04 = guiTextures[2].pixelInset; tempinset04.width = tempinset04.width * heightScale; guiTextures[2].pixelInset = tempinset04;
-	Rect tempinset05 = guiTextures[2].pixelInset; tempinset05.height = tempinset05.height * heightScale; guiTextures[2].pixelInset = tempinset05;
-	Rect tempinset06 = guiTextures[2].pixelInset; tempinset06.x = tempinset06.x * heightScale; guiTextures[2].pixelInset = tempinset06;
-	Rect tempinset07 = guiTextures[3].pixelInset; tempinset07.width = tempinset07.width * heightScale; guiTextures[3].pixelInset = tempinset07;
-	Rect tempinset08 = guiTextures[3].pixelInset; tempinset08.height = tempinset08.height * heightScale; guiTextures[3].pixelInset = tempinset08;
-	Rect tempinset09 = guiTextures[3].pixelInset; tempinset09.x = tempinset09.x * heightScale; guiTextures[3].pixelInset = tempinset09;
-	Rect tempinset10 = guiTextures[6].pixelInset; tempinset10.width = tempinset10.width * heightScale; guiTextures[6].pixelInset = tempinset10;
-	Rect tempinset11 = guiTextures[6].pixelInset; tempinset11.height = tempinset11.height * heightScale; guiTextures[6].pixelInset = tempinset11;
-	Rect tempinset12 = guiTextures[6].pixelInset; tempinset12.x = tempinset12.x * heightScale; guiTextures[6].pixelInset = tempinset12;
-	Rect tempinset13 = guiTextures[7].pixelInset; tempinset13.width = tempinset13.width * heightScale; guiTextures[7].pixelInset = tempinset13;
-	Rect tempinset14 = guiTextures[7].pixelInset; tempinset14.height = tempinset14.height * heightScale; guiTextures[7].pixelInset = tempinset14;
-	Rect tempinset15 = guiTextures[7].pixelInset; tempinset15.x = tempinset15.x * heightScale; guiTextures[7].pixelInset = tempinset15;
+		Rect inset = guiTextures[1].pixelInset; inset.width = inset.width * heightScale; guiTextures[1].pixelInset = inset;
+	inset = guiTextures[1].pixelInset; inset.height = inset.height * heightScale; guiTextures[1].pixelInset = inset;
+	inset = guiTextures[1].pixelInset; inset.x = inset.x * heightScale; guiTextures[1].pixelInset = inset;
+	inset = guiTextures[2].pixelInset; inset.width = inset.width * heightScale; guiTextures[2].pixelInset = inset;
+	inset = guiTextures[2].pixelInset; inset.height = inset.height * heightScale; guiTextures[2].pixelInset = inset;
+	inset = guiTextures[2].pixelInset; inset.x = inset.x * heightScale; guiTextures[2].pixelInset = inset;
+	inset = guiTextures[3].pixelInset; inset.width = inset.width * heightScale; guiTextures[3].pixelInset = inset;
+	inset = guiTextures[3].pixelInset; inset.height = inset.height * heightScale; guiTextures[3].pixelInset = inset;
+	inset = guiTextures[3].pixelInset; inset.x = inset.x * heightScale; guiTextures[3].pixelInset = inset;
+	inset = guiTextures[6].pixelInset; inset.width = inset.width * heightScale; guiTextures[6].pixelInset = inset;
+	inset = guiTextures[6].pixelInset; inset.height = inset.height * heightScale; guiTextures[6].pixelInset = inset;
+	inset = guiTextures[6].pixelInset; inset.x = inset.x * heightScale; guiTextures[6].pixelInset = inset;
+	inset = guiTextures[7].pixelInset; inset.width = inset.width * heightScale; guiTextures[7].pixelInset = inset;
+	inset = guiTextures[7].pixelInset; inset.height = inset.height * heightScale; guiTextures[7].pixelInset = inset;
+	inset = guiTextures[7].pixelInset; inset.x = inset.x * heightScale; guiTextures[7].pixelInset = inset;
 		
 		
 		// The full bar width is read after scaling and kept, so the health bar is always resized
